@@ -174,9 +174,17 @@ public class CAchievement : DescObject
         /// </summary>
         DevelopRaceGroup = 40,
         /// <summary>
+        /// 爬塔抢夺次数
+        /// </summary>
+        TowerRob = 41,
+        /// <summary>
+        /// 集体训练胜利次数
+        /// </summary>
+        TrainSpWinNum = 42,
+        /// <summary>
         /// 用于定义int数组的长度
         /// </summary>
-        Max = 41,
+        Max = 43,
     }
 
     public static ICAchievementFetcher Fetcher

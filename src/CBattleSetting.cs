@@ -148,4 +148,12 @@ public class CBattleSetting : DescObject
         }
         return list;
     }
+
+    /// <summary>
+    /// 本战斗的NPC(EnemyValue)按英雄等级对应的职业图鉴
+    /// </summary>
+    public List<CBookCareer> GetNpcBookCareers(int heroLevel)
+    {
+        return GetNpcBookCareers(heroLevel, EnemyValue);
+    }
 }

@@ -70,6 +70,9 @@ public class CCareer : DescObject
     public float ConAdd { get; private set; }
     public float VitAdd { get; private set; }
 
+    // 职业图标(CareerAtlas里的图片名)
+    public string Icon { get; private set; }
+
     /// <summary>
     /// The read order must match the binary layout exactly: Quality comes before Type here, and
     /// both are read as single bytes.
@@ -99,6 +102,7 @@ public class CCareer : DescObject
         // to have the same length.
         TransferValue = NetUtils.ReadArraySizeByte(ios, IntSizeEnum.Int32);
         Desc = NetUtils.ReadUTF(ios);
+        Icon = NetUtils.ReadUTF(ios);
     }
 
     public static string GetCareerName(int idx)

@@ -73,4 +73,13 @@ public class CCupRace : DescObject
         }
         return cBattleSetting.MaxMember[0];
     }
+
+    /// <summary>
+    /// 按赛次序号取锦标赛名,找不到时为空串
+    /// </summary>
+    public static string GetCupRaceNameBySort(int sort)
+    {
+        CCupRace c = Fetcher.GetCCupRaceBySortNoCopy(sort);
+        return c != null ? LangMgr.GetText(c.Name) : string.Empty;
+    }
 }

@@ -41,6 +41,11 @@ public class CDecorate : DescObject
 
         //Ratio影响声望任务
         PrestigeQuestAddRatio=16,
+
+        //影响爬塔
+        TowerRewardGoldAddRatio = 17,
+        TowerEventPropAdd = 18,
+        TowerDaDiShuScoreAddRatio = 19,
     }
 
     public enum DecorateSourceEnum
@@ -108,6 +113,42 @@ public class CDecorate : DescObject
             }
         }
         return decorateList;
+    }
+
+    /// <summary>
+    /// 得到玩家已购买且未过期的某一类装饰品。ownTime:装饰品idx->到期时间(毫秒时间戳),不在其中的为永久拥有
+    /// </summary>
+    public static List<CDecorate> GetOwnDecorateByType(TBigInteger decorateBinary, Dictionary<int, long> ownTime, DecorateEnum type)
+    {
+        List<CDecorate> decorateList = GetOwnDecorateByType(decorateBinary, type);
+        decorateList.RemoveAll(d => ownTime != null && ownTime.TryGetValue(d.Idx, out long endTime) && endTime <= AppTimer.CurTimeStampMsSecond);
+        return decorateList;
+    }
+
+    /// <summary>
+    /// 未过期的某一类装饰品效果之和(万分比)
+    /// </summary>
+    public static int GetDecorateEffectRatio(TBigInteger decorateBinary, Dictionary<int, long> ownTime, DecorateEnum decorateEnum)
+    {
+        int ratio = 0;
+        List<CDecorate> decorateList = GetOwnDecorateByType(decorateBinary, ownTime, decorateEnum);
+        for (int i = 0; i < decorateList.Count; i++)
+        {
+            ratio += decorateList[i].SubProm;
+        }
+        return ratio;
+    }
+
+    /// <summary>
+    /// 带到期时间的版本:爬塔金币按比例加成,其余类型同下面不带时间的版本
+    /// </summary>
+    public static int GetDecorateEffect(TBigInteger decorateBinary, Dictionary<int, long> ownTime, DecorateEnum decorateEnum, int baseValue)
+    {
+        if (decorateEnum == DecorateEnum.TowerRewardGoldAddRatio)
+        {
+            return (int)(baseValue * (1f + GetDecorateEffectRatio(decorateBinary, ownTime, decorateEnum).ToFloat_10000()));
+        }
+        return GetDecorateEffect(decorateBinary, decorateEnum, baseValue);
     }
 
     /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.IO;
-using AppDto;
 
 //勋章常量表
 public class CMedal : DescObject {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.IO;
-using AppDto;
 
 //天资常量表
 public class CNature : DescObject {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.IO;
-using AppDto;
 
 //门派常量表
 public class CPrestige : DescObject {

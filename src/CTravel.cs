@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 public class CTravel : DescObject
 {
     public CTravel()
@@ -28,6 +30,41 @@ public class CTravel : DescObject
     // 排序序号
     public int Sort { get; private set; }
 
+    // 特殊事件(CTravelSpecEvent的idx)
+    public int[] SpecEventId { get; private set; }
+
+    // 声望任务:声望类型,与PrestigeEventNum一一对应
+    public int[] PrestigeEvent { get; private set; }
+
+    // 声望任务:该声望需完成的任务数
+    public int[] PrestigeEventNum { get; private set; }
+
+    /// <summary>
+    /// 与SpecEventId按下标一一对应,找不到的为null
+    /// </summary>
+    public List<CTravelSpecEvent> GetSpecEvents()
+    {
+        var r = new List<CTravelSpecEvent>();
+        for (int i = 0; i < SpecEventId.Length; i++)
+        {
+            r.Add(CTravelSpecEvent.Fetcher.GetCTravelSpecEventNoCopy(SpecEventId[i]));
+        }
+        return r;
+    }
+
+    /// <summary>
+    /// 本地区某声望需完成的任务数,没有配置时为0
+    /// </summary>
+    public int GetPresitgeEventNum(int prestige)
+    {
+        for (int i = 0; i < PrestigeEvent.Length; i++)
+        {
+            if (PrestigeEvent[i] == prestige)
+                return PrestigeEventNum[i];
+        }
+        return 0;
+    }
+
     /// <summary>
     /// An unknown id falls back to a fixed placeholder. Both the placeholder and Name go through
     /// LangMgr.GetText.
@@ -50,5 +87,8 @@ public class CTravel : DescObject
         Ground = NetUtils.ReadUTF(ios);
         BackGround = NetUtils.ReadUTF(ios);
         MapDesc = NetUtils.ReadUTF(ios);
+        SpecEventId = NetUtils.ReadArraySizeByte(ios, IntSizeEnum.Int32);
+        PrestigeEvent = NetUtils.ReadArraySizeByte(ios, IntSizeEnum.Int32);
+        PrestigeEventNum = NetUtils.ReadArraySizeByte(ios, IntSizeEnum.Int32);
     }
 }

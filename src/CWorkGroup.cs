@@ -46,4 +46,13 @@ public class CWorkGroup : DescObject
         Number = NetUtils.ReadArraySizeByte(ios, IntSizeEnum.Byte);
         Group = NetUtils.ReadArraySizeByte(ios, IntSizeEnum.Int32);
     }
+
+    /// <summary>
+    /// 通过idx取出子group名字,找不到时为空串
+    /// </summary>
+    public static string GetName(int workGroupIdx)
+    {
+        CWorkGroup c = Fetcher.GetCWorkGroupNoCopy(workGroupIdx);
+        return c != null ? LangMgr.GetText(c.Name) : string.Empty;
+    }
 }

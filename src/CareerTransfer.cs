@@ -1,4 +1,3 @@
-using GameFramework;
 using UnityEngine;
 using System.Collections.Generic;
 public class CareerTransfer

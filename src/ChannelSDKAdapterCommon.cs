@@ -123,6 +123,11 @@ public class ChannelSDKAdapterCommon : ChannelSDKAdapterBase
         C2J_BuyProduct(varPayData.DataToString());
     }
 
+    public override void LoginResult(SDKTypeEvent evt)
+    {
+        GameSDKBridge.Instance.IsLoginFailAndShow(evt);
+    }
+
     public override void PayResult(SDKTypeEvent evt)
     {
         SDKTypeData evtData = evt.evtData;

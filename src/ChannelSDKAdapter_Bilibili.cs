@@ -1,5 +1,4 @@
 using LitJson;
-using Newtonsoft.Json.Linq;
 using System;
 using UnityEngine;
 

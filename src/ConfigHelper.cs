@@ -63,7 +63,20 @@ public class ConfigHelper:
     ICRaceHistoryFetcher,
     ICRecruitMapFetcher,
     ICDecorateFetcher,
-    ICFoodRecipeFetcher
+    ICFoodRecipeFetcher,
+    ICBookFoodFetcher,
+    ICCareerBlessFetcher,
+    ICCareerPassLevelFetcher,
+    ICEncyclopediasFetcher,
+    ICMapDataFetcher,
+    ICMapEventFetcher,
+    ICModuleOpenFetcher,
+    ICSeasonPassFetcher,
+    ICSeasonPassLevelFetcher,
+    ICTowerFetcher,
+    ICTrainSpMapFetcher,
+    ICTrainSpMemberFetcher,
+    ICTravelSpecEventFetcher
 {
     public static bool IsInited = false;
     public static int ConfigCount = 0;                                                      //导的表总数（不包含sprites,icon表等等）
@@ -146,6 +159,21 @@ public class ConfigHelper:
     private Dictionary<int, CDecorate> mCDecorateSortCached = new Dictionary<int, CDecorate>(12);
     private Dictionary<int, CDecorate> mCDecorateCached = new Dictionary<int, CDecorate>(12);
     private Dictionary<int, CFoodRecipe> mCFoodRecipeCached = new Dictionary<int, CFoodRecipe>(12);
+    private Dictionary<int, CBookFood> mCBookFoodCached = new Dictionary<int, CBookFood>(12);
+    private Dictionary<int, CCareerBless> mCCareerBlessCached = new Dictionary<int, CCareerBless>(12);
+    private Dictionary<int, CCareerPassLevel> mCCareerPassLevelCached = new Dictionary<int, CCareerPassLevel>(12);              //key为Type
+    private Dictionary<int, CEncyclopedias> mCEncyclopediasCached = new Dictionary<int, CEncyclopedias>(12);
+    private Dictionary<CEncyclopedias.FuncEnum, CEncyclopedias> mCEncyclopediasFuncCached = new Dictionary<CEncyclopedias.FuncEnum, CEncyclopedias>(12);   //正文的第一页
+    private Dictionary<int, CEncyclopedias> mCEncyclopediasPageCached = new Dictionary<int, CEncyclopedias>(12);               //正文,key为Page
+    private Dictionary<int, CMapData> mCMapDataCached = new Dictionary<int, CMapData>(12);
+    private Dictionary<int, CMapEvent> mCMapEventCached = new Dictionary<int, CMapEvent>(12);
+    private Dictionary<CModuleOpen.FunctionEnum, CModuleOpen> mCModuleOpenCached = new Dictionary<CModuleOpen.FunctionEnum, CModuleOpen>(12);
+    private Dictionary<int, CSeasonPass> mCSeasonPassCached = new Dictionary<int, CSeasonPass>(12);
+    private List<CSeasonPassLevel> mCSeasonPassLevelList = new List<CSeasonPassLevel>(12);                                    //按Level升序
+    private Dictionary<int, CTower> mCTowerCached = new Dictionary<int, CTower>(12);                                           //key为Level
+    private Dictionary<int, CTrainSpMap> mCTrainSpMapCached = new Dictionary<int, CTrainSpMap>(12);
+    private Dictionary<int, CTrainSpMember> mCTrainSpMemberCached = new Dictionary<int, CTrainSpMember>(12);
+    private Dictionary<int, CTravelSpecEvent> mCTravelSpecEventCached = new Dictionary<int, CTravelSpecEvent>(12);
 
     List<System.Threading.Thread> threadList = new List<System.Threading.Thread>();
     Dictionary<string, string> dataDict = new Dictionary<string, string>();
@@ -216,6 +244,19 @@ public class ConfigHelper:
         CRecruitMap.Fetcher = this;
         CDecorate.Fetcher = this;
         CFoodRecipe.Fetcher = this;
+        CBookFood.Fetcher = this;
+        CCareerBless.Fetcher = this;
+        CCareerPassLevel.Fetcher = this;
+        CEncyclopedias.Fetcher = this;
+        CMapData.Fetcher = this;
+        CMapEvent.Fetcher = this;
+        CModuleOpen.Fetcher = this;
+        CSeasonPass.Fetcher = this;
+        CSeasonPassLevel.Fetcher = this;
+        CTower.Fetcher = this;
+        CTrainSpMap.Fetcher = this;
+        CTrainSpMember.Fetcher = this;
+        CTravelSpecEvent.Fetcher = this;
     }
 
     public static ConfigHelper Instance
@@ -1594,6 +1635,327 @@ public class ConfigHelper:
                 if (!mCFoodRecipeCached.ContainsKey(row.Idx))
                 {
                     mCFoodRecipeCached.Add(row.Idx, row);
+                }
+
+            }
+        }
+        else if (assets == TUtils.MDEncode("MindTreeMap"))
+        {
+            AddMd5Name(assets, "MindTreeMap");
+
+            mMindTreeMapCached = new Dictionary<int, CMindTreeMap>();
+
+            short count = ios.ReadInt16();
+
+            TDebug.LogWarning(string.Format("CMindTreeMap:{0}项", count));
+
+            for (var i = 0; i < count; i++)
+            {
+                CMindTreeMap row = new CMindTreeMap();
+                row.Serialize(ios);
+
+                if (!mMindTreeMapCached.ContainsKey(row.Idx))
+                {
+                    mMindTreeMapCached.Add(row.Idx, row);
+                }
+
+            }
+        }
+        else if (assets == TUtils.MDEncode("BookFood"))
+        {
+            AddMd5Name(assets, "BookFood");
+
+            mCBookFoodCached = new Dictionary<int, CBookFood>();
+
+            short count = ios.ReadInt16();
+
+            TDebug.LogWarning(string.Format("CBookFood:{0}项", count));
+
+            for (var i = 0; i < count; i++)
+            {
+                CBookFood row = new CBookFood();
+                row.Serialize(ios);
+
+                if (!mCBookFoodCached.ContainsKey(row.Idx))
+                {
+                    mCBookFoodCached.Add(row.Idx, row);
+                }
+
+            }
+        }
+        else if (assets == TUtils.MDEncode("CareerBless"))
+        {
+            AddMd5Name(assets, "CareerBless");
+
+            mCCareerBlessCached = new Dictionary<int, CCareerBless>();
+
+            short count = ios.ReadInt16();
+
+            TDebug.LogWarning(string.Format("CCareerBless:{0}项", count));
+
+            for (var i = 0; i < count; i++)
+            {
+                CCareerBless row = new CCareerBless();
+                row.Serialize(ios);
+
+                if (!mCCareerBlessCached.ContainsKey(row.Idx))
+                {
+                    mCCareerBlessCached.Add(row.Idx, row);
+                }
+
+            }
+        }
+        else if (assets == TUtils.MDEncode("CareerPassLevel"))
+        {
+            AddMd5Name(assets, "CareerPassLevel");
+
+            mCCareerPassLevelCached = new Dictionary<int, CCareerPassLevel>();
+
+            short count = ios.ReadInt16();
+
+            TDebug.LogWarning(string.Format("CCareerPassLevel:{0}项", count));
+
+            for (var i = 0; i < count; i++)
+            {
+                CCareerPassLevel row = new CCareerPassLevel();
+                row.Serialize(ios);
+
+                if (!mCCareerPassLevelCached.ContainsKey(row.Type))
+                {
+                    mCCareerPassLevelCached.Add(row.Type, row);
+                }
+
+            }
+        }
+        else if (assets == TUtils.MDEncode("Encyclopedias"))
+        {
+            AddMd5Name(assets, "Encyclopedias");
+
+            mCEncyclopediasCached = new Dictionary<int, CEncyclopedias>();
+            mCEncyclopediasFuncCached = new Dictionary<CEncyclopedias.FuncEnum, CEncyclopedias>();
+            mCEncyclopediasPageCached = new Dictionary<int, CEncyclopedias>();
+
+            short count = ios.ReadInt16();
+
+            TDebug.LogWarning(string.Format("CEncyclopedias:{0}项", count));
+
+            for (var i = 0; i < count; i++)
+            {
+                CEncyclopedias row = new CEncyclopedias();
+                row.Serialize(ios);
+
+                if (!mCEncyclopediasCached.ContainsKey(row.Idx))
+                {
+                    mCEncyclopediasCached.Add(row.Idx, row);
+                }
+                // 目录行只进总表;正文行按Page排页,每个功能记下它页码最小的一页
+                if (!row.Catalog)
+                {
+                    if (!mCEncyclopediasPageCached.ContainsKey(row.Page))
+                    {
+                        mCEncyclopediasPageCached.Add(row.Page, row);
+                    }
+                    CEncyclopedias first;
+                    if (!mCEncyclopediasFuncCached.TryGetValue(row.OnlyId, out first) || row.Page < first.Page)
+                    {
+                        mCEncyclopediasFuncCached[row.OnlyId] = row;
+                    }
+                }
+
+            }
+        }
+        else if (assets == TUtils.MDEncode("MapData"))
+        {
+            AddMd5Name(assets, "MapData");
+
+            mCMapDataCached = new Dictionary<int, CMapData>();
+
+            short count = ios.ReadInt16();
+
+            TDebug.LogWarning(string.Format("CMapData:{0}项", count));
+
+            for (var i = 0; i < count; i++)
+            {
+                CMapData row = new CMapData();
+                row.Serialize(ios);
+
+                if (!mCMapDataCached.ContainsKey(row.Idx))
+                {
+                    mCMapDataCached.Add(row.Idx, row);
+                }
+
+            }
+        }
+        else if (assets == TUtils.MDEncode("MapEvent"))
+        {
+            AddMd5Name(assets, "MapEvent");
+
+            mCMapEventCached = new Dictionary<int, CMapEvent>();
+
+            short count = ios.ReadInt16();
+
+            TDebug.LogWarning(string.Format("CMapEvent:{0}项", count));
+
+            for (var i = 0; i < count; i++)
+            {
+                CMapEvent row = new CMapEvent();
+                row.Serialize(ios);
+
+                if (!mCMapEventCached.ContainsKey(row.Idx))
+                {
+                    mCMapEventCached.Add(row.Idx, row);
+                }
+
+            }
+        }
+        else if (assets == TUtils.MDEncode("ModuleOpen"))
+        {
+            AddMd5Name(assets, "ModuleOpen");
+
+            mCModuleOpenCached = new Dictionary<CModuleOpen.FunctionEnum, CModuleOpen>();
+
+            short count = ios.ReadInt16();
+
+            TDebug.LogWarning(string.Format("CModuleOpen:{0}项", count));
+
+            for (var i = 0; i < count; i++)
+            {
+                CModuleOpen row = new CModuleOpen();
+                row.Serialize(ios);
+
+                if (!mCModuleOpenCached.ContainsKey(row.Function))
+                {
+                    mCModuleOpenCached.Add(row.Function, row);
+                }
+
+            }
+        }
+        else if (assets == TUtils.MDEncode("SeasonPass"))
+        {
+            AddMd5Name(assets, "SeasonPass");
+
+            mCSeasonPassCached = new Dictionary<int, CSeasonPass>();
+
+            short count = ios.ReadInt16();
+
+            TDebug.LogWarning(string.Format("CSeasonPass:{0}项", count));
+
+            for (var i = 0; i < count; i++)
+            {
+                CSeasonPass row = new CSeasonPass();
+                row.Serialize(ios);
+
+                if (!mCSeasonPassCached.ContainsKey(row.Idx))
+                {
+                    mCSeasonPassCached.Add(row.Idx, row);
+                }
+
+            }
+        }
+        else if (assets == TUtils.MDEncode("SeasonPassLevel"))
+        {
+            AddMd5Name(assets, "SeasonPassLevel");
+
+            mCSeasonPassLevelList = new List<CSeasonPassLevel>();
+
+            short count = ios.ReadInt16();
+
+            TDebug.LogWarning(string.Format("CSeasonPassLevel:{0}项", count));
+
+            for (var i = 0; i < count; i++)
+            {
+                CSeasonPassLevel row = new CSeasonPassLevel();
+                row.Serialize(ios);
+
+                mCSeasonPassLevelList.Add(row);
+            }
+            // 按Level升序,按经验查等级时从高往低找
+            mCSeasonPassLevelList.Sort((CSeasonPassLevel x, CSeasonPassLevel y) => { return x.Level.CompareTo(y.Level); });
+        }
+        else if (assets == TUtils.MDEncode("Tower"))
+        {
+            AddMd5Name(assets, "Tower");
+
+            mCTowerCached = new Dictionary<int, CTower>();
+
+            short count = ios.ReadInt16();
+
+            TDebug.LogWarning(string.Format("CTower:{0}项", count));
+
+            for (var i = 0; i < count; i++)
+            {
+                CTower row = new CTower();
+                row.Serialize(ios);
+
+                if (!mCTowerCached.ContainsKey(row.Level))
+                {
+                    mCTowerCached.Add(row.Level, row);
+                }
+
+            }
+        }
+        else if (assets == TUtils.MDEncode("TrainSpMap"))
+        {
+            AddMd5Name(assets, "TrainSpMap");
+
+            mCTrainSpMapCached = new Dictionary<int, CTrainSpMap>();
+
+            short count = ios.ReadInt16();
+
+            TDebug.LogWarning(string.Format("CTrainSpMap:{0}项", count));
+
+            for (var i = 0; i < count; i++)
+            {
+                CTrainSpMap row = new CTrainSpMap();
+                row.Serialize(ios);
+
+                if (!mCTrainSpMapCached.ContainsKey(row.Idx))
+                {
+                    mCTrainSpMapCached.Add(row.Idx, row);
+                }
+
+            }
+        }
+        else if (assets == TUtils.MDEncode("TrainSpMember"))
+        {
+            AddMd5Name(assets, "TrainSpMember");
+
+            mCTrainSpMemberCached = new Dictionary<int, CTrainSpMember>();
+
+            short count = ios.ReadInt16();
+
+            TDebug.LogWarning(string.Format("CTrainSpMember:{0}项", count));
+
+            for (var i = 0; i < count; i++)
+            {
+                CTrainSpMember row = new CTrainSpMember();
+                row.Serialize(ios);
+
+                if (!mCTrainSpMemberCached.ContainsKey(row.Idx))
+                {
+                    mCTrainSpMemberCached.Add(row.Idx, row);
+                }
+
+            }
+        }
+        else if (assets == TUtils.MDEncode("TravelSpecEvent"))
+        {
+            AddMd5Name(assets, "TravelSpecEvent");
+
+            mCTravelSpecEventCached = new Dictionary<int, CTravelSpecEvent>();
+
+            short count = ios.ReadInt16();
+
+            TDebug.LogWarning(string.Format("CTravelSpecEvent:{0}项", count));
+
+            for (var i = 0; i < count; i++)
+            {
+                CTravelSpecEvent row = new CTravelSpecEvent();
+                row.Serialize(ios);
+
+                if (!mCTravelSpecEventCached.ContainsKey(row.Idx))
+                {
+                    mCTravelSpecEventCached.Add(row.Idx, row);
                 }
 
             }
@@ -3574,6 +3936,274 @@ public class ConfigHelper:
                 return focusRecipe;
             }
         }
+        return null;
+    }
+
+    public List<CExpedition> GetCExpeditionAllNoCopy()
+    {
+        List<CExpedition> r = new List<CExpedition>(mCExpeditionCached.Values);
+        if (mCExpeditionCached.Count == 0)
+        {
+            AssetsLoader.ResetWhenMissGameData();
+        }
+        return r;
+    }
+
+    public List<CPrestigeQuest> GetCPrestigeQuestByTravelId(int travelIdx)
+    {
+        // 任务的Map即所在旅行地区
+        List<CPrestigeQuest> r = new List<CPrestigeQuest>();
+        foreach (var row in mCPrestigeQuestCached)
+        {
+            if (row.Value.Map == travelIdx)
+            {
+                r.Add(row.Value);
+            }
+        }
+        if (mCPrestigeQuestCached.Count == 0)
+        {
+            AssetsLoader.ResetWhenMissGameData();
+        }
+        return r;
+    }
+
+    public List<CBookFood> GetCBookFoodAllNoCopy()
+    {
+        List<CBookFood> r = new List<CBookFood>(mCBookFoodCached.Values);
+        if (mCBookFoodCached.Count == 0)
+        {
+            AssetsLoader.ResetWhenMissGameData();
+        }
+        return r;
+    }
+
+    public CCareerBless GetCCareerBlessNoCopy(int idx)
+    {
+        CCareerBless r = null;
+
+        if (mCCareerBlessCached.TryGetValue(idx, out r))
+        {
+            return r;
+        }
+
+        TDebug.LogError("CCareerBless没有此idx:" + idx + ",count:" + mCCareerBlessCached.Count + ",fileCount:" + ConfigCount);
+        if (mCCareerBlessCached.Count == 0)
+        {
+            AssetsLoader.ResetWhenMissGameData();
+        }
+
+        return null;
+    }
+
+    public CCareerPassLevel GetCCareerPassLevelNoCopy(int careerType)
+    {
+        CCareerPassLevel r = null;
+
+        if (mCCareerPassLevelCached.TryGetValue(careerType, out r))
+        {
+            return r;
+        }
+
+        TDebug.LogError("CCareerPassLevel没有此careerType:" + careerType + ",count:" + mCCareerPassLevelCached.Count + ",fileCount:" + ConfigCount);
+        if (mCCareerPassLevelCached.Count == 0)
+        {
+            AssetsLoader.ResetWhenMissGameData();
+        }
+
+        return null;
+    }
+
+    public List<CEncyclopedias> GetCEncyclopediasAllNoCopy(bool catalog)
+    {
+        // true是目录,false是正文
+        List<CEncyclopedias> r = new List<CEncyclopedias>();
+        foreach (var row in mCEncyclopediasCached)
+        {
+            if (row.Value.Catalog == catalog)
+            {
+                r.Add(row.Value);
+            }
+        }
+        if (mCEncyclopediasCached.Count == 0)
+        {
+            AssetsLoader.ResetWhenMissGameData();
+        }
+        return r;
+    }
+
+    public CEncyclopedias GetCEncyclopediasNoCopy(CEncyclopedias.FuncEnum funcEnum)
+    {
+        CEncyclopedias r = null;
+
+        if (mCEncyclopediasFuncCached.TryGetValue(funcEnum, out r))
+        {
+            return r;
+        }
+
+        TDebug.LogError("CEncyclopedias没有此funcEnum:" + funcEnum + ",count:" + mCEncyclopediasFuncCached.Count + ",fileCount:" + ConfigCount);
+        if (mCEncyclopediasFuncCached.Count == 0)
+        {
+            AssetsLoader.ResetWhenMissGameData();
+        }
+
+        return null;
+    }
+
+    public Dictionary<int, CEncyclopedias> GetCEncyclopediasPageAllNoCopy()
+    {
+        return mCEncyclopediasPageCached;
+    }
+
+    public CMapData GetCMapDataNoCopy(int mapIdx)
+    {
+        CMapData r = null;
+
+        if (mCMapDataCached.TryGetValue(mapIdx, out r))
+        {
+            return r;
+        }
+
+        TDebug.LogError("CMapData没有此mapIdx:" + mapIdx + ",count:" + mCMapDataCached.Count + ",fileCount:" + ConfigCount);
+        if (mCMapDataCached.Count == 0)
+        {
+            AssetsLoader.ResetWhenMissGameData();
+        }
+
+        return null;
+    }
+
+    public CMapEvent GetCMapEventNoCopy(int idx)
+    {
+        CMapEvent r = null;
+
+        if (mCMapEventCached.TryGetValue(idx, out r))
+        {
+            return r;
+        }
+
+        TDebug.LogError("CMapEvent没有此idx:" + idx + ",count:" + mCMapEventCached.Count + ",fileCount:" + ConfigCount);
+        if (mCMapEventCached.Count == 0)
+        {
+            AssetsLoader.ResetWhenMissGameData();
+        }
+
+        return null;
+    }
+
+    public CModuleOpen GetCModuleOpenNoCopy(CModuleOpen.FunctionEnum function)
+    {
+        CModuleOpen r = null;
+
+        // 没有配置的功能返回null,调用者据此不显示开放提示
+        mCModuleOpenCached.TryGetValue(function, out r);
+        return r;
+    }
+
+    public CSeasonPass GetCSeasonPassNoCopy(int id)
+    {
+        CSeasonPass r = null;
+
+        if (mCSeasonPassCached.TryGetValue(id, out r))
+        {
+            return r;
+        }
+
+        TDebug.LogError("CSeasonPass没有此id:" + id + ",count:" + mCSeasonPassCached.Count + ",fileCount:" + ConfigCount);
+        if (mCSeasonPassCached.Count == 0)
+        {
+            AssetsLoader.ResetWhenMissGameData();
+        }
+
+        return null;
+    }
+
+    public CSeasonPassLevel GetCSeasonPassLevelByExpNoCopy(int exp)
+    {
+        // 取Exp不超过exp的最高等级;exp比所有等级都低时取最低等级,表不空就不返回null
+        for (int i = mCSeasonPassLevelList.Count - 1; i >= 0; i--)
+        {
+            if (exp >= mCSeasonPassLevelList[i].Exp)
+                return mCSeasonPassLevelList[i];
+        }
+        if (mCSeasonPassLevelList.Count > 0)
+        {
+            return mCSeasonPassLevelList[0];
+        }
+
+        TDebug.LogError("CSeasonPassLevel为空,fileCount:" + ConfigCount);
+        AssetsLoader.ResetWhenMissGameData();
+        return null;
+    }
+
+    public CTower GetCTowerNoCopy(int towerLevel)
+    {
+        CTower r = null;
+
+        if (mCTowerCached.TryGetValue(towerLevel, out r))
+        {
+            return r;
+        }
+
+        TDebug.LogError("CTower没有此towerLevel:" + towerLevel + ",count:" + mCTowerCached.Count + ",fileCount:" + ConfigCount);
+        if (mCTowerCached.Count == 0)
+        {
+            AssetsLoader.ResetWhenMissGameData();
+        }
+
+        return null;
+    }
+
+    public CTrainSpMap GetCTrainSpMapNoCopy(int idx)
+    {
+        CTrainSpMap r = null;
+
+        if (mCTrainSpMapCached.TryGetValue(idx, out r))
+        {
+            return r;
+        }
+
+        TDebug.LogError("CTrainSpMap没有此idx:" + idx + ",count:" + mCTrainSpMapCached.Count + ",fileCount:" + ConfigCount);
+        if (mCTrainSpMapCached.Count == 0)
+        {
+            AssetsLoader.ResetWhenMissGameData();
+        }
+
+        return null;
+    }
+
+    public CTrainSpMember GetCTrainSpMemberNoCopy(int idx)
+    {
+        CTrainSpMember r = null;
+
+        if (mCTrainSpMemberCached.TryGetValue(idx, out r))
+        {
+            return r;
+        }
+
+        TDebug.LogError("CTrainSpMember没有此idx:" + idx + ",count:" + mCTrainSpMemberCached.Count + ",fileCount:" + ConfigCount);
+        if (mCTrainSpMemberCached.Count == 0)
+        {
+            AssetsLoader.ResetWhenMissGameData();
+        }
+
+        return null;
+    }
+
+    public CTravelSpecEvent GetCTravelSpecEventNoCopy(int idx)
+    {
+        CTravelSpecEvent r = null;
+
+        if (mCTravelSpecEventCached.TryGetValue(idx, out r))
+        {
+            return r;
+        }
+
+        TDebug.LogError("CTravelSpecEvent没有此idx:" + idx + ",count:" + mCTravelSpecEventCached.Count + ",fileCount:" + ConfigCount);
+        if (mCTravelSpecEventCached.Count == 0)
+        {
+            AssetsLoader.ResetWhenMissGameData();
+        }
+
         return null;
     }
     #endregion

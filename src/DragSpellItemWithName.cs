@@ -1,4 +1,3 @@
-using Logic.Core;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -181,4 +181,13 @@ public static class EnumExtensionUtils
 		}
 		return text;
 	}
+
+	/// <summary>
+	/// Returns the attribute's icon name in the spell atlas, numbered by the enum value, e.g. Str
+	/// gives "icon_prom_1". None has no icon and yields string.Empty.
+	/// </summary>
+	public static string GetPromIcon(this PromType enu)
+	{
+		return enu == PromType.None ? string.Empty : string.Format("icon_prom_{0}", (int)enu);
+	}
 }

@@ -200,6 +200,29 @@ public class GameConstUtils
 	static public int id_recruit_item{ get { return CGameConst.GetGameConst ("id_recruit_item"); } }
 	static public int[] num_recruit_lock_cost_diamond{ get { return CGameConst.GetGameConstArray ("num_recruit_lock_cost_diamond"); } }
 
+	static public int broadcast_cup_race_champion{ get { return CGameConst.GetGameConst ("broadcast_cup_race_champion"); } }
+	static public int broadcast_work_group{ get { return CGameConst.GetGameConst ("broadcast_work_group"); } }
+	static public int broadcast_prestige_up{ get { return CGameConst.GetGameConst ("broadcast_prestige_up"); } }
+	static public int broadcast_first_event{ get { return CGameConst.GetGameConst ("broadcast_first_event"); } }
+	static public int id_first_charge_reward{ get { return CGameConst.GetGameConst ("id_first_charge_reward"); } }
+	static public int max_travel_progress_num{ get { return CGameConst.GetGameConst ("max_travel_progress_num"); } }
+	static public int[] array_trial_battle{ get { return CGameConst.GetGameConstArray ("array_trial_battle"); } }
+
+	static public int num_tower_fa_mu_daily{ get { return CGameConst.GetGameConst ("num_tower_fa_mu_daily"); } }
+	static public int num_tower_da_di_shu_daily{ get { return CGameConst.GetGameConst ("num_tower_da_di_shu_daily"); } }
+	static public int num_tower_zhao_gong_daily{ get { return CGameConst.GetGameConst ("num_tower_zhao_gong_daily"); } }
+	static public int num_tower_find_player_consume_gold{ get { return CGameConst.GetGameConst ("num_tower_find_player_consume_gold"); } }
+	static public int num_tower_robbed{ get { return CGameConst.GetGameConst ("num_tower_robbed"); } }
+	static public int num_tower_rob{ get { return CGameConst.GetGameConst ("num_tower_rob"); } }
+	static public int max_tower_zhao_gong_ratio{ get { return CGameConst.GetGameConst ("max_tower_zhao_gong_ratio"); } }
+	static public int score_tower_da_di_shu_you_nian_shu{ get { return CGameConst.GetGameConst ("score_tower_da_di_shu_you_nian_shu"); } }
+	static public int score_tower_zhao_gong_career{ get { return CGameConst.GetGameConst ("score_tower_zhao_gong_career"); } }
+	static public int score_tower_zhao_gong_species{ get { return CGameConst.GetGameConst ("score_tower_zhao_gong_species"); } }
+
+	static public int train_sp_daily_max{ get { return CGameConst.GetGameConst ("train_sp_daily_max"); } }
+	static public int train_sp_max_win_num{ get { return CGameConst.GetGameConst ("train_sp_max_win_num"); } }
+	static public int[] train_sp_revive_consume_diamond{ get { return CGameConst.GetGameConstArray ("train_sp_revive_consume_diamond"); } }
+
 	/// <summary>
 	/// The config key is the enum member's name from ToString, so renaming a ModuleType member
 	/// changes which key is looked up.

@@ -62,6 +62,11 @@ public enum AudioName
     Audio_LevelUp,
     Audio_BattleWin,
     Audio_BattleLose,
+    Audio_WaKuang,
+    FriendHeadClick,
+    Magic2,
+    vofail,
+    vowin,
 }
 
 public enum BadgeChainType
@@ -164,6 +169,7 @@ public enum ChannelGroupType
     OPPO,
     Bilibili,
     Max,
+    None,
 }
 
 public enum ChannelType
@@ -373,6 +379,7 @@ public enum EffectMiscTypeEnum
     Revenge,
     Demons,
     Sneak,
+    NONE = None,
 }
 
 public enum EffectTypeEnum
@@ -398,6 +405,7 @@ public enum EnviormentType
     Standalone,
     Android,
     iOS,
+    None,
 }
 
 public enum EvtListenerType
@@ -489,4 +497,6 @@ public enum GuideStepNum
     _32,
     _33,
     _34,
+    _51 = 51,
+    _52 = 52,
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameFramework;
 
 ///<BattleStruct相关函数
 public class HeroDataMgr

@@ -1,9 +1,7 @@
 using UnityEngine;
 using System;
 using System.IO;
-using Renvoro.CLExport;
 using System.Collections.Generic;
-using GameFramework;
 
 public class HeroItem : DescObject
 {

@@ -191,7 +191,7 @@ public class FoodFruitsInfo : DescObject
 public class ItemInfo : DescObject
 {
 
-    public int CurNum;
+    public long CurNum;
 
     public CItem CItem;
     public ItemInfo(CItem cItem)

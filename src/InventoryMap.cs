@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Renvoro.CLExport;
-using GameFramework;
 using UnityEngine;
 
 //道具列表

@@ -170,6 +170,24 @@ public class LoadDataFromHTTPS : MonoBehaviour
         StartHttpsCoroutine(url, cookie, fromFields, callBack);
     }
 
+    /// <summary>
+    /// 实名认证
+    /// </summary>
+    public void Identify(string appId, string appKey, string openId, string name, string id, Action<object> callBack)
+    {
+        string url = $"{ServerInfo.HttpsHost}/Identify";
+        string cookie = string.Empty;
+        Dictionary<string, string> fromFields = new Dictionary<string, string>()
+        {
+            {"appId",appId},
+            {"appKey",appKey},
+            {"openId",openId},
+            {"name",name},
+            {"id",id}
+        };
+        StartHttpsCoroutine(url, cookie, fromFields, callBack);
+    }
+
     #region 基本https方法
     UnityWebRequest CreatRequest(string url, int timeOut, string cookie, string postData)
     {
@@ -247,6 +265,8 @@ public class LoadDataFromHTTPS : MonoBehaviour
         ResetPassword,          //忘记密码
         ForgetAccount,          //忘记账号
         ForgetPassport,         //验证码登陆没有注册过
-        UnBindPhone             //解绑手机号
+        UnBindPhone,            //解绑手机号
+        Bind = BindPhone,
+        Unbind = UnBindPhone
     }
 }

@@ -1,4 +1,4 @@
-using LocalNotification;
+using static LocalNotification;
 using UnityEngine;
 using UnityEngine.Networking;
 

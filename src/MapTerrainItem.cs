@@ -1,4 +1,3 @@
-using Genesis.GameClient.LocalConfig;
 using UnityEngine;
 
 public class MapTerrainItem {

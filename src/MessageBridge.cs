@@ -1,8 +1,8 @@
-using LoadDataFromHTTPS;
-using NetPacket;
+using static LoadDataFromHTTPS;
+using static NetPacket;
 using System.Collections.Generic;
 using System.IO;
-using SymmetricPacket;
+using static SymmetricPacket;
 using UnityEngine;
 
 /// <summary>
@@ -196,7 +196,7 @@ public class MessageBridge
     /// </summary>
     public IPacket C2S_CreateRole(string roleName)
     {
-        var packet = C2S_EmptyPacket<C2S_CreateRole>(SymmetricEnum.CreateRole);
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_CreateRole>(SymmetricEnum.CreateRole);
         packet.RoleName = roleName;
 
         return packet;
@@ -218,7 +218,7 @@ public class MessageBridge
     /// <summary>
     /// 拉取数据同步
     /// </summary>
-    public IPacket C2S_PullInfo(PullInfoType type, int idx)
+    public IPacket C2S_PullInfo(PullInfoType type, int idx = 0)
     {
         var packet = C2S_EmptyPacket<C2S_PullInfo>(SymmetricEnum.PullInfo);
         packet.PullType = type;
@@ -232,7 +232,7 @@ public class MessageBridge
     /// </summary>
     public IPacket C2S_RecruitHero(int lockIndex, int recruitMapIdx)
     {
-        var packet = C2S_EmptyPacket<C2S_RecruitHero>(SymmetricEnum.RecruitHero);
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_RecruitHero>(SymmetricEnum.RecruitHero);
         packet.LockIndex = lockIndex;
         packet.RecruitMapIdx = recruitMapIdx;
 
@@ -244,7 +244,7 @@ public class MessageBridge
     /// </summary>
     public IPacket C2S_DiscardHero(int heroPos, bool isDiscardAll, bool isDevelop)
     {
-        var packet = C2S_EmptyPacket<C2S_DiscardHero>(SymmetricEnum.DiscardHero);
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_DiscardHero>(SymmetricEnum.DiscardHero);
         packet.IsDevelopHero = isDevelop;
         packet.IsDiscardAll = isDiscardAll;
         packet.HeroPos = heroPos;
@@ -257,7 +257,7 @@ public class MessageBridge
     /// </summary>
     public IPacket C2S_FeedHero(int heroPos, int foodIdx)
     {
-        var packet = C2S_EmptyPacket<C2S_FeedHero>(SymmetricEnum.FeedHero);
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_FeedHero>(SymmetricEnum.FeedHero);
         packet.HeroPos = heroPos;
         packet.FoodIdx = foodIdx;
 
@@ -269,7 +269,7 @@ public class MessageBridge
     /// </summary>
     public IPacket C2S_CareerTransferStart(int heroPos)
     {
-        var packet = C2S_EmptyPacket<C2S_CareerTransferStart>(SymmetricEnum.CareerTransferStart);
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_CareerTransferStart>(SymmetricEnum.CareerTransferStart);
         packet.HeroPos = heroPos;
 
         return packet;
@@ -280,7 +280,7 @@ public class MessageBridge
     /// </summary>
     public IPacket C2S_CareerTransferSelect(int selectIndex)
     {
-        var packet = C2S_EmptyPacket<C2S_CareerTransferSelect>(SymmetricEnum.CareerTransferSelect);
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_CareerTransferSelect>(SymmetricEnum.CareerTransferSelect);
         packet.SelectIndex = selectIndex;
 
         return packet;
@@ -291,7 +291,7 @@ public class MessageBridge
     /// </summary>
     public IPacket C2S_FinishDevelop()
     {
-        var packet = C2S_EmptyPacket<C2S_FinishDevelop>(SymmetricEnum.FinishDevelop);
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_FinishDevelop>(SymmetricEnum.FinishDevelop);
 
         return packet;
     }
@@ -301,7 +301,7 @@ public class MessageBridge
     /// </summary>
     public IPacket C2S_StudySpell(int heroPos)
     {
-        var packet = C2S_EmptyPacket<C2S_StudySpell>(SymmetricEnum.StudySpell);
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_StudySpell>(SymmetricEnum.StudySpell);
         packet.HeroPos = heroPos;
 
         return packet;
@@ -325,7 +325,7 @@ public class MessageBridge
     /// </summary>
     public IPacket C2S_LearnSpell()
     {
-        var packet = C2S_EmptyPacket<C2S_LearnSpell>(SymmetricEnum.LearnSpell);
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_LearnSpell>(SymmetricEnum.LearnSpell);
 
         return packet;
     }
@@ -362,7 +362,7 @@ public class MessageBridge
     /// </summary>
     public IPacket C2S_AccountBind(string account, int order, string phoneCode, string phoneNum)
     {
-        var packet = C2S_EmptyPacket<C2S_AccountBind>(SymmetricEnum.AccountBind);
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_AccountBind>(SymmetricEnum.AccountBind);
         packet.Account = account;
         packet.Order = order;
         packet.PhoneCode = phoneCode;
@@ -400,7 +400,7 @@ public class MessageBridge
     /// </summary>
     public IPacket C2S_SaveGuideStep(int guideStep)
     {
-        var packet = C2S_EmptyPacket<C2S_SaveGuideStep>(SymmetricEnum.SaveGuideStep);
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_SaveGuideStep>(SymmetricEnum.SaveGuideStep);
         packet.GuideStep = guideStep;
 
         return packet;
@@ -479,7 +479,7 @@ public class MessageBridge
     /// </summary>
     public IPacket C2S_SellItem(CLoot.LootType lootType, int idx, int num)
     {
-        var packet = C2S_EmptyPacket<C2S_SellItem>(SymmetricEnum.SellItem);
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_SellItem>(SymmetricEnum.SellItem);
         packet.LootType = lootType;
         packet.Idx = idx;
         packet.Num = num;
@@ -491,7 +491,7 @@ public class MessageBridge
     /// </summary>
     public IPacket C2S_UseItem(int itemIdx, int useNum)
     {
-        var packet = C2S_EmptyPacket<C2S_UseItem>(SymmetricEnum.UseItem);
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_UseItem>(SymmetricEnum.UseItem);
         packet.ItemIdx = itemIdx;
         packet.UseNum = useNum;
         return packet;
@@ -644,7 +644,7 @@ public class MessageBridge
     /// </summary>
     public IPacket C2S_ReplayBattle(bool needEnter, int battleIdx, PVESaveEnum pveSaveEnum)
     {
-        var packet = C2S_EmptyPacket<C2S_ReplayBattle>(SymmetricEnum.ReplayBattle);
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_ReplayBattle>(SymmetricEnum.ReplayBattle);
         packet.NeedEnter = needEnter;
         packet.BattleIdx = battleIdx;
         packet.MyPVESaveEnum = pveSaveEnum;
@@ -1176,12 +1176,12 @@ public class MessageBridge
         p.MobilePhone = phoneNum;
         return p;
     }
-    public S2C_SmsVerifyPassport S2C_SmsVerifyPassport(BinaryReader ios)
+    public NetPacket.S2C_SmsVerifyPassport S2C_SmsVerifyPassport(BinaryReader ios)
     {
         IPacket p = null;
         if (!mNSCodePool.TryGetValue(NetCode_S.SmsVerifyPassport, out p))
         {
-            p = new S2C_SmsVerifyPassport();
+            p = new NetPacket.S2C_SmsVerifyPassport();
             mNSCodePool.Add(NetCode_S.SmsVerifyPassport, p);
         }
         p.ReadFrom(ios);

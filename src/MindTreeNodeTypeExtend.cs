@@ -1,4 +1,3 @@
-using GameFramework;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using PurchaseHelp;
 using System.Collections.Generic;
 using System.IO;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using System;
-using LuaInterface;
 
 
 /// <summary>
@@ -1670,5 +1669,63 @@ public class NetPacket
 
 public class BroadcastPacket
 {
-	
+	//警告:状态码(CErrorStatus)
+	public sealed class BroadcastWarn : Packet
+	{
+		public int StatusCode;
+
+		public override short NetCode
+		{
+			get{ return (short)BroadcastEnum.Warn; }
+		}
+
+		public override void ReadFrom(System.IO.BinaryReader ios)
+		{
+			StatusCode = ios.ReadInt32();
+		}
+
+		public override void WriteTo(System.IO.BinaryWriter ios)
+		{
+		}
+	}
+
+	//错误:状态码,确认后退出登录
+	public sealed class BroadcastError : Packet
+	{
+		public int StatusCode;
+
+		public override short NetCode
+		{
+			get{ return (short)BroadcastEnum.Error; }
+		}
+
+		public override void ReadFrom(System.IO.BinaryReader ios)
+		{
+			StatusCode = ios.ReadInt32();
+		}
+
+		public override void WriteTo(System.IO.BinaryWriter ios)
+		{
+		}
+	}
+
+	//公告:文字
+	public sealed class BroadcastNotices : Packet
+	{
+		public string Context;
+
+		public override short NetCode
+		{
+			get{ return (short)BroadcastEnum.Notices; }
+		}
+
+		public override void ReadFrom(System.IO.BinaryReader ios)
+		{
+			Context = NetUtils.ReadUTF(ios);
+		}
+
+		public override void WriteTo(System.IO.BinaryWriter ios)
+		{
+		}
+	}
 }

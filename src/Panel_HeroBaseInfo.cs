@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Text;
-using ENTERPRISE_BACKGROUND_PACKAGE;
 
 /// <summary>
 /// Sub-panel with race, level, current and last class, temperament, training points and

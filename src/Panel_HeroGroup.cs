@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
-using ENTERPRISE_BACKGROUND_PACKAGE;
 
 /// <summary>
 /// One column of team slots; it supports tapping a slot to unload, dragging inside the column,

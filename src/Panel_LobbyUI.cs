@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using SelmeTro.MirrorLife.Model;
-using SelmeTro.MirrorLife.BLL;
-using SelmeTro.MirrorLife.Model.Config;
 
 public class Panel_LobbyUI : SubPanel
 {

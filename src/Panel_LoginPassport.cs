@@ -4,9 +4,8 @@ using System.Collections.Generic;
 using System.IO;
 using DG.Tweening;
 using LitJson;
-using SymmetricPacket;
+using static SymmetricPacket;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public class Panel_LoginPassport : MonoBehaviour

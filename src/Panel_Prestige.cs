@@ -4,7 +4,7 @@ using System.Linq;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using SymmetricPacket;
+using static SymmetricPacket;
 
 public class Panel_Prestige : SubPanel
 {

@@ -1,7 +1,6 @@
 using System.IO;
 using System.Collections.Generic;
-using ClientServiceCommon;
-using SymmetricPacket;
+using static SymmetricPacket;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;

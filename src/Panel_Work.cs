@@ -1,12 +1,11 @@
 using System.Collections.Generic;
 using System.IO;
-using SymmetricPacket;
+using static SymmetricPacket;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using System;
 using System.Linq;
-using UnityEngine.Serialization;
 
 
 /// <summary>

@@ -1,4 +1,4 @@
-using SymmetricPacket;
+using static SymmetricPacket;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Main;
 
 /// <summary>掉落道具</summary>
 public class Part_ItemGoodsDrop

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Main;
 
 /// <summary>掉落道具包含数量</summary>
 public class Part_ItemIconWithNum

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.IO;
-using SymmetricPacket;
+using static SymmetricPacket;
 
 
 /// <summary>
@@ -215,7 +215,7 @@ public class PlayerPrefsBridge{
 		GamePlayer player = Instance.PlayerData;
 		// PlayerIdx and LoginToken come from the last SnapshotPlayer; before that they are still
 		// the defaults of a new GamePlayer.
-		Byte[] contentBytes = MessageBridge.Instance.C2S_VerifyToken((int)player.PlayerIdx,player.LoginToken);
+		IPacket contentBytes = MessageBridge.Instance.C2S_VerifyToken((int)player.PlayerIdx,player.LoginToken);
 		GameClient.Instance.SendMessage(contentBytes, false);	
 	}
 	#endregion
@@ -278,7 +278,7 @@ public class PlayerPrefsBridge{
         mPlayerData.CurMedalIdx = msg.MedalIdx;
 		//刷新当前角色激活奖励状态，防止非当前角色激活奖励推送
 		if(PlatformUtils.EnviormentTy == EnviormentType.Android){
-			LocalNotificationMgr.CancelNotify((int)mPlayerData.PlayerIdx);
+			LocalNotificationManger.CancelNotify((int)mPlayerData.PlayerIdx);
 		}
         //触发同步
 		OnSnapShotHappend(PrefsSnapShotEventType.SnapshotRole);
@@ -577,7 +577,7 @@ public class PlayerPrefsBridge{
 			return;
 		}
 		//等级装修
-		if(msg.PartEnum == HeroItem.HeroItemPartEnum.Value){		
+		if(msg.PartEnum == HeroItem.HeroItemPartEnum.LevelUp){		
 			targetHero.CurLevel = msg.Level;
 			targetHero.CurExp = msg.Exp;
 			targetHero.PromFakeMap = msg.PromDic;

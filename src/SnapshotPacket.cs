@@ -416,7 +416,7 @@ public class SnapshotPacket
 		PartEnum = (HeroItem.HeroItemPartEnum) ios.ReadByte();
 		// The part byte decides which block follows. Only AdvanceAttr, Spell and AfterTrain carry
 		// a body.
-		if (PartEnum == HeroItem.HeroItemPartEnum.AdvanceAttr)
+		if (PartEnum == HeroItem.HeroItemPartEnum.LevelUp)
 		{
 		Level = (int) ios.ReadByte();
 		// Exp is a signed Int16 here, so it is limited to -32768 to 32767.

@@ -1,11 +1,9 @@
-using BattleLogic;
 using System.IO;
-using Misc;
 using UnityEngine;
 
 public interface ISpellActionFetcher
 {
-    SpellAction FetchAction(int actionId);
+    SpellAction GetSpellActionByNoCopy(string name);
 }
 
 public class SpellAction : DescObject

@@ -1,11 +1,9 @@
 using System.IO;
 using UnityEngine;
-using BattleLogic;
-using Misc;
 
 public interface ISpellEffectFetcher
 {
-    SpellEffect FetchEffect(int effectId);
+    SpellEffect GetSpellEffectByNoCopy(string name);
 }
 
 public class SpellEffect : DescObject
@@ -30,6 +28,7 @@ public class SpellEffect : DescObject
         Top = 0,
         Middle = 1,
         Bottom = 2,
+        top = Top,
     }
     
     private static ISpellEffectFetcher mFetcher = null;

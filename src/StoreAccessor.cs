@@ -1,6 +1,5 @@
 using System.IO;
 using System.Collections.Generic;
-using PurchaseHelp;
 
 /// <summary>
 /// 存储用户信息

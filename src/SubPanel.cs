@@ -161,6 +161,27 @@ public class SubPanel : MonoBehaviour
 
 	private bool mIsOpen = false;
 
+	public bool IsOpen
+	{
+		get { return mIsOpen; }
+	}
+
+	/// <summary>
+	/// 打开面板（同 OpenPanel，供自带 public OpenPanel 的面板调用）
+	/// </summary>
+	protected void Open()
+	{
+		OpenPanel();
+	}
+
+	/// <summary>
+	/// 在 parent 下复制一份面板模板作为子面板
+	/// </summary>
+	protected T AddSubPanel<T>(GameObject prefab, Transform parent) where T : SubPanel
+	{
+		return Instantiate(prefab, parent).CheckAddComponent<T>();
+	}
+
 	/// <summary>
 	/// 释放资源并重置数据
 	/// </summary>

@@ -924,11 +924,7 @@ public class SymmetricPacket
 
         public S2C_AccountBind() { }
 
-        /// <summary>
-        /// This reply uses code 6, the same code as S2C_EnterLobby, so the two cannot be told apart
-        /// by code alone.
-        /// </summary>
-        public override short NetCode { get { return 6; } }
+        public override short NetCode { get { return 104; } }
 
         public override void ReadFrom(BinaryReader ios)
         {

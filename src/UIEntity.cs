@@ -62,7 +62,7 @@ public class UIEntity : MonoBehaviour
         }
     }
 
-    protected virtual void FreshBadge()
+    public virtual void FreshBadge()
     {
     }
 }

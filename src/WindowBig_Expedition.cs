@@ -1,4 +1,3 @@
-using Logic.Core;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

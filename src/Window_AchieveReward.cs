@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Main;
 using UnityEngine;
 using UnityEngine.UI;
 

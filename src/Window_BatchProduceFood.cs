@@ -1,4 +1,3 @@
-using Main;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -2,7 +2,6 @@ using DG.Tweening;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using RalvaVia.Core;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using cfg;
 
 /// <summary>
 /// Lists every recipe of a dish and resizes the background to fit the grid.

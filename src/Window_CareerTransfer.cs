@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using SymmetricCommand;
-using SymmetricPacket;
+using static SymmetricPacket;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using TDEnum;
 
 public class Window_CareerTransfer : WindowBase
 {

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using SymmetricPacket;
+using static SymmetricPacket;
 
 public class Window_ChangeName : WindowBase
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.IO;
 using UnityEngine.UI;
-using Net;
 using System.Text.RegularExpressions;
 
 public class Window_CreatName : WindowBase

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using SymmetricPacket;
+using static SymmetricPacket;
 using UnityEngine;
 using UnityEngine.UI;
 

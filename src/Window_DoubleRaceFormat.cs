@@ -1,4 +1,3 @@
-using MxM;
 using System;
 using System.Collections.Generic;
 using System.IO;

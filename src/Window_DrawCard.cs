@@ -1,4 +1,3 @@
-using MxM;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using MxM;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;

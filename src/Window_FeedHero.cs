@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
-using SymmetricPacket;
+using static SymmetricPacket;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

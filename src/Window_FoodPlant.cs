@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using DG.Tweening;
 using System.IO;
-using SymmetricPacket;
+using static SymmetricPacket;
 using UnityEngine.Events;
 
 public class Window_FoodPlant : WindowBase

@@ -2,11 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using Prefabs;
 using System.IO;
-using Snapshot;
 using DG.Tweening;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// League standing screen. Every visible state is rebuilt by Init, which runs on open, after a

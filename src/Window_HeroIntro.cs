@@ -1,22 +1,10 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using ObviLia;
-using ObviLia.Asset;
-using SettingData;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using ObviLia.Network.API.ILProtocol;
-using AccountData;
 using LitJson;
-using ObviLia.Network;
-using GameFramework;
-using CFUNC;
 using System.Linq;
-using ObviLia.Storage;
-using ObviLia.Network.API.Enum;
-using ObviLia.Network.API;
-using ObviLia.Network.API.ILProtocol.CrossServer;
 
 /// <summary>
 /// Window_HeroIntro生成器

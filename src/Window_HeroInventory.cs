@@ -1,17 +1,9 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using ObviLia;
-using ObviLia.Asset;
-using SettingData;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using ObviLia.Network.API.ILProtocol;
-using AccountData;
 using LitJson;
-using ObviLia.Network;
-using GameFramework;
-using CFUNC;
 
 /// <summary>
 /// Window_HeroInventory生成器

@@ -1,4 +1,3 @@
-using Client;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using System;

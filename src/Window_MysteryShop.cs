@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using SymmetricPacket;
+using static SymmetricPacket;
 
 public class Window_MysteryShop : WindowBase 
 {

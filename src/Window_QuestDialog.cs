@@ -1,7 +1,3 @@
-using DarkTonic.MasterAudio;
-using Message;
-using Att;
-using PeltaNia;
 using System;
 using System.IO;
 using System.Collections.Generic;

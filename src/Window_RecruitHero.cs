@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using Common;
-using Engine;
-using Engine.Utility;
 using UnityEngine;
 using UnityEngine.UI;
 

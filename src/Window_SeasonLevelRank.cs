@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Client;
-using DarkTonic.MasterAudio;
 using DG.Tweening;
-using Spine.Unity;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Config;
-using GameUI;
 using UnityEngine;
 using UnityEngine.UI;
 

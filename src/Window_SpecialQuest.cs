@@ -1,5 +1,4 @@
 using System.Linq;
-using Config;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using Table;
 
 /// <summary>
 /// Result dialog for a hero's career change: fades the old artwork to a silhouette, swaps it for

@@ -4,7 +4,6 @@ using UnityEngine;
 using System.IO;
 using UnityEngine.UI;
 using System.Linq;
-using KnightGame;
 using UnityEngine.Events;
 
 /// <summary>

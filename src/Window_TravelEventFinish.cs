@@ -3,10 +3,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using DarknessGoodGry;
-using Renvoro.Geometry.BeiZer;
-using Protocol;
-using Table;
 
 /// <summary>
 /// Result dialog for a travel event: lists reward drops if there are any, otherwise one line

@@ -4,10 +4,8 @@ using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Text;
-using SharpBson;
-using SymmetricPacket;
+using static SymmetricPacket;
 using DG.Tweening;
-using EnumerateUtility;
 
 /// <summary>
 /// Map screen for the current journey: shows the three event cards, the four-slot hero lineup and

@@ -1,7 +1,5 @@
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 using UnityEngine;
-using GOEnum;
 using DG.Tweening;
 
 /// <summary>

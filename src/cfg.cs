@@ -1,6 +1,4 @@
 using System;
-using SimpleJSON;
-using libx;
 
 // 游戏场景枚举
 public enum SceneType

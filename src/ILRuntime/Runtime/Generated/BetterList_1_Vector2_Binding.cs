@@ -119,5 +119,34 @@ namespace ILRuntime.Runtime.Generated
             BetterList<Vector2> result_of_this_method = new BetterList<Vector2>();
             return ILRuntime.Runtime.Intepreter.ILIntepreter.PushObject(__ret, __mStack, result_of_this_method, false);
         }
+        static Runtime.Stack.StackObject* get_Item_2(Runtime.Intepreter.ILIntepreter __intp, Runtime.Stack.StackObject* __esp, IList<object> __mStack, ILRuntime.CLR.Method.CLRMethod __method, bool isNewObj)
+        {
+            Runtime.Enviorment.AppDomain __domain = __intp.AppDomain;
+            Runtime.Stack.StackObject* ptr_of_this_method;
+            Runtime.Stack.StackObject* __ret = ILRuntime.Runtime.Intepreter.ILIntepreter.Minus(__esp, 2);
+            ptr_of_this_method = ILRuntime.Runtime.Intepreter.ILIntepreter.Minus(__esp, 1);
+            Int32 @i = ptr_of_this_method->Value;
+            ptr_of_this_method = ILRuntime.Runtime.Intepreter.ILIntepreter.Minus(__esp, 2);
+            BetterList<Vector2> instance_of_this_method = (BetterList<Vector2>)ILRuntime.CLR.Utils.Extensions.CheckCLRTypes(typeof(BetterList<Vector2>), ILRuntime.Runtime.Stack.StackObject.ToObject(ptr_of_this_method, __domain, __mStack));
+            __intp.Free(ptr_of_this_method);
+            Vector2 result_of_this_method = instance_of_this_method[@i];
+            return ILRuntime.Runtime.Intepreter.ILIntepreter.PushObject(__ret, __mStack, result_of_this_method);
+        }
+        static Runtime.Stack.StackObject* set_Item_3(Runtime.Intepreter.ILIntepreter __intp, Runtime.Stack.StackObject* __esp, IList<object> __mStack, ILRuntime.CLR.Method.CLRMethod __method, bool isNewObj)
+        {
+            Runtime.Enviorment.AppDomain __domain = __intp.AppDomain;
+            Runtime.Stack.StackObject* ptr_of_this_method;
+            Runtime.Stack.StackObject* __ret = ILRuntime.Runtime.Intepreter.ILIntepreter.Minus(__esp, 3);
+            ptr_of_this_method = ILRuntime.Runtime.Intepreter.ILIntepreter.Minus(__esp, 1);
+            Vector2 @value = (Vector2)ILRuntime.CLR.Utils.Extensions.CheckCLRTypes(typeof(Vector2), ILRuntime.Runtime.Stack.StackObject.ToObject(ptr_of_this_method, __domain, __mStack));
+            __intp.Free(ptr_of_this_method);
+            ptr_of_this_method = ILRuntime.Runtime.Intepreter.ILIntepreter.Minus(__esp, 2);
+            Int32 @i = ptr_of_this_method->Value;
+            ptr_of_this_method = ILRuntime.Runtime.Intepreter.ILIntepreter.Minus(__esp, 3);
+            BetterList<Vector2> instance_of_this_method = (BetterList<Vector2>)ILRuntime.CLR.Utils.Extensions.CheckCLRTypes(typeof(BetterList<Vector2>), ILRuntime.Runtime.Stack.StackObject.ToObject(ptr_of_this_method, __domain, __mStack));
+            __intp.Free(ptr_of_this_method);
+            instance_of_this_method[@i] = @value;
+            return __ret;
+        }
     }
 }

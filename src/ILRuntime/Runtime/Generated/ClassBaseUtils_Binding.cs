@@ -34,5 +34,18 @@ namespace ILRuntime.Runtime.Generated
         {
             return ClassBaseUtils.NullVector3;
         }
+        static Runtime.Stack.StackObject* HasValue_0(Runtime.Intepreter.ILIntepreter __intp, Runtime.Stack.StackObject* __esp, System.Collections.Generic.IList<object> __mStack, ILRuntime.CLR.Method.CLRMethod __method, bool isNewObj)
+        {
+            Runtime.Enviorment.AppDomain __domain = __intp.AppDomain;
+            Runtime.Stack.StackObject* ptr_of_this_method;
+            Runtime.Stack.StackObject* __ret = ILRuntime.Runtime.Intepreter.ILIntepreter.Minus(__esp, 1);
+            ptr_of_this_method = ILRuntime.Runtime.Intepreter.ILIntepreter.Minus(__esp, 1);
+            Vector3 @v = (Vector3)ILRuntime.CLR.Utils.Extensions.CheckCLRTypes(typeof(Vector3), ILRuntime.Runtime.Stack.StackObject.ToObject(ptr_of_this_method, __domain, __mStack));
+            __intp.Free(ptr_of_this_method);
+            var result_of_this_method = ClassBaseUtils.HasValue(@v);
+            __ret->ObjectType = ILRuntime.Runtime.Stack.ObjectTypes.Integer;
+            __ret->Value = result_of_this_method ? 1 : 0;
+            return __ret + 1;
+        }
     }
 }

@@ -108,5 +108,14 @@ namespace ILRuntime.Runtime.Generated
         }
 
 
+        static void WriteBackInstance(ILRuntime.Runtime.Enviorment.AppDomain __domain, StackObject* ptr_of_this_method, IList<object> __mStack, ref UnityEngine.UI.SpriteState instance_of_this_method)
+        {
+            ptr_of_this_method = ILRuntime.Runtime.Intepreter.ILIntepreter.GetObjectAndResolveReference(ptr_of_this_method);
+            if (ptr_of_this_method->ObjectType == ObjectTypes.Object)
+            {
+                __mStack[ptr_of_this_method->Value] = instance_of_this_method;
+            }
+        }
+
     }
 }

@@ -1,0 +1,9 @@
+/// <summary>
+/// Tower mini game, read and sent as one byte.
+/// </summary>
+public enum TowerGameEnum : byte
+{
+    FaMu = 0,
+    DaDiShu,
+    ZhaoGong,
+}
