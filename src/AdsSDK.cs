@@ -4,6 +4,7 @@ using System;
 public enum AdsStatus
 {
     Success, // 广告播放成功
+    Finished = Success, // 广告播放完成(Panel_AdsPlay 的叫法), 同 Success
     NoneAds, // 对应平台上没有配置广告
     Pause, // 暂停
     Error // 广告播放失败

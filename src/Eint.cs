@@ -17,6 +17,11 @@ public struct Eint
         return e.mValue;
     }
 
+    public int CompareTo(int other)
+    {
+        return mValue.CompareTo(other);
+    }
+
     public override string ToString()
     {
         return mValue.ToString();

@@ -604,4 +604,46 @@ public class Panel_LobbyUI : SubPanel
     }
     
    
+    #region 功能跳转（新功能提示等调用）
+    public void OpenFoodKitchen()
+    {
+        BtnEvt_OpenFoodProduce();
+    }
+    public void OpenHeroInventory()
+    {
+        BtnEvt_OpenHeroInventory();
+    }
+    public void OpenFarm()
+    {
+        BtnEvt_OpenFarm();
+    }
+    public void OpenInventorys()
+    {
+        BtnEvt_OpenInventorys();
+    }
+    public void OpenShop()
+    {
+        BtnEvt_OpenShop();
+    }
+    public void OpenHeroDevelop()
+    {
+        BtnEvt_OpenDevelop();
+    }
+    public void OpenWork()
+    {
+        TDebug.LogWarning("巡演界面(Window_Work)不在本工程中");
+    }
+    public void OpenExpedition()
+    {
+        UIRootMgr.Instance.OpenWindow<WindowBig_Expedition>(WinName.WindowBig_Expedition, CloseUIEvent.CloseAll).OpenWindow();
+    }
+    public void OpenTower()
+    {
+        TDebug.LogWarning("爬塔界面(Window_Tower)不在本工程中");
+    }
+    public void OpenTrainSp()
+    {
+        UIRootMgr.Instance.OpenWindow<WindowBig_SpTrain>(WinName.WindowBig_SpTrain, CloseUIEvent.CloseAll).OpenWindow();
+    }
+    #endregion
 }

@@ -1221,7 +1221,7 @@ public class PlayerPrefsBridge{
 		if(goods == null){
 			return 0;
 		}else{
-			return ((ItemInfo)goods).CurNum;
+			return (int)((ItemInfo)goods).CurNum;
 		}		
 	}
 	

@@ -107,4 +107,9 @@ public enum WinName
     Window_UseNumChoose,
     Window_Work,
     Window_WorkSelectHero,
+    WindowBig_Expedition,
+    WindowBig_GradeRace,
+    Window_Battle,
+    Window_Guide,
+    Window_TravelList,
 }

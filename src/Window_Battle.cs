@@ -446,7 +446,7 @@ public class Window_Battle : WindowBase
         {
             if (kvp.Value != null)
             {
-                kvp.Value.BackMainSpell();
+                kvp.Value.BackMainSpell(null);
             }
         }
 

@@ -234,7 +234,7 @@ public class Window_ItemInventorys : WindowBase
         mViewObj.NumSlider.onValueChanged = new Slider.SliderEvent();
 
         // The maximum is the owned count, which also serves as the slider's divisor.
-        mMaxNum = itemInfo.CurNum;
+        mMaxNum = (int)itemInfo.CurNum;
 
         if (itemInfo.CItem.EffectType != CItem.ItemEffectType.Loot)
         {

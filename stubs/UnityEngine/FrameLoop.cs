@@ -79,8 +79,23 @@ namespace UnityEngine
             foreach (Transform child in go.transform.mChildren.ToArray()) WakeTree(child.gameObject);
         }
 
+        // As in Unity, code after an await resumes on the main thread, in the next Step.
+        sealed class MainThreadContext : SynchronizationContext
+        {
+            public readonly ConcurrentQueue<KeyValuePair<SendOrPostCallback, object>> Posted
+                = new ConcurrentQueue<KeyValuePair<SendOrPostCallback, object>>();
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                Posted.Enqueue(new KeyValuePair<SendOrPostCallback, object>(d, state));
+            }
+        }
+        static readonly MainThreadContext sContext = new MainThreadContext();
+
         public static void Step(float deltaTime)
         {
+            SynchronizationContext.SetSynchronizationContext(sContext);
+            KeyValuePair<SendOrPostCallback, object> posted;
+            while (sContext.Posted.TryDequeue(out posted)) posted.Key(posted.Value);
             Time.Advance(deltaTime);
             foreach (GameObject root in sRoots.ToArray()) UpdateTree(root);
             foreach (Coroutine co in sCoroutines.ToArray())
