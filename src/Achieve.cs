@@ -134,6 +134,14 @@ public class AchieveAccessor
     /// 比赛胜利次数
     /// </summary>
     public int GradeRaceWin;
+    /// <summary>
+    /// 爬塔抢夺次数
+    /// </summary>
+    public int TowerRobNum;
+    /// <summary>
+    /// 特训胜利次数
+    /// </summary>
+    public int TrainSpWinNum;
 
 
 
@@ -372,6 +380,12 @@ public class AchieveAccessor
                 break;
             case CAchievement.ConEnum.GradeRaceWin:
                 checkValue = GradeRaceWin;
+                break;
+            case CAchievement.ConEnum.TowerRob:
+                checkValue = TowerRobNum;
+                break;
+            case CAchievement.ConEnum.TrainSpWinNum:
+                checkValue = TrainSpWinNum;
                 break;
             case CAchievement.ConEnum.SpeciesCareerBookUnlock:
                 {

@@ -15,6 +15,7 @@ public class AppBridge : MonoBehaviour
         AssetsLoader.LoadGameData();
         gameObject.AddComponent<UIRootMgr>();
         gameObject.AddComponent<GameClient>();
+        gameObject.AddComponent<BattleMgr>();
         gameObject.AddComponent<LoadDataFromHTTPS>();
         gameObject.AddComponent<AudioMgr>();
         gameObject.AddComponent<AdsMgr>().Init();

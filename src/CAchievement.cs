@@ -476,6 +476,12 @@ public class Achieve
             case CAchievement.ConEnum.GradeRaceWin:
                 curNum = achieveAccessor.GradeRaceWin;
                 break;
+            case CAchievement.ConEnum.TowerRob:
+                curNum = achieveAccessor.TowerRobNum;
+                break;
+            case CAchievement.ConEnum.TrainSpWinNum:
+                curNum = achieveAccessor.TrainSpWinNum;
+                break;
             case CAchievement.ConEnum.SpeciesCareerBookUnlock:
                 {
                     TBigInteger binary;

@@ -31,6 +31,13 @@ public class CMindTreeMap : DescObject {
 
    
     string Content;
+
+    /// <summary>
+    /// The map's script as Serialize leaves it (MindTreeMapCtrl reads it)
+    /// </summary>
+    public string GetContent() {
+        return Content;
+    }
     
 
     public override void Serialize(BinaryReader ios) {

@@ -55,6 +55,10 @@ public class DevelopAccessor
 
     public PrestigeQuestProgress PrestigeQuest = new PrestigeQuestProgress();
     public bool IsPrestigeQuestInit;
+    /// <summary>
+    /// 特殊事件完成进度,按CTravelSpecEvent.Sort置位
+    /// </summary>
+    public TBigInteger SpecialQuestBinary = new TBigInteger();
 
     public void ReadFrom(BinaryReader ios)
     {
@@ -89,6 +93,20 @@ public class DevelopAccessor
         int value = -1;
         ConditionMap.TryGetValue(type, out value);
         return value;
+    }
+    public bool IsSpecialEventFinish(int sort)
+    {
+        return SpecialQuestBinary.IsTrueInLayer(sort);
+    }
+    /// <summary>
+    /// 获取当前折算后的招募次数,同体力按时间恢复,不超过上限
+    /// </summary>
+    public int GetCurRecruit()
+    {
+        int recoverNum = 0;
+        GameUtils.GetRecoverTime(RecruitLastFreshTime, GameConstUtils.time_recover_recruit_hero, out recoverNum);
+        int fixNum = Mathf.Min(GameConstUtils.max_recruit_hero_num, RecruitNum + recoverNum);
+        return Mathf.Max(fixNum, RecruitNum);
     }
     /// <summary>
     /// 获取当前折算后的体力

@@ -120,6 +120,30 @@ public class ExpeditionAccessor
         return result;
     }
 
+    /// <summary>
+    /// The accessor holds one expedition, GameConstUtils.id_expedition; only that one is open.
+    /// </summary>
+    public bool IsExpeditionUnlock(int expeditionIdx)
+    {
+        return expeditionIdx == GameConstUtils.id_expedition;
+    }
+
+    /// <summary>
+    /// The accessor's state as the item of its expedition, null for any other. It counts as started
+    /// once a lineup is saved, as Window_DailyActivity decides.
+    /// </summary>
+    public ExpeditionItem GetExpeditionItem(int expeditionIdx)
+    {
+        if (!IsExpeditionUnlock(expeditionIdx))
+        {
+            return null;
+        }
+        ExpeditionItem item = new ExpeditionItem();
+        item.ExpediteNum = ExpediteNum;
+        item.IsStart = HeroDic.Count > 0;
+        return item;
+    }
+
     public int GetNpcHp(int pos)
     {
         // An out-of-range position counts as full health.

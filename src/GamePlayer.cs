@@ -11,6 +11,7 @@ public sealed class GamePlayer
         Diamond = 2,
         Potentail = 3,
         Stamina = 4,
+        SeasonPoint = 5,
     }
     
     public Eint PlayerIdx = 0;///<'玩家id
@@ -27,6 +28,7 @@ public sealed class GamePlayer
     public int RechargeFlag = 0;//1.买过首充；2.领过首充
     public int PlayAdsNum = 0;//已播广告次数
     public int LastRechargeDiamond = 0;//最近充值钻石数
+    public int FirstChargeState = 0;//首充状态(SnapshotPlayer同步)
 
     public bool IsBookCareerInit = false;///<图鉴出生要初始化
     public Dictionary<int, TBigInteger> BookCareerBinaryDic = new Dictionary<int, TBigInteger>();///<图鉴出生男女二进制
@@ -41,6 +43,7 @@ public sealed class GamePlayer
 
     public TBigInteger DecorateBinary = new TBigInteger();//武馆装饰物二进制
     public TBigInteger EquipedDecorateBinary = new TBigInteger();//已拥有和装备的二进制
+    public Dictionary<int, long> DecorateOwnTimeDic = new Dictionary<int, long>();//装饰物到期时间
 
     public int BookEvent = 0;///<'图鉴事件，对应填写跳转的图鉴事件节点ID
     

@@ -47,6 +47,11 @@ public class GradeRaceAccessor
 
     public long NextPullJuniorSelfTime;
     public long NextPullGradeRaceSelfTime;
+    // 组内胜/平/负, key为玩家Idx
+    public Dictionary<int, RankPlayerWinFailEqual> GradeRaceGroupWinFialEquals = new Dictionary<int, RankPlayerWinFailEqual>();
+    // 周排行及下次可拉取时间
+    public List<RaceRankItemWithGradeRise> RaceRankList = new List<RaceRankItemWithGradeRise>();
+    public long NextPullRaceRank;
 
     public bool IsInit = false;
     
@@ -198,6 +203,10 @@ public class GradeRaceAccessor
     public static long GetGradeRaceStartTime(bool isToday)
     {
         return TUtility.GetOffsetTime(AppTimer.CurTimeStampMsSecond, AppTimer.OffsetHourToUtc, isToday ? 0 : 1, GameConstUtils.time_grade_race_start_challenge);
+    }
+    public List<RaceRankItemWithGradeRise> GetRaceRankList()
+    {
+        return RaceRankList;
     }
     /// <summary>
     /// 自己是否排名，前Top晋级

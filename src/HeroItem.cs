@@ -33,6 +33,7 @@ public class HeroItem : DescObject
     public int TrainNum = 0;///<调教次数
     public List<int> SpellBooks = new List<int>();//技能书列表位置代表格子id.类型需要进行判断
     public List<int> TalentBooks = new List<int>();
+    public bool IsDiable = false;///<本次玩法中已使用,不可再选
     #endregion
 
     #region Class
@@ -137,6 +138,20 @@ public class HeroItem : DescObject
     public int GetRemainTrainNum()
     {
         return CurLevel - TrainNum - 1;
+    }
+    /// <summary>
+    /// Training points when none are used yet, the upper bound of GetRemainTrainNum.
+    /// </summary>
+    public int GetMaxTrainNum()
+    {
+        return CurLevel - 1;
+    }
+    /// <summary>
+    /// True when any career in the history has this type.
+    /// </summary>
+    public bool HaveCareerType(int careerType)
+    {
+        return GetCareerTypeLevel(careerType) > 0;
     }
     /// <summary>
     /// The last entry is the current career; an empty or null list gives 0.

@@ -230,11 +230,12 @@ public class MessageBridge
     /// <summary>
     /// 招募英雄
     /// </summary>
-    public IPacket C2S_RecruitHero(int lockIndex, int recruitMapIdx)
+    public IPacket C2S_RecruitHero(int lockIndex, int recruitMapIdx, int pos = -1)
     {
         var packet = C2S_EmptyPacket<SymmetricPacket.C2S_RecruitHero>(SymmetricEnum.RecruitHero);
         packet.LockIndex = lockIndex;
         packet.RecruitMapIdx = recruitMapIdx;
+        packet.Pos = pos;
 
         return packet;
     }
@@ -718,10 +719,11 @@ public class MessageBridge
     /// <summary>
     /// 出行开始
     /// </summary>
-    public IPacket C2S_TravelStart(int travelIdx)
+    public IPacket C2S_TravelStart(int travelIdx, int[] heroPosArray = null)
     {
         var packet = C2S_EmptyPacket<C2S_TravelStart>(SymmetricEnum.TravelStart);
         packet.TravelIdx = travelIdx;
+        packet.HeroPosArray = heroPosArray;
         return packet;
     }
 
@@ -1412,23 +1414,23 @@ public class MessageBridge
     public IPacket C2S_AdsPlaySuccess(int seq)
     {
         IPacket packet = null;
-        NetPacket.C2S_AdsPlaySuccess p = null;
-        if (mNCodePool.TryGetValue(NetCode_C.AdsPlaySuccess, out packet))
-            p = (C2S_AdsPlaySuccess)packet;
+        SymmetricPacket.C2S_AdsPlaySuccess p = null;
+        if (mC2S_CodePool.TryGetValue(SymmetricEnum.AdsPlaySuccess, out packet))
+            p = (SymmetricPacket.C2S_AdsPlaySuccess)packet;
         else
         {
-            p = new C2S_AdsPlaySuccess();
-            mNCodePool.Add(NetCode_C.AdsPlaySuccess, p);
+            p = new SymmetricPacket.C2S_AdsPlaySuccess();
+            mC2S_CodePool.Add(SymmetricEnum.AdsPlaySuccess, p);
         }
         p.Seq = seq;
         return p;
     }
-    public S2C_AdsPlaySuccess S2C_AdsPlaySuccess(BinaryReader ios)
+    public NetPacket.S2C_AdsPlaySuccess S2C_AdsPlaySuccess(BinaryReader ios)
     {
         IPacket p = null;
         if (!mNSCodePool.TryGetValue(NetCode_S.AdsPlaySuccess, out p))
         {
-            p = new S2C_AdsPlaySuccess();
+            p = new NetPacket.S2C_AdsPlaySuccess();
             mNSCodePool.Add(NetCode_S.AdsPlaySuccess, p);
         }
         p.ReadFrom(ios);
@@ -1441,22 +1443,22 @@ public class MessageBridge
     public IPacket C2S_AdsPlayVetify()
     {
         IPacket packet = null;
-        NetPacket.C2S_AdsPlayVetify p = null;
-        if (mNCodePool.TryGetValue(NetCode_C.AdsPlayVetify, out packet))
-            p = (C2S_AdsPlayVetify)packet;
+        SymmetricPacket.C2S_AdsPlayVetify p = null;
+        if (mC2S_CodePool.TryGetValue(SymmetricEnum.AdsPlayVetify, out packet))
+            p = (SymmetricPacket.C2S_AdsPlayVetify)packet;
         else
         {
-            p = new C2S_AdsPlayVetify();
-            mNCodePool.Add(NetCode_C.AdsPlayVetify, p);
+            p = new SymmetricPacket.C2S_AdsPlayVetify();
+            mC2S_CodePool.Add(SymmetricEnum.AdsPlayVetify, p);
         }
         return p;
     }
-    public S2C_AdsPlayVetify S2C_AdsPlayVetify(BinaryReader ios)
+    public NetPacket.S2C_AdsPlayVetify S2C_AdsPlayVetify(BinaryReader ios)
     {
         IPacket p = null;
         if (!mNSCodePool.TryGetValue(NetCode_S.AdsPlayVetify, out p))
         {
-            p = new S2C_AdsPlayVetify();
+            p = new NetPacket.S2C_AdsPlayVetify();
             mNSCodePool.Add(NetCode_S.AdsPlayVetify, p);
         }
         p.ReadFrom(ios);
@@ -1691,6 +1693,236 @@ public class MessageBridge
     public IPacket C2S_GetRaceGuessReward()
     {
         var packet = C2S_EmptyPacket<C2S_GetRaceGuessReward>(SymmetricEnum.GetRaceGuessReward);
+
+        return packet;
+    }
+    #endregion
+
+    #region 新功能
+
+    /// <summary>
+    /// 每日签到
+    /// </summary>
+    public IPacket C2S_GetDailySignReward()
+    {
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_GetDailySignReward>(SymmetricEnum.GetDailySignReward);
+
+        return packet;
+    }
+
+    /// <summary>
+    /// 领取首充奖励
+    /// </summary>
+    public IPacket C2S_GetFirstCharge()
+    {
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_GetFirstCharge>(SymmetricEnum.GetFirstChargeReward);
+
+        return packet;
+    }
+
+    /// <summary>
+    /// 结束地图
+    /// </summary>
+    public IPacket C2S_MapEnd(int mapIdx)
+    {
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_MapEnd>(SymmetricEnum.MapEnd);
+        packet.MapIdx = mapIdx;
+
+        return packet;
+    }
+
+    /// <summary>
+    /// 地图英雄换位
+    /// </summary>
+    public IPacket C2S_ChangeDevelopHeroPos(int dragIdx, int itemIdx, int mapIdx)
+    {
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_ChangeDevelopHeroPos>(SymmetricEnum.ChangeDungeonMapHeroPos);
+        packet.DragIdx = dragIdx;
+        packet.ItemIdx = itemIdx;
+        packet.MapIdx = mapIdx;
+
+        return packet;
+    }
+
+    /// <summary>
+    /// 转职完成
+    /// </summary>
+    public IPacket C2S_CareerTransferFinish(int idx)
+    {
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_CareerTransferFinish>(SymmetricEnum.CareerTransferFinish);
+        packet.Idx = idx;
+
+        return packet;
+    }
+
+    /// <summary>
+    /// 拉取晋级赛周排行
+    /// </summary>
+    public IPacket C2S_PullGradeRaceWeekRank()
+    {
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_PullGradeRaceWeekRank>(SymmetricEnum.PullGradeRaceWeekRank);
+
+        return packet;
+    }
+
+    /// <summary>
+    /// 拉取通天塔信息
+    /// </summary>
+    public IPacket C2S_PullTowerInfo()
+    {
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_PullTowerInfo>(SymmetricEnum.PullTowerInfo);
+
+        return packet;
+    }
+
+    /// <summary>
+    /// 拉取通天塔小游戏
+    /// </summary>
+    public IPacket C2S_PullTowerGame(TowerGameEnum gameType)
+    {
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_PullTowerGame>(SymmetricEnum.PullTowerGame);
+        packet.GameType = gameType;
+
+        return packet;
+    }
+
+    /// <summary>
+    /// 拉取通天塔战报
+    /// </summary>
+    public IPacket C2S_PullTowerBattleReport(int playerIdx)
+    {
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_PullTowerBattleReport>(SymmetricEnum.PullTowerBattleReport);
+        packet.PlayerIdx = playerIdx;
+
+        return packet;
+    }
+
+    /// <summary>
+    /// 搜索通天塔玩家
+    /// </summary>
+    public IPacket C2S_TowerFindPlayer(string playerName)
+    {
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_TowerFindPlayer>(SymmetricEnum.TowerFindPlayer);
+        packet.PlayerName = playerName;
+
+        return packet;
+    }
+
+    /// <summary>
+    /// 领取通天塔今日收益
+    /// </summary>
+    public IPacket C2S_TowerTodayReward()
+    {
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_TowerTodayReward>(SymmetricEnum.TowerTodayReward);
+
+        return packet;
+    }
+
+    /// <summary>
+    /// 通天塔掠夺
+    /// </summary>
+    public IPacket C2S_TowerRobPVP(int playerIdx)
+    {
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_TowerRobPVP>(SymmetricEnum.TowerRobPVP);
+        packet.PlayerIdx = playerIdx;
+
+        return packet;
+    }
+
+    /// <summary>
+    /// 拉取通天塔排行
+    /// </summary>
+    public IPacket C2S_PullTowerRank(TowerRankEnum rankType)
+    {
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_PullTowerRank>(SymmetricEnum.PullTowerRank);
+        packet.RankType = rankType;
+
+        return packet;
+    }
+
+    /// <summary>
+    /// 打地鼠开始
+    /// </summary>
+    public IPacket C2S_TowerDaDiShuStart(List<int> heroList)
+    {
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_TowerDaDiShuStart>(SymmetricEnum.TowerDaDiShuStart);
+        packet.HeroList = heroList;
+
+        return packet;
+    }
+
+    /// <summary>
+    /// 打地鼠结束
+    /// </summary>
+    public IPacket C2S_TowerDaDiShuFinish(Dictionary<int, int> chooseDic)
+    {
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_TowerDaDiShuFinish>(SymmetricEnum.TowerDaDiShuFinish);
+        packet.ChooseDic = chooseDic;
+
+        return packet;
+    }
+
+    /// <summary>
+    /// 招工结束
+    /// </summary>
+    public IPacket C2S_TowerZhaoGongFinish(List<int> heroList)
+    {
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_TowerZhaoGongFinish>(SymmetricEnum.TowerZhaoGongFinish);
+        packet.HeroList = heroList;
+
+        return packet;
+    }
+
+    /// <summary>
+    /// 特训挑战
+    /// </summary>
+    public IPacket C2S_TrainSpEnterPVE(int memberIdx)
+    {
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_TrainSpEnterPVE>(SymmetricEnum.TrainSpEnterPVE);
+        packet.MemberIdx = memberIdx;
+
+        return packet;
+    }
+
+    /// <summary>
+    /// 特训结算
+    /// </summary>
+    public IPacket C2S_TrainSpEnd()
+    {
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_TrainSpEnd>(SymmetricEnum.TrainSpEnd);
+
+        return packet;
+    }
+
+    /// <summary>
+    /// 特训复活
+    /// </summary>
+    public IPacket C2S_TrainSpRevive()
+    {
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_TrainSpRevive>(SymmetricEnum.TrainSpRevive);
+
+        return packet;
+    }
+
+    /// <summary>
+    /// 出行特殊事件选择
+    /// </summary>
+    public IPacket C2S_TravelSpecEventSelect(int selectIndex)
+    {
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_TravelSpecEventSelect>(SymmetricEnum.TravelSpecEventSelect);
+        packet.SelectIndex = selectIndex;
+
+        return packet;
+    }
+
+    /// <summary>
+    /// 试炼战斗
+    /// </summary>
+    public IPacket C2S_TrialBattlePVE(int heroPos, int index)
+    {
+        var packet = C2S_EmptyPacket<SymmetricPacket.C2S_TrialBattlePVE>(SymmetricEnum.TrialBattlePVE);
+        packet.HeroPos = heroPos;
+        packet.Index = index;
 
         return packet;
     }

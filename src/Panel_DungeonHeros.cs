@@ -261,15 +261,11 @@ public class Panel_DungeonHeros : SubPanel {
                 UIRootMgr.Instance.IsLoading = false;
                 GameClient.Instance.RegisterNetCodeHandlerSym(SymmetricEnum.PullInfo, null);
                 UIRootMgr.Instance.OpenWindow<Window_CareerTransfer>(WinName.Window_CareerTransfer)
-                    .OpenWindow(() => {
-                        FreshHeroList(mCurMapIdx);
-                    });
+                    .OpenWindow();
             });
             GameClient.Instance.SendMessage(MessageBridge.Instance.C2S_PullInfo(PullInfoType.BookCareer, 0));
         } else {
-            UIRootMgr.Instance.OpenWindow<Window_CareerTransfer>(WinName.Window_CareerTransfer).OpenWindow(() => {
-                FreshHeroList(mCurMapIdx);
-            });
+            UIRootMgr.Instance.OpenWindow<Window_CareerTransfer>(WinName.Window_CareerTransfer).OpenWindow();
         }
     }
 
@@ -435,13 +431,13 @@ public class Panel_DungeonHeros : SubPanel {
             case TabEnum.Base:
                 Panel_HeroBaseInfo tabPanel = GetSubPanel<Panel_HeroBaseInfo>(child, mViewObj.Panel_HeroBaseInfo);
                 if (tabPanel != null) {
-                    tabPanel.OpenPanel(mCurHeroPos);
+                    tabPanel.OpenPanel(mCurHeroPos, null);
                 }
                 break;
             case TabEnum.Spell:
                 Panel_HeroSpellInfo subPanel = GetSubPanel<Panel_HeroSpellInfo>(child, mViewObj.Panel_HeroSpellInfo);
                 if (subPanel != null) {
-                    subPanel.OpenPanel(mCurHeroPos);
+                    subPanel.OpenPanel(mCurHeroPos, null);
                 }
                 break;
         }

@@ -24,6 +24,8 @@ public class Panel_HeroInventory : SubPanel
     private SortEnum mCurSortEnum;
 
     public List<int> DisableHeroList = new List<int>();
+    public List<int> EquipedHeroList = new List<int>();
+    public List<int> DisabledHeroList = new List<int>();
 
     public enum SortEnum
     {
@@ -74,6 +76,20 @@ public class Panel_HeroInventory : SubPanel
                 HeroItemList[i].SetDisable(false);
             }
         }
+    }
+
+    /// <summary>
+    /// Equipped and disabled heroes are both greyed; the union is kept in DisableHeroList so a
+    /// page turn greys them again.
+    /// </summary>
+    public void SetItemStatus(List<int> equipedList, List<int> disabledList = null)
+    {
+        DisableHeroList = new List<int>(equipedList);
+        if (disabledList != null)
+        {
+            DisableHeroList.AddRange(disabledList);
+        }
+        SetItemDisable(DisableHeroList);
     }
 
     public void InitHeros(List<HeroItem> heroList, bool resetSelect = false)

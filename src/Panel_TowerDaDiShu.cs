@@ -161,10 +161,11 @@ public class Panel_TowerDaDiShu : SubPanel
             // tempIndex is copied so each button reports its own tile.
             int tempIndex = i;
             MiningObj miningObj = mObjList[i];
-            UIExtend.SetOnAduioClick(miningObj.BtnTouch, () =>
+            UIExtend.SetOnClick(miningObj.BtnTouch, () =>
             {
+                AudioMgr.Instance.PlayeAudio(AudioName.Audio_WaKuang);
                 BtnEvt_TouchObj(tempIndex);
-            }, AudioName.Audio_WaKuang);
+            });
             miningObj.BtnTouch.enabled = false;
             miningObj.IsTrunDown = false;
             // Listeners are added on every Init. Reopening the panel stacks extra callbacks, and

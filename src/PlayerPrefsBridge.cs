@@ -98,6 +98,11 @@ public class PlayerPrefsBridge{
 	private MixAccessor mMixAccessor = new MixAccessor();							//交融相关
 	private AchieveAccessor mAchieveAccessor = new AchieveAccessor();				//成就相关
 	private RaceHistoryAccessor mRaceHistoryAccessor = new RaceHistoryAccessor();	//赛事集锦相关
+	private DungeonMapAccessor mDungeonMapAccessor = new DungeonMapAccessor();	//地下城地图相关
+	private TowerAccessor mTowerAccessor = new TowerAccessor();					//通天塔相关
+	private SpTrainAccessor mSpTrainAccessor = new SpTrainAccessor();				//特殊训练相关
+	private SeasonPassAccessor mSeasonPassAccessor = new SeasonPassAccessor();		//赛季通行证相关
+	private AttrAccessor mAttrAccessor = new AttrAccessor();						//属性加成相关
 	#endregion
 
 	#region 数据访问
@@ -120,6 +125,11 @@ public class PlayerPrefsBridge{
 	public MixAccessor MixAccessor{get{return mMixAccessor;}}
 	public AchieveAccessor AchieveAccessor{get{return mAchieveAccessor;}}
 	public RaceHistoryAccessor RaceHistoryAccessor{get{return mRaceHistoryAccessor;}}
+	public DungeonMapAccessor DungeonMapAccessor{get{return mDungeonMapAccessor;}}
+	public TowerAccessor TowerAccessor{get{return mTowerAccessor;}}
+	public SpTrainAccessor SpTrainAccessor{get{return mSpTrainAccessor;}}
+	public SeasonPassAccessor SeasonPassAccessor{get{return mSeasonPassAccessor;}}
+	public AttrAccessor AttrAccessor{get{return mAttrAccessor;}}
 	#endregion
 	
 	/// <summary>
@@ -267,6 +277,7 @@ public class PlayerPrefsBridge{
         mPlayerData.Gold = msg.Gold;
         mPlayerData.Potential = msg.Potential;
         mPlayerData.RechargeFlag = msg.RechargeFlag;
+        mPlayerData.FirstChargeState = msg.FirstChargeState;
         mPlayerData.LoginToken = msg.LoginToken;
         mPlayerData.BirthTime = msg.BirthTime;
         mPlayerData.FinishGuideStep = msg.GuideStep;        
@@ -1051,6 +1062,11 @@ public class PlayerPrefsBridge{
 		}else{
 			return ((FoodInfo)goods).CurNum;
 		}		
+	}
+	
+	/**Food背包是否为空(数量为0的Food已移除)**/
+	public bool IsFoodInventoryEmpty(){
+		return mFoodsInventory.GetInventoryCount(ItemInventoryType.None) <= 0;
 	}
 	
 	/**能否获取食物(Food)**/

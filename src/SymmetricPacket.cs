@@ -304,6 +304,8 @@ public class SymmetricPacket
         public int LockIndex;
         //寻访时候1次还是10次
         public int RecruitMapIdx;
+        //打开招募时传入的位置,未传为-1
+        public int Pos;
 
         public C2S_RecruitHero() { }
 
@@ -319,6 +321,7 @@ public class SymmetricPacket
             ios.Write((byte)LockIndex);
             // The map index stays four bytes wide.
             ios.Write(RecruitMapIdx);
+            ios.Write(Pos);
         }
     }
 
@@ -1467,6 +1470,8 @@ public class SymmetricPacket
     {
         //历练的Index
         public int TravelIdx;
+        //出行阵容(英雄Pos),无则为空
+        public int[] HeroPosArray;
 
         public C2S_TravelStart() { }
 
@@ -1479,6 +1484,7 @@ public class SymmetricPacket
         {
             // The travel index is four bytes.
             ios.Write(TravelIdx);
+            NetUtils.WriteListSizeByte(ios, IntSizeEnum.Int32, new List<int>(HeroPosArray ?? new int[0]));
         }
     }
 
@@ -4223,6 +4229,562 @@ public class SymmetricPacket
 
         public override void WriteTo(BinaryWriter ios)
         {
+        }
+    }
+
+    //广告--验证
+    public sealed class C2S_AdsPlayVetify : Packet
+    {
+        public override short NetCode { get { return (short)SymmetricEnum.AdsPlayVetify; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        { }
+
+        public override void WriteTo(BinaryWriter ios)
+        { }
+    }
+
+    public sealed class S2C_AdsPlayVetify : Packet
+    {
+        public int Seq;
+
+        public override short NetCode { get { return (short)SymmetricEnum.AdsPlayVetify; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        {
+            Seq = ios.ReadInt32();
+        }
+
+        public override void WriteTo(BinaryWriter ios)
+        { }
+    }
+
+    //广告--播放完成
+    public sealed class C2S_AdsPlaySuccess : Packet
+    {
+        public int Seq;
+
+        public override short NetCode { get { return (short)SymmetricEnum.AdsPlaySuccess; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        { }
+
+        public override void WriteTo(BinaryWriter ios)
+        {
+            ios.Write(Seq);
+        }
+    }
+
+    public sealed class S2C_AdsPlaySuccess : Packet
+    {
+        public int AddDiamond;
+
+        public override short NetCode { get { return (short)SymmetricEnum.AdsPlaySuccess; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        {
+            AddDiamond = ios.ReadInt32();
+        }
+
+        public override void WriteTo(BinaryWriter ios)
+        { }
+    }
+
+    //每日签到
+    public sealed class C2S_GetDailySignReward : Packet
+    {
+        public override short NetCode { get { return (short)SymmetricEnum.GetDailySignReward; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        { }
+
+        public override void WriteTo(BinaryWriter ios)
+        { }
+    }
+
+    public sealed class S2C_GetDailySignReward : Packet
+    {
+        public int AddDiamond;
+
+        public override short NetCode { get { return (short)SymmetricEnum.GetDailySignReward; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        {
+            AddDiamond = ios.ReadInt32();
+        }
+
+        public override void WriteTo(BinaryWriter ios)
+        { }
+    }
+
+    //首充奖励
+    public sealed class C2S_GetFirstCharge : Packet
+    {
+        public override short NetCode { get { return (short)SymmetricEnum.GetFirstChargeReward; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        { }
+
+        public override void WriteTo(BinaryWriter ios)
+        { }
+    }
+
+    public sealed class S2C_GetFirstCharge : Packet
+    {
+        public List<GoodsDrop> Drops = new List<GoodsDrop>();
+
+        public override short NetCode { get { return (short)SymmetricEnum.GetFirstChargeReward; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        {
+            Drops = GoodsDrop.SerializeList(ios);
+        }
+
+        public override void WriteTo(BinaryWriter ios)
+        { }
+    }
+
+    //地图结束
+    public sealed class C2S_MapEnd : Packet
+    {
+        public int MapIdx;
+
+        public override short NetCode { get { return (short)SymmetricEnum.MapEnd; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        { }
+
+        public override void WriteTo(BinaryWriter ios)
+        {
+            ios.Write(MapIdx);
+        }
+    }
+
+    public sealed class S2C_MapEnd : Packet
+    {
+        //累计培养结束次数
+        public int DevelopEnd;
+        public List<GoodsDrop> Dops = new List<GoodsDrop>();
+
+        public override short NetCode { get { return (short)SymmetricEnum.MapEnd; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        {
+            DevelopEnd = ios.ReadInt32();
+            Dops = GoodsDrop.SerializeList(ios);
+        }
+
+        public override void WriteTo(BinaryWriter ios)
+        { }
+    }
+
+    //地图英雄换位
+    public sealed class C2S_ChangeDevelopHeroPos : Packet
+    {
+        public int DragIdx;
+        public int ItemIdx;
+        public int MapIdx;
+
+        public override short NetCode { get { return (short)SymmetricEnum.ChangeDungeonMapHeroPos; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        { }
+
+        public override void WriteTo(BinaryWriter ios)
+        {
+            ios.Write(DragIdx);
+            ios.Write(ItemIdx);
+            ios.Write(MapIdx);
+        }
+    }
+
+    //转职完成
+    public sealed class C2S_CareerTransferFinish : Packet
+    {
+        public int Idx;
+
+        public override short NetCode { get { return (short)SymmetricEnum.CareerTransferFinish; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        { }
+
+        public override void WriteTo(BinaryWriter ios)
+        {
+            ios.Write(Idx);
+        }
+    }
+
+    //晋级赛周排行
+    public sealed class C2S_PullGradeRaceWeekRank : Packet
+    {
+        public override short NetCode { get { return (short)SymmetricEnum.PullGradeRaceWeekRank; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        { }
+
+        public override void WriteTo(BinaryWriter ios)
+        { }
+    }
+
+    //通天塔--拉取信息
+    public sealed class C2S_PullTowerInfo : Packet
+    {
+        public override short NetCode { get { return (short)SymmetricEnum.PullTowerInfo; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        { }
+
+        public override void WriteTo(BinaryWriter ios)
+        { }
+    }
+
+    //通天塔--拉取小游戏
+    public sealed class C2S_PullTowerGame : Packet
+    {
+        public TowerGameEnum GameType;
+
+        public override short NetCode { get { return (short)SymmetricEnum.PullTowerGame; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        { }
+
+        public override void WriteTo(BinaryWriter ios)
+        {
+            ios.Write((byte)GameType);
+        }
+    }
+
+    //通天塔--战报
+    public sealed class C2S_PullTowerBattleReport : Packet
+    {
+        public int PlayerIdx;
+
+        public override short NetCode { get { return (short)SymmetricEnum.PullTowerBattleReport; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        { }
+
+        public override void WriteTo(BinaryWriter ios)
+        {
+            ios.Write(PlayerIdx);
+        }
+    }
+
+    //通天塔--搜索玩家(空名为随机)
+    public sealed class C2S_TowerFindPlayer : Packet
+    {
+        public string PlayerName;
+
+        public override short NetCode { get { return (short)SymmetricEnum.TowerFindPlayer; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        { }
+
+        public override void WriteTo(BinaryWriter ios)
+        {
+            NetUtils.WriteUTF(PlayerName, ref ios);
+        }
+    }
+
+    //通天塔--今日收益
+    public sealed class C2S_TowerTodayReward : Packet
+    {
+        public override short NetCode { get { return (short)SymmetricEnum.TowerTodayReward; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        { }
+
+        public override void WriteTo(BinaryWriter ios)
+        { }
+    }
+
+    public sealed class S2C_TowerTodayReward : Packet
+    {
+        public int Gold;
+
+        public override short NetCode { get { return (short)SymmetricEnum.TowerTodayReward; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        {
+            Gold = ios.ReadInt32();
+        }
+
+        public override void WriteTo(BinaryWriter ios)
+        { }
+    }
+
+    //通天塔--掠夺
+    public sealed class C2S_TowerRobPVP : Packet
+    {
+        public int PlayerIdx;
+
+        public override short NetCode { get { return (short)SymmetricEnum.TowerRobPVP; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        { }
+
+        public override void WriteTo(BinaryWriter ios)
+        {
+            ios.Write(PlayerIdx);
+        }
+    }
+
+    public sealed class S2C_TowerRobPVP : Packet
+    {
+        public int SeasonPoint;
+        public int AchieveRobNum;
+
+        public override short NetCode { get { return (short)SymmetricEnum.TowerRobPVP; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        {
+            SeasonPoint = ios.ReadInt32();
+            AchieveRobNum = ios.ReadInt32();
+        }
+
+        public override void WriteTo(BinaryWriter ios)
+        { }
+    }
+
+    //通天塔--排行
+    public sealed class C2S_PullTowerRank : Packet
+    {
+        public TowerRankEnum RankType;
+
+        public override short NetCode { get { return (short)SymmetricEnum.PullTowerRank; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        { }
+
+        public override void WriteTo(BinaryWriter ios)
+        {
+            ios.Write((byte)RankType);
+        }
+    }
+
+    //通天塔--打地鼠开始
+    public sealed class C2S_TowerDaDiShuStart : Packet
+    {
+        public List<int> HeroList;
+
+        public override short NetCode { get { return (short)SymmetricEnum.TowerDaDiShuStart; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        { }
+
+        public override void WriteTo(BinaryWriter ios)
+        {
+            NetUtils.WriteListSizeByte(ios, IntSizeEnum.Int32, HeroList);
+        }
+    }
+
+    //通天塔--打地鼠结束
+    public sealed class C2S_TowerDaDiShuFinish : Packet
+    {
+        //第几次点击 -> 格子Index
+        public Dictionary<int, int> ChooseDic;
+
+        public override short NetCode { get { return (short)SymmetricEnum.TowerDaDiShuFinish; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        { }
+
+        public override void WriteTo(BinaryWriter ios)
+        {
+            ios.Write((byte)ChooseDic.Count);
+            foreach (KeyValuePair<int, int> keyValuePair in ChooseDic)
+            {
+                ios.Write((byte)keyValuePair.Key);
+                ios.Write(keyValuePair.Value);
+            }
+        }
+    }
+
+    public sealed class S2C_TowerDaDiShuFinish : Packet
+    {
+        public int ExpAdd;
+        public int SeasonPoint;
+
+        public override short NetCode { get { return (short)SymmetricEnum.TowerDaDiShuFinish; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        {
+            ExpAdd = ios.ReadInt32();
+            SeasonPoint = ios.ReadInt32();
+        }
+
+        public override void WriteTo(BinaryWriter ios)
+        { }
+    }
+
+    //通天塔--招工
+    public sealed class C2S_TowerZhaoGongFinish : Packet
+    {
+        public List<int> HeroList;
+
+        public override short NetCode { get { return (short)SymmetricEnum.TowerZhaoGongFinish; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        { }
+
+        public override void WriteTo(BinaryWriter ios)
+        {
+            NetUtils.WriteListSizeByte(ios, IntSizeEnum.Int32, HeroList);
+        }
+    }
+
+    public sealed class S2C_TowerZhaoGongFinish : Packet
+    {
+        public Dictionary<int, int> ScoreDic = new Dictionary<int, int>();
+        public int Score;
+        public int ExpAdd;
+        public int SeasonPoint;
+
+        public override short NetCode { get { return (short)SymmetricEnum.TowerZhaoGongFinish; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        {
+            ScoreDic = new Dictionary<int, int>();
+            int count = ios.ReadByte();
+            for (int i = 0; i < count; i++)
+            {
+                ScoreDic[ios.ReadByte()] = ios.ReadInt32();
+            }
+            Score = ios.ReadInt32();
+            ExpAdd = ios.ReadInt32();
+            SeasonPoint = ios.ReadInt32();
+        }
+
+        public override void WriteTo(BinaryWriter ios)
+        { }
+    }
+
+    //特训--挑战
+    public sealed class C2S_TrainSpEnterPVE : Packet
+    {
+        public int MemberIdx;
+
+        public override short NetCode { get { return (short)SymmetricEnum.TrainSpEnterPVE; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        { }
+
+        public override void WriteTo(BinaryWriter ios)
+        {
+            ios.Write(MemberIdx);
+        }
+    }
+
+    public sealed class S2C_TrainSpEnterPVE : Packet
+    {
+        public int TrainSpWinNum;
+
+        public override short NetCode { get { return (short)SymmetricEnum.TrainSpEnterPVE; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        {
+            TrainSpWinNum = ios.ReadInt32();
+        }
+
+        public override void WriteTo(BinaryWriter ios)
+        { }
+    }
+
+    //特训--结算
+    public sealed class C2S_TrainSpEnd : Packet
+    {
+        public override short NetCode { get { return (short)SymmetricEnum.TrainSpEnd; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        { }
+
+        public override void WriteTo(BinaryWriter ios)
+        { }
+    }
+
+    public sealed class S2C_TrainSpEnd : Packet
+    {
+        public int TrainSpPoint;
+        public int HeroPos;
+        public int MapIdx;
+        public List<GoodsDrop> Drops = new List<GoodsDrop>();
+
+        public override short NetCode { get { return (short)SymmetricEnum.TrainSpEnd; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        {
+            TrainSpPoint = ios.ReadInt32();
+            HeroPos = ios.ReadInt32();
+            MapIdx = ios.ReadInt32();
+            Drops = GoodsDrop.SerializeList(ios);
+        }
+
+        public override void WriteTo(BinaryWriter ios)
+        { }
+    }
+
+    //特训--复活
+    public sealed class C2S_TrainSpRevive : Packet
+    {
+        public override short NetCode { get { return (short)SymmetricEnum.TrainSpRevive; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        { }
+
+        public override void WriteTo(BinaryWriter ios)
+        { }
+    }
+
+    //出行特殊事件选择
+    public sealed class C2S_TravelSpecEventSelect : Packet
+    {
+        public int SelectIndex;
+
+        public override short NetCode { get { return (short)SymmetricEnum.TravelSpecEventSelect; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        { }
+
+        public override void WriteTo(BinaryWriter ios)
+        {
+            ios.Write(SelectIndex);
+        }
+    }
+
+    public sealed class S2C_TravelSpecEventSelect : Packet
+    {
+        public bool IsDiscard;
+        public bool IsSuccess;
+        public List<GoodsDrop> GoodsDrops = new List<GoodsDrop>();
+
+        public override short NetCode { get { return (short)SymmetricEnum.TravelSpecEventSelect; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        {
+            IsDiscard = ios.ReadBoolean();
+            IsSuccess = ios.ReadBoolean();
+            GoodsDrops = GoodsDrop.SerializeList(ios);
+        }
+
+        public override void WriteTo(BinaryWriter ios)
+        { }
+    }
+
+    //试炼战斗
+    public sealed class C2S_TrialBattlePVE : Packet
+    {
+        public int HeroPos;
+        public int Index;
+
+        public override short NetCode { get { return (short)SymmetricEnum.TrialBattlePVE; } }
+
+        public override void ReadFrom(BinaryReader ios)
+        { }
+
+        public override void WriteTo(BinaryWriter ios)
+        {
+            ios.Write(HeroPos);
+            ios.Write(Index);
         }
     }
 }

@@ -10,6 +10,7 @@ public class TravelProgressInfo
     public List<HeroPosItemWithHp> HeroList = new List<HeroPosItemWithHp>();
     public List<int> CurEventList = new List<int>();
     public List<GoodsDrop> GoodsList = new List<GoodsDrop>();
+    public List<int> FinishSmallEventList = new List<int>();
 
     /// <summary>
     /// Progress and team level are single bytes (0 to 255) read before the Int32 travel index, and

@@ -112,4 +112,12 @@ public enum WinName
     Window_Battle,
     Window_Guide,
     Window_TravelList,
+    Window_SeasonLevelRank,
+    Window_AndroidPay,
+    Window_FirstCharge,
+    Window_DungeonPlace,
+    Window_DungeonDialog,
+    Window_DungeonEnd,
+    Window_TowerRank,
+    Window_BatchProduceFood,
 }

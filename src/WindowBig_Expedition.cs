@@ -156,9 +156,9 @@ public class WindowBig_Expedition : WindowBase
         // A started expedition opens its progress window; one not yet started, or with no stored
         // item, opens the formation window.
         if(expeditionItem!=null && expeditionItem.IsStart)
-            OpenChildTabWindow<Window_Expedition>(WinName.Window_Expedition).OpenWindow(expeditionId);
+            OpenChildTabWindow<Window_Expedition>(WinName.Window_Expedition).OpenWindow();
         else
-            OpenChildTabWindow<Window_ExpeditionFormat>(WinName.Window_ExpeditionFormat).OpenWindow(expeditionId);
+            OpenChildTabWindow<Window_ExpeditionFormat>(WinName.Window_ExpeditionFormat).OpenWindow();
     }
 
     /// <summary>

@@ -90,7 +90,7 @@ public class Window_ChangeMedal : WindowBase
     {
         // The reply handler is registered on each click. On reply, Init re-reads the equipped
         // medal and owned list, so the button state updates.
-        RegisterNetCodeHandlerSym(SymmetricCommand.SymmetricEnum.ChangeMedal, (ios) =>
+        RegisterNetCodeHandlerSym(SymmetricEnum.ChangeMedal, (ios) =>
         {
             UIRootMgr.Instance.IsLoading = false;
             Init();

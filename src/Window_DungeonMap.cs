@@ -228,7 +228,7 @@ public class Window_DungeonMap : WindowBase
                 AchieveAccessor accessor = PlayerPrefsBridge.Instance.AchieveAccessor;
                 accessor.CheckAchieveFinish(CAchievement.ConEnum.DevelopEnd, 0, () => {
                     accessor.DevelopEnd = msg.DevelopEnd;
-                }, null);
+                });
                 GameConditionMgr.CheckModuleOpen(CModuleOpen.ConditionEnum.FinishDevelop,() => {
                     Panel_ModuleOpen.DevelopEnd = msg.DevelopEnd;
                 }); 
@@ -277,14 +277,13 @@ public class Window_DungeonMap : WindowBase
                     mClickItem = true;
                     if (mapData.Dialog.Length > 0)
                     {
-                        UIRootMgr.Instance.OpenWindow<Window_HeroDialog>(WinName.Window_HeroDialog).OpenWindow(mapData.Dialog, mapData.DialogHero, mapData.DialogPos);
+                        UIRootMgr.Instance.OpenWindow<Window_HeroDialog>(WinName.Window_HeroDialog).OpenWindow(mapData.Dialog, mapData.DialogHero, mapData.DialogPos, null);
                     }
                 });
 
             } else {
-                UIRootMgr.Instance.OpenWindow<Window_HeroDevelopFinish>(WinName.Window_HeroDevelopFinish).OpenWindow(msg.Dops, () => {
-                    CloseWindow();
-                });
+                UIRootMgr.Instance.OpenWindow<Window_HeroDevelopFinish>(WinName.Window_HeroDevelopFinish).OpenWindow(msg.Dops);
+                CloseWindow();
             }
    
         });

@@ -571,7 +571,7 @@ public class Window_GradeRace : WindowBase
 			{
 				return;
 			}
-			long gradeRaceStartTime = GradeRaceAccessor.GetGradeRaceStartTime();
+			long gradeRaceStartTime = GradeRaceAccessor.GetGradeRaceStartTime(true);
 			if (curTimeStampMsSecond < gradeRaceStartTime && UIRootMgr.Instance.MessageBox.ShowStatus("比斗未开始"))
 			{
 				return;
@@ -640,7 +640,7 @@ public class Window_GradeRace : WindowBase
 					}
 					list.Add(item);
 				}
-				window_RaceRank.Init(list, showContorelPart: true);
+				window_RaceRank.Init(list, true);
 			}
 			else
 			{
@@ -682,7 +682,7 @@ public class Window_GradeRace : WindowBase
 			}
 			Window_RaceRank window_RaceRank = UIRootMgr.Instance.OpenWindow<Window_RaceRank>(WinName.Window_RaceRank);
 			window_RaceRank.OpenWindow();
-			window_RaceRank.Init(list2, showContorelPart: true);
+			window_RaceRank.Init(list2, true);
 			return;
 		}
 		if (gradeRaceAccessor.JuniorRaceStage == JuniorRaceStage.PkNpc)
@@ -696,7 +696,7 @@ public class Window_GradeRace : WindowBase
 		int myPointRank = gradeRaceAccessor.JuniorRaceInfo.MyPointRank;
 		Window_RaceRank window_RaceRank2 = UIRootMgr.Instance.OpenWindow<Window_RaceRank>(WinName.Window_RaceRank);
 		window_RaceRank2.OpenWindow();
-		window_RaceRank2.Init(list, myPointRank, showContorelPart: true);
+		window_RaceRank2.Init(list, myPointRank, true);
 	}
 
 	private void InitTime(GradeRaceAccessor raceAccessor, int selfRank)
@@ -738,7 +738,7 @@ public class Window_GradeRace : WindowBase
 		}
 		else
 		{
-			long gradeRaceStartTime = GradeRaceAccessor.GetGradeRaceStartTime();
+			long gradeRaceStartTime = GradeRaceAccessor.GetGradeRaceStartTime(true);
 			if (curTimeStampMsSecond < gradeRaceStartTime)
 			{
 				mNextTime = gradeRaceStartTime;
@@ -766,7 +766,7 @@ public class Window_GradeRace : WindowBase
 					mRaceInfoObj.TextTip_Result.gameObject.SetActive(false);
 					// Past today's end time but before settlement, the countdown targets the next
 					// start time computed with fromNow set to false.
-					mNextTime = GradeRaceAccessor.GetGradeRaceStartTime(fromNow: false);
+					mNextTime = GradeRaceAccessor.GetGradeRaceStartTime(false);
 					mRaceInfoObj.TextTitleTime.text = LangMgr.GetText("距离本轮开始剩余时间：");
 				}
 			}

@@ -77,7 +77,7 @@ public class Window_GradeRaceRank : WindowBase
 		if (index == 0)
 		{
 			// Before the next allowed pull time the cached data is used and no request is sent.
-			if (AppTimer.CurTimeStampMsSecond < gradeRaceAccessor.NextPullGroupRaceRank)
+			if (AppTimer.CurTimeStampMsSecond < gradeRaceAccessor.NextPullGradeRaceRank)
 			{
 				// This uses mGroupRankItems as it already stands; it is only replaced from the
 				// accessor in the response handler, so on the first open before a pull it is still
@@ -90,7 +90,7 @@ public class Window_GradeRaceRank : WindowBase
 			base.RegisterNetCodeHandlerSym(SymmetricEnum.PullGradeRaceRank, delegate(System.IO.BinaryReader ios)
 			{
 				UIRootMgr.Instance.IsLoading = false;
-				this.mGroupRankItems = PlayerPrefsBridge.Instance.GradeRaceAccessor.GradeRaceGroupRankList;
+				this.mGroupRankItems = PlayerPrefsBridge.Instance.GradeRaceAccessor.GradeRacePoinRankList;
 				this.InitGroupRankList();
 			});
 			GameClient.Instance.SendMessage(MessageBridge.Instance.C2S_PullGradeRaceRank(), true);

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using Coin = Att.Coin;
 
 public class Window_QuestDialog : WindowBase
 {
@@ -174,7 +173,7 @@ public class Window_QuestDialog : WindowBase
 
     void S2C_PrestigeQuestEnterPVE(BinaryReader ios)
     {
-        var t_packet = MessageBridge.Instance.GetPacket_S2C<Message.SymmetricPacket.S2C_PrestigeQuestEnterPVE>(SymmetricEnum.PrestigeQuestEnterPVE, ios);
+        var t_packet = MessageBridge.Instance.GetPacket_S2C<SymmetricPacket.S2C_PrestigeQuestEnterPVE>(SymmetricEnum.PrestigeQuestEnterPVE, ios);
         UIRootMgr.Instance.IsLoading = false;
         // The quest-finish achievement count is raised only when the server returned drops. A
         // battle with no goods leaves the count unchanged.

@@ -106,7 +106,7 @@ public class Window_SpTrainFinish : WindowBase
 
 		this.mViewObj.TextAddSp.text = LangMgr.GetTextFormat("获得训练点：{0}", new object[] { trainSpPoint });
 		var cLevelup = CHeroLevelUp.Fetcher.GetCLevelUpByNoCopy(heroItem.CurLevel);
-		this.mViewObj.TextCurSp.text = LangMgr.GetTextFormat("当前训练点：{0}/{1}", new object[] { heroItem.GetRemainTrainNum(cLevelup), heroItem.GetMaxTrainNum(cLevelup) });
+		this.mViewObj.TextCurSp.text = LangMgr.GetTextFormat("当前训练点：{0}/{1}", new object[] { heroItem.GetRemainTrainNum(), heroItem.GetMaxTrainNum() });
 		// The unlock percentage is formatted to one decimal place, so a value of 0.5 would show as
 		// 50.0 here.
 		this.mViewObj.TextMapProgress.text = LangMgr.GetTextFormat("当前地域进度：{0}%", new object[] { spAccessor.GetSpMapUnlockPercentage(cMap).ToString_100("f1") });

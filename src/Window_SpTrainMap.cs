@@ -181,7 +181,7 @@ public class Window_SpTrainMap : WindowBase
 		if (mWindow_HeroInfo == null)
 		{
 			this.mWindow_HeroInfo = this.OpenChildTabWindow<Window_HeroInfo>(WinName.Window_HeroInfo, CloseUIEvent.None);
-			mWindow_HeroInfo.OpenWindow(spAccessor.CurHeroPos, false, true);
+			mWindow_HeroInfo.OpenWindow(spAccessor.CurHeroPos, false);
 		}
 		else
 		{
@@ -344,7 +344,7 @@ public class Window_SpTrainMap : WindowBase
 		foreach (var item in mTipsAnimations)
 		{
 			// Tips pulse only while no training is under way, and never on the node just selected.
-			if (item.Key != memberIndex && spAccessor.TrainSpStatus == SpTrainAccessor.TrainSpStatusEnum.None)
+			if (item.Key != memberIndex && spAccessor.TrainSpStatus == SpTrainAccessor.TrainSpStatusEnum.CanChallege)
 			{
 				item.Value.DORestart(false);
 			}

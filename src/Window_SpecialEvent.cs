@@ -310,7 +310,7 @@ public class Window_SpecialEvent : WindowBase
     private Dictionary<int, int> GetTravelQuestFinishNum(CTravel travel)
     {
         var travelQuestInfo = new Dictionary<int, int>();
-        var questBinary = PlayerPrefsBridge.Instance.DevelopAccessor.QuestBinary;
+        var questBinary = PlayerPrefsBridge.Instance.DevelopAccessor.PrestigeQuest.QuestBinary;
         var cPrestigeQuests = CPrestigeQuest.Fetcher.GetCPrestigeQuestByTravelId(travel.Idx);
         for (var i = 0; i < cPrestigeQuests.Count; i++)
         {

@@ -426,7 +426,7 @@ public class Window_TowerZhaoGong : WindowBase
         InitHeroGroup();
         List<HeroItem> invetoryItem;
         invetoryItem = PlayerPrefsBridge.Instance.TowerAccessor.ZhaoGong.GetInventoryHeroItems();
-        mHeroInventory.OpenPanel(invetoryItem, true);
+        mHeroInventory.OpenPanel(invetoryItem);
     }
 
     private void InitHeroGroup()
@@ -443,7 +443,7 @@ public class Window_TowerZhaoGong : WindowBase
             if (item != null)
             {
                 int curHeroPos = item.HeroPos;
-                UIRootMgr.Instance.OpenWindow<Window_HeroIntro>(WinName.Window_HeroIntro, CloseUIEvent.None).OpenWindow(curHeroPos);
+                UIRootMgr.Instance.OpenWindow<Window_HeroIntro>(WinName.Window_HeroIntro, CloseUIEvent.None).OpenWindow(item);
             }
         }, null);
 

@@ -150,7 +150,7 @@ public class Window_TowerZhaoGongAni : WindowBase
                 {
                     return;
                 }
-                int score = TowerZhaoGong.GetZhaoGongScore(heroItem, npcGroup[j]);
+                int score = TowerZhaoGong.GetZhaoGongScore(heroItem, npcGroup[j], 1);
                 if (score > 0)
                 {
                     continueNum++;

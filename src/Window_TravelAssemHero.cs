@@ -106,9 +106,9 @@ public class Window_TravelAssemHero : WindowBase
         // the list's end with -1.
         DevelopAccessor da = PlayerPrefsBridge.Instance.DevelopAccessor;
         Dictionary<int, int> equipHeroPosDic = new Dictionary<int, int>();
-        for (int i = 0; i < da.TravelHeroList.Count; i++)
+        for (int i = 0; i < da.TravelProgressInfo.HeroList.Count; i++)
         {
-            equipHeroPosDic[i] = da.TravelHeroList[i];
+            equipHeroPosDic[i] = da.DevelopHeroList[da.TravelProgressInfo.HeroList[i].Index];
         }
         FreshHeroGroup(equipHeroPosDic);
         // This must come after FreshHeroGroup, because the inventory's equipped marks are copied
@@ -168,7 +168,7 @@ public class Window_TravelAssemHero : WindowBase
             if (heroItem != null)
             {
                 int resId = heroItem.HeroPos;
-                UIRootMgr.Instance.OpenWindow<Window_HeroIntro>(WinName.Window_HeroIntro).OpenWindow(resId);
+                UIRootMgr.Instance.OpenWindow<Window_HeroIntro>(WinName.Window_HeroIntro).OpenWindow(heroItem);
             }
         });
 
@@ -319,7 +319,7 @@ public class Window_TravelAssemHero : WindowBase
         mHeroGroup.OnChangeHeroPosDel = null;
 
         List<HeroItem> heroItemList = PlayerPrefsBridge.Instance.GetDevelopedHeroAllCopy();
-        mHeroInventory.OpenPanel(heroItemList, true);
+        mHeroInventory.OpenPanel(heroItemList);
         mHeroInventory.EquipedHeroList = new List<int>(mHeroGroup.HeroPosArray);
         mHeroInventory.SetItemStatus(mHeroInventory.EquipedHeroList);
     }

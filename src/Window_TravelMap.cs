@@ -500,7 +500,7 @@ public class Window_TravelMap : WindowBase
             // and this method runs in the PVE end callback.
             if (!msg.IsBattle)
             {
-                UIRootMgr.Instance.OpenWindow<Window_TravelEventFinish>(WinName.Window_TravelEventFinish).OpenWindow(smallTravelEvent, msg.DropsAdd, progress, cTravel2.Name);
+                UIRootMgr.Instance.OpenWindow<Window_TravelEventFinish>(WinName.Window_TravelEventFinish).OpenWindow(smallTravelEvent, msg.DropsAdd, progress, cTravel2.Name, null);
             }
         }
 
@@ -570,6 +570,14 @@ public class Window_TravelMap : WindowBase
     {
         mViewObj.EventCard.gameObject.SetActive(false);
         UIRootMgr.Instance.OpenWindow<Window_QuestDialog>(WinName.Window_QuestDialog).OpenWindow(quest, travelHeroPosList, openWinDel);
+    }
+
+    /// <summary>
+    /// Redraws the lineup, and so the HP bars, from the local progress data.
+    /// </summary>
+    public void UpdateHeroHp()
+    {
+        FreshHeroList(PlayerPrefsBridge.Instance.DevelopAccessor.TravelProgressInfo.HeroList);
     }
 
     private void ClearHeroHp()

@@ -291,7 +291,30 @@ public enum SymmetricEnum
     PassportForget,
     SmsVerifyPassport,
     AccountBind,
-    PlatformLogin
+    PlatformLogin,
+    AdsPlayVetify,
+    AdsPlaySuccess,
+    GetDailySignReward,
+    GetFirstChargeReward,
+    MapEnd,
+    ChangeDungeonMapHeroPos,
+    CareerTransferFinish,
+    PullGradeRaceWeekRank,
+    PullTowerInfo,
+    PullTowerGame,
+    PullTowerBattleReport,
+    TowerFindPlayer,
+    TowerTodayReward,
+    TowerRobPVP,
+    PullTowerRank,
+    TowerDaDiShuStart,
+    TowerDaDiShuFinish,
+    TowerZhaoGongFinish,
+    TrainSpEnterPVE,
+    TrainSpEnd,
+    TrainSpRevive,
+    TravelSpecEventSelect,
+    TrialBattlePVE
 }
 
 /// <summary>

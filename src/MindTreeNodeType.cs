@@ -1,0 +1,42 @@
+/// <summary>
+/// Kinds of dungeon script nodes; the script names them by these lower-case names (MindTreeMapCtrl).
+/// MindTreeNodeTypeExtend.GetBaseType groups them.
+/// </summary>
+public enum MindTreeNodeType
+{
+    map,
+    npc,
+    modTalk,
+    modFight,
+    modBattle,
+    modSearch,
+    modShop,
+    modObtain,
+    modTeach,
+    modResMap,
+    modPVPResMap,
+    modSpellLearn,
+    modEnter,
+    modLeave,
+    getLevel,
+    getItem,
+    getSpell,
+    getSect,
+    getAtt,
+    getRandom,
+    getEvent,
+    setDesc,
+    setPlace,
+    setItem,
+    setEvent,
+    setEnd,
+    setNPC,
+    setEnter,
+    setMsg,
+    setResMap,
+    setPVPResMap,
+    setSpellLearn,
+    setBattle,
+    setTalk,
+    condition,
+}
