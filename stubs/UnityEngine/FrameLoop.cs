@@ -288,6 +288,14 @@ namespace UnityEngine
             }
         }
 
+        // Runs one typed command at once, as Run would, stepping the frames of a wait.
+        public static void Execute(string line, TextWriter output)
+        {
+            float waitLeft = 0;
+            Command(line.Trim(), output, ref waitLeft);
+            for (; waitLeft > 0; waitLeft -= FrameTime) Step(FrameTime);
+        }
+
         static bool Command(string line, TextWriter output, ref float waitLeft)
         {
             string[] parts = line.Split(new char[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
