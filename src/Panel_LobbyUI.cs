@@ -30,6 +30,8 @@ public class Panel_LobbyUI : SubPanel
 
         public Button BtnSystem;//系统设置
         public Button BtnTreasure;//背包
+        public Button BtnGradeRace;//晋级赛
+        public Button BtnRaceList;//赛事列表
         
         public DOTweenAniGroup ArrowLeft;
         public DOTweenAniGroup ArrowRight;
@@ -62,6 +64,8 @@ public class Panel_LobbyUI : SubPanel
 
             BtnSystem = view.GetCommon<Button>("BtnSystem");
             BtnTreasure = view.GetCommon<Button>("BtnTreasure");
+            BtnGradeRace = view.GetCommon<Button>("BtnGradeRace");
+            BtnRaceList = view.GetCommon<Button>("BtnRaceList");
             
             ArrowLeft = view.GetCommon<DOTweenAniGroup>("ArrowLeft");
             ArrowRight = view.GetCommon<DOTweenAniGroup>("ArrowRight");
@@ -368,6 +372,8 @@ public class Panel_LobbyUI : SubPanel
         UIExtend.SetOnAduioClick(mViewObj.BtnActivity, BtnEvt_OpenActivity);
         UIExtend.SetOnAduioClick(mViewObj.BtnInventorys, BtnEvt_OpenInventorys);
         UIExtend.SetOnAduioClick(mViewObj.BtnShop, BtnEvt_OpenShop);
+        UIExtend.SetOnAduioClick(mViewObj.BtnGradeRace, () => LobbySceneMainUIMgr.Instance.OpenGradeRace());
+        UIExtend.SetOnAduioClick(mViewObj.BtnRaceList, () => UIRootMgr.Instance.OpenWindow<Window_RaceList>(WinName.Window_RaceList, CloseUIEvent.CloseAll).OpenWindow());
 
         UIExtend.SetOnAduioClick(mViewObj.TBtnRebirth, BtnEvt_Rebirth);
 

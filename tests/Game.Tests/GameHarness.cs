@@ -45,6 +45,8 @@ public static class GameHarness
         PlayerPrefs.FilePath = Path.Combine(data, "PlayerPrefs.txt");
         new GameObject("AppBridge").AddComponent<AppBridge>();
         Assert.True(StepUntil(() => UIRootMgr.Instance.GetOpenWindow<Window_Login>(WinName.Window_Login) != null), "no login window");
+        // the login window asks for the region list first; a request sent before it returns would cancel it
+        Assert.True(StepUntil(() => ServerAreaInfo.ServerList.Count > 0), Screen());
     }
 
     // Registers a new account, logs in with it, creates the role, and waits for the lobby.
