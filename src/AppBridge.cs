@@ -39,7 +39,7 @@ public class AppBridge : MonoBehaviour
         }
         else
         {
-            LocalNotificationManger.CancelNotify(0);
+            LocalNotificationManger.CancelNotify((int)PlayerPrefsBridge.Instance.PlayerData.PlayerIdx);
         }
     }
 }

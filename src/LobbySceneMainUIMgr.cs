@@ -177,8 +177,22 @@ public class LobbySceneMainUIMgr : BaseMainUIMgr
         UIRootMgr.Instance.OpenWindow<Window_HeroDevelop>(WinName.Window_HeroDevelop, CloseUIEvent.CloseAll).OpenWindow();
     }
 
+    /// <summary>
+    /// 晋级赛数据未拉取或已过期时先拉取，回包后再打开
+    /// </summary>
     public void OpenGradeRace()
     {
+        if (PlayerPrefsBridge.Instance.GradeRaceAccessor.IsNeedPullGradeRace())
+        {
+            GameClient.Instance.RegisterNetCodeHandlerSym(SymmetricEnum.PullGradeRace, delegate (System.IO.BinaryReader ios)
+            {
+                UIRootMgr.Instance.IsLoading = false;
+                GameClient.Instance.RegisterNetCodeHandlerSym(SymmetricEnum.PullGradeRace, null);
+                UIRootMgr.Instance.OpenWindow<WindowBig_GradeRace>(WinName.WindowBig_GradeRace, CloseUIEvent.CloseAll).OpenWindow();
+            });
+            GameClient.Instance.SendMessage(MessageBridge.Instance.C2S_PullGradeRace(), true);
+            return;
+        }
         UIRootMgr.Instance.OpenWindow<WindowBig_GradeRace>(WinName.WindowBig_GradeRace, CloseUIEvent.CloseAll).OpenWindow();
     }
 

@@ -33,7 +33,7 @@ public class LocalNotificationManger
         }
 
         // playerId stays 0, so the message ID is just the type value × 10,000,000.
-        int playerId = 0;
+        int playerId = (int)PlayerPrefsBridge.Instance.PlayerData.PlayerIdx;
 
         if (PlatformUtils.EnviormentTy == EnviormentType.iOS)
         {

@@ -261,11 +261,15 @@ public class Panel_DungeonHeros : SubPanel {
                 UIRootMgr.Instance.IsLoading = false;
                 GameClient.Instance.RegisterNetCodeHandlerSym(SymmetricEnum.PullInfo, null);
                 UIRootMgr.Instance.OpenWindow<Window_CareerTransfer>(WinName.Window_CareerTransfer)
-                    .OpenWindow();
+                    .OpenWindow(() => {
+                        FreshHeroList(mCurMapIdx);
+                    });
             });
             GameClient.Instance.SendMessage(MessageBridge.Instance.C2S_PullInfo(PullInfoType.BookCareer, 0));
         } else {
-            UIRootMgr.Instance.OpenWindow<Window_CareerTransfer>(WinName.Window_CareerTransfer).OpenWindow();
+            UIRootMgr.Instance.OpenWindow<Window_CareerTransfer>(WinName.Window_CareerTransfer).OpenWindow(() => {
+                FreshHeroList(mCurMapIdx);
+            });
         }
     }
 

@@ -30,8 +30,6 @@ public class Panel_LobbyUI : SubPanel
 
         public Button BtnSystem;//系统设置
         public Button BtnTreasure;//背包
-        public Button BtnGradeRace;//晋级赛
-        public Button BtnRaceList;//赛事列表
         
         public DOTweenAniGroup ArrowLeft;
         public DOTweenAniGroup ArrowRight;
@@ -64,8 +62,6 @@ public class Panel_LobbyUI : SubPanel
 
             BtnSystem = view.GetCommon<Button>("BtnSystem");
             BtnTreasure = view.GetCommon<Button>("BtnTreasure");
-            BtnGradeRace = view.GetCommon<Button>("BtnGradeRace");
-            BtnRaceList = view.GetCommon<Button>("BtnRaceList");
             
             ArrowLeft = view.GetCommon<DOTweenAniGroup>("ArrowLeft");
             ArrowRight = view.GetCommon<DOTweenAniGroup>("ArrowRight");
@@ -372,8 +368,6 @@ public class Panel_LobbyUI : SubPanel
         UIExtend.SetOnAduioClick(mViewObj.BtnActivity, BtnEvt_OpenActivity);
         UIExtend.SetOnAduioClick(mViewObj.BtnInventorys, BtnEvt_OpenInventorys);
         UIExtend.SetOnAduioClick(mViewObj.BtnShop, BtnEvt_OpenShop);
-        UIExtend.SetOnAduioClick(mViewObj.BtnGradeRace, () => LobbySceneMainUIMgr.Instance.OpenGradeRace());
-        UIExtend.SetOnAduioClick(mViewObj.BtnRaceList, () => UIRootMgr.Instance.OpenWindow<Window_RaceList>(WinName.Window_RaceList, CloseUIEvent.CloseAll).OpenWindow());
 
         UIExtend.SetOnAduioClick(mViewObj.TBtnRebirth, BtnEvt_Rebirth);
 
@@ -637,7 +631,7 @@ public class Panel_LobbyUI : SubPanel
     }
     public void OpenWork()
     {
-        TDebug.LogWarning("巡演界面(Window_Work)不在本工程中");
+        UIRootMgr.Instance.OpenWindow<Window_Work>(WinName.Window_Work, CloseUIEvent.CloseAll).OpenWindow();
     }
     public void OpenExpedition()
     {
@@ -645,7 +639,7 @@ public class Panel_LobbyUI : SubPanel
     }
     public void OpenTower()
     {
-        TDebug.LogWarning("爬塔界面(Window_Tower)不在本工程中");
+        UIRootMgr.Instance.OpenWindow<Window_Tower>(WinName.Window_Tower, CloseUIEvent.CloseAll).OpenWindow();
     }
     public void OpenTrainSp()
     {

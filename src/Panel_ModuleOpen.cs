@@ -168,6 +168,7 @@ public class Panel_ModuleOpen : SubPanel
         //否则
         GameObject newObj = GameObject.Instantiate(mViewObj.Part_ModuleOpen) as GameObject;
         TUtility.SetParent(newObj.transform, mViewObj.RootModuleOpen.transform, -1);
+        newObj.SetActive(true);
         UIViewBase view = newObj.GetComponent<UIViewBase>();
         TipsObj smallHeadObj = new TipsObj();
         smallHeadObj.Init(view);

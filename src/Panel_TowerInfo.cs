@@ -234,6 +234,7 @@ public class Panel_TowerInfo : SubPanel
             RegisterNetCodeHandlerSym(SymmetricEnum.PullTowerInfo, (BinaryReader ios) =>
             {
                 UIRootMgr.Instance.IsLoading = false;
+                PlayerPrefsBridge.Instance.TowerAccessor.ReadFrom(ios);
                 OpenTowerGame(PlayerPrefsBridge.Instance.TowerAccessor.GameEunm);
                 RegisterNetCodeHandlerSym(SymmetricEnum.PullTowerInfo, null);
             });
@@ -269,6 +270,7 @@ public class Panel_TowerInfo : SubPanel
                         RegisterNetCodeHandlerSym(SymmetricEnum.PullTowerGame, (BinaryReader ios) =>
                         {
                             UIRootMgr.Instance.IsLoading = false;
+                            data.ReadFrom(ios, true);
 
                             UIRootMgr.Instance.OpenWindow<Window_TowerFaMu>(WinName.Window_TowerFaMu, CloseUIEvent.CloseAll).OpenWindow();
                         });
@@ -288,6 +290,7 @@ public class Panel_TowerInfo : SubPanel
                         RegisterNetCodeHandlerSym(SymmetricEnum.PullTowerGame, (BinaryReader ios) =>
                         {
                             UIRootMgr.Instance.IsLoading = false;
+                            data.ReadFrom(ios);
 
                             UIRootMgr.Instance.OpenWindow<Window_TowerDaDiShu>(WinName.Window_TowerDaDiShu, CloseUIEvent.CloseAll).OpenWindow();
                         });
@@ -307,6 +310,7 @@ public class Panel_TowerInfo : SubPanel
                         RegisterNetCodeHandlerSym(SymmetricEnum.PullTowerGame, (BinaryReader ios) =>
                         {
                             UIRootMgr.Instance.IsLoading = false;
+                            data.ReadFrom(ios, true);
 
                             UIRootMgr.Instance.OpenWindow<Window_TowerZhaoGong>(WinName.Window_TowerZhaoGong, CloseUIEvent.CloseAll).OpenWindow();
                         });
@@ -329,6 +333,14 @@ public class Panel_TowerInfo : SubPanel
         RegisterNetCodeHandlerSym(SymmetricEnum.PullTowerBattleReport, (BinaryReader ios) =>
         {
             UIRootMgr.Instance.IsLoading = false;
+            List<TowerBattleReport> reports = new List<TowerBattleReport>();
+            for (int i = 0, count = ios.ReadByte(); i < count; i++)
+            {
+                reports.Add(new TowerBattleReport());
+                reports[i].ReadFrom(ios);
+            }
+            if (isSelf) PlayerPrefsBridge.Instance.TowerAccessor.MyTowerBattleReports = reports;
+            else PlayerPrefsBridge.Instance.TowerAccessor.OtherTowerBattleReports = reports;
 
             UIRootMgr.Instance.OpenWindow<Window_TowerBattleReport>(WinName.Window_TowerBattleReport, CloseUIEvent.None).OpenWindow(isSelf);
         });
@@ -355,6 +367,7 @@ public class Panel_TowerInfo : SubPanel
         {
             UIRootMgr.Instance.IsLoading = false;
             TowerAccessor accessor = PlayerPrefsBridge.Instance.TowerAccessor;
+            accessor.OtherTowerInfo.ReadFrom(ios, true);
             InitOtherTowerInfo(accessor.OtherTowerInfo);
 
             Window_TowerSearch window = UIRootMgr.Instance.GetOpenWindow<Window_TowerSearch>(WinName.Window_TowerSearch);

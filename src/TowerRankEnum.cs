@@ -3,6 +3,10 @@
 /// </summary>
 public enum TowerRankEnum
 {
-    Tower = 0,
+    // The four tabs of Window_TowerRank are values 1..4 in button order (楼层/伐木/挖矿/招工).
+    Tower = 1,
+    FaMu,
+    DaDiShu,
+    ZhaoGong,
     ZhaoGongToday,
 }

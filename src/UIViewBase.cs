@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// 界面视图：窗口、面板和 Part_* 模板的根上都挂一个。GetCommon 在本视图的子孙中按名字找控件；
-/// 自带 UIViewBase 的子物体是另一个视图，只能按它的名字找到它本身，不进入其内部。
+/// 自带 UIViewBase 的子物体是另一个视图，只能按它的名字找到它本身，不进入其内部；视图的根按自己的名字也能找到。
 /// </summary>
 public class UIViewBase : MonoBehaviour
 {
@@ -18,7 +18,8 @@ public class UIViewBase : MonoBehaviour
             return new Material(name) as T;
         }
 
-        Transform found = Find(transform, name);
+        // 视图也能按自己的名字（复制出的不带 "(Clone)"）找到自己
+        Transform found = gameObject.name.Replace("(Clone)", "") == name ? transform : Find(transform, name);
         if (found == null)
         {
             TDebug.LogError(string.Format("视图 {0} 中没有 {1}", gameObject.name, name));

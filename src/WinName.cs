@@ -120,4 +120,6 @@ public enum WinName
     Window_DungeonEnd,
     Window_TowerRank,
     Window_BatchProduceFood,
+    WindowBig_Charge,
+    Window_Identify,
 }

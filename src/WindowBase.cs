@@ -35,13 +35,14 @@ public class WindowBase : UIEntity
     }
 
     /// <summary>
-    /// 显示窗口并放到最上层，登记到打开列表；语言变了时刷新常量文本
+    /// 显示窗口并放到最上层，登记到打开列表；语言变了时刷新常量文本，再刷新信息（FreshInfo 的重写在打开时打开子面板、注册回包）
     /// </summary>
     protected void OpenWin()
     {
         gameObject.SetActive(true);
         UIRootMgr.Instance.AddOpenWindow(this);
         BaseOpen();
+        FreshInfo();
     }
 
     /// <summary>

@@ -37,6 +37,26 @@ public class Window_CareerTransfer : WindowBase
         RegisterNetCodeHandlerSym(SymmetricEnum.CareerTransferSelect, new ServPacketHander(S2C_CareerTransferSelect));
     }
 
+    private Action mCloseAction;
+
+    /// <summary>
+    /// onClose runs once, when this window closes (after the transfer or when the player leaves it).
+    /// </summary>
+    public void OpenWindow(Action onClose)
+    {
+        OpenWindow();
+        mCloseAction = onClose;
+    }
+
+    public override void CloseWindow(CloseActionType actionType = CloseActionType.None)
+    {
+        base.CloseWindow(actionType);
+        Action onClose = mCloseAction;
+        mCloseAction = null;
+        if (onClose != null)
+            onClose();
+    }
+
     public override void FreshConstText()
     {
         base.FreshConstText();

@@ -282,8 +282,9 @@ public class Window_DungeonMap : WindowBase
                 });
 
             } else {
-                UIRootMgr.Instance.OpenWindow<Window_HeroDevelopFinish>(WinName.Window_HeroDevelopFinish).OpenWindow(msg.Dops);
-                CloseWindow();
+                UIRootMgr.Instance.OpenWindow<Window_HeroDevelopFinish>(WinName.Window_HeroDevelopFinish).OpenWindow(msg.Dops, () => {
+                    CloseWindow();
+                });
             }
    
         });

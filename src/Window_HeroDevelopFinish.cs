@@ -23,6 +23,26 @@ public class Window_HeroDevelopFinish : WindowBase
         this.Init(drops);
     }
 
+    private System.Action mCloseAction;
+
+    /// <summary>
+    /// onClose runs once, when this window closes.
+    /// </summary>
+    public void OpenWindow(List<GoodsDrop> drops, System.Action onClose)
+    {
+        this.OpenWindow(drops);
+        this.mCloseAction = onClose;
+    }
+
+    public override void CloseWindow(CloseActionType actionType = CloseActionType.None)
+    {
+        base.CloseWindow(actionType);
+        System.Action onClose = this.mCloseAction;
+        this.mCloseAction = null;
+        if (onClose != null)
+            onClose();
+    }
+
     public override void FreshConstText()
     {
         this.mViewObj.TextName.text = LangMgr.GetText("培养完成");

@@ -104,8 +104,10 @@ public class Window_RaceList : WindowBase
         List<bool> isCupList = new List<bool>();
         for (int i = 0; i < progressList.Count; i++)
         {
-            CCupRace cupRace = CCupRace.Fetcher.GetCCupRaceBySortNoCopy(progressList[i].RaceSort);
-            CDoubleRace doubleRace = cupRace == null ? CDoubleRace.Fetcher.GetCDoubleRaceBySortNoCopy(progressList[i].RaceSort) : null;
+            // 按 Sort 查找时查不到会记错误，这里在全部杯赛中找
+            int raceSort = progressList[i].RaceSort;
+            CCupRace cupRace = CCupRace.Fetcher.GetCCupRaceAllNoCopy().Find(c => c.Sort == raceSort);
+            CDoubleRace doubleRace = cupRace == null ? CDoubleRace.Fetcher.GetCDoubleRaceBySortNoCopy(raceSort) : null;
             if (cupRace == null && doubleRace == null)
             {
                 continue;

@@ -50,6 +50,7 @@ public class Window_Tower : WindowBase
             RegisterNetCodeHandlerSym(SymmetricEnum.PullTowerInfo, (BinaryReader ios) =>
             {
                 UIRootMgr.Instance.IsLoading = false;
+                PlayerPrefsBridge.Instance.TowerAccessor.ReadFrom(ios);
                 RegisterNetCodeHandlerSym(SymmetricEnum.PullTowerInfo, null);
                 OpenTowerInfo();
             });

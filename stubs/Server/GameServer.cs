@@ -27,6 +27,7 @@ public class GameServer
     private string mRepliesDir;
     private LoginServer mLogin;
     private Dictionary<short, string> mReplies = new Dictionary<short, string>();
+    private Dictionary<string, string> mSnapshots = new Dictionary<string, string>();
     private List<TcpClient> mClients = new List<TcpClient>();
     private int mOrderSeq;
 
@@ -60,6 +61,15 @@ public class GameServer
         {
             if (source == null) mReplies.Remove(code);
             else mReplies[code] = source;
+        }
+    }
+
+    public void SetSnapshot(string name, string source)
+    {
+        lock (mSnapshots)
+        {
+            if (source == null) mSnapshots.Remove(name);
+            else mSnapshots[name] = source;
         }
     }
 
@@ -116,7 +126,10 @@ public class GameServer
                         for (int i = 0; i < LoginSnapshots.Length; i++)
                         {
                             string path = Path.Combine(mRepliesDir, "snap_" + LoginSnapshots[i] + ".txt");
-                            if (File.Exists(path)) SendSource(stream, File.ReadAllText(path, Encoding.UTF8), 1, LoginSnapshotCodes[i], account);
+                            string snapshot;
+                            lock (mSnapshots) mSnapshots.TryGetValue(LoginSnapshots[i], out snapshot);
+                            if (snapshot != null) SendSource(stream, snapshot, 1, LoginSnapshotCodes[i], account);
+                            else if (File.Exists(path)) SendSource(stream, File.ReadAllText(path, Encoding.UTF8), 1, LoginSnapshotCodes[i], account);
                             else Console.WriteLine("game: no " + path);
                         }
                         Send(stream, 0, code, new byte[0]);

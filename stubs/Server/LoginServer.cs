@@ -136,6 +136,16 @@ public class LoginServer
                     break;
                 case "/BindPassport":
                 case "/UnBindPassport":
+                    if (mAccounts.TryGetValue(field("userName"), out account)) account.Phone = path == "/BindPassport" ? field("mobile") : null;
+                    break;
+                case "/Identify":
+                    // identification: the stand-in checks no identity, so what is sent passes
+                    break;
+                case "/PassportForget":
+                    // the accounts bound to this phone
+                    JsonArray names = new JsonArray();
+                    foreach (ServerAccount a in mAccounts.Values) if (a.Phone != null && a.Phone == field("mobile")) names.Add(a.Name);
+                    body["AccountList"] = names;
                     break;
                 default:
                     context.Response.StatusCode = 404;

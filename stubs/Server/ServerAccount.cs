@@ -9,4 +9,6 @@ public class ServerAccount
     public string RoleName;
     // the token of the last /Login, null before it
     public string Token;
+    // the phone bound by /BindPassport, null when none
+    public string Phone;
 }

@@ -31,4 +31,12 @@ public class StandInServer
     {
         mGame.SetReply(code, source);
     }
+
+    /// <summary>
+    /// Replaces the login snapshot file snap_name.txt with this source; null goes back to the file.
+    /// </summary>
+    public void SetSnapshot(string name, string source)
+    {
+        mGame.SetSnapshot(name, source);
+    }
 }

@@ -1,7 +1,7 @@
 // Plain stand-in of the Unity engine for this .NET build: the player loop. Step advances Time, wakes
 // (Awake), starts (Start) and updates (Update) the enabled MonoBehaviours of active objects in the scene and
 // resumes coroutines. PrintScreen writes the active objects as indented text; Run plays frames while reading
-// typed commands (click / type / wait / screen / quit).
+// typed commands (click / doubleclick / drag / type / wait / pause / resume / screen / quit).
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -10,6 +10,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Threading;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace UnityEngine
@@ -209,7 +210,8 @@ namespace UnityEngine
             foreach (Transform child in go.transform.mChildren) PrintTree(child.gameObject, depth + 1, output);
         }
 
-        // A path is slash-separated object names; its first name is a root, or else any active object.
+        // A path is slash-separated object names; its first name is a root, or else any active object;
+        // a name may end in #n to pick the n-th active one of that name.
         public static GameObject Find(string path)
         {
             string[] names = path.Trim('/').Split('/');
@@ -230,11 +232,14 @@ namespace UnityEngine
             return go;
         }
 
+        // "Name#2" is the second active child of that name (copies of one template share their name).
         static GameObject FindActive(GameObject go, string name, bool deep)
         {
+            int skip = 0, mark = name.LastIndexOf('#');
+            if (mark > 0 && int.TryParse(name.Substring(mark + 1), out skip)) { name = name.Substring(0, mark); skip--; }
             foreach (Transform child in go.transform.mChildren)
             {
-                if (child.gameObject.mActiveSelf && child.name == name) return child.gameObject;
+                if (child.gameObject.mActiveSelf && child.name == name && skip-- <= 0) return child.gameObject;
             }
             if (deep)
             {
@@ -288,12 +293,43 @@ namespace UnityEngine
             }
         }
 
+        // As in Unity when the application goes to the background (pause) or comes back (resume):
+        // OnApplicationPause(bool) on the MonoBehaviours of active objects.
+        static void Pause(GameObject go, bool pause)
+        {
+            if (!go.mActiveSelf || go.mDestroyed) return;
+            foreach (Component c in go.mComponents.ToArray())
+            {
+                MonoBehaviour mb = c as MonoBehaviour;
+                MethodInfo m = (object)mb == null || mb.mDestroyed ? null : mb.GetType().GetMethod("OnApplicationPause",
+                    BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new Type[] { typeof(bool) }, null);
+                if (m == null) continue;
+                try { m.Invoke(mb, new object[] { pause }); }
+                catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+            }
+            foreach (Transform child in go.transform.mChildren.ToArray()) Pause(child.gameObject, pause);
+        }
+
         // Runs one typed command at once, as Run would, stepping the frames of a wait.
         public static void Execute(string line, TextWriter output)
         {
             float waitLeft = 0;
             Command(line.Trim(), output, ref waitLeft);
             for (; waitLeft > 0; waitLeft -= FrameTime) Step(FrameTime);
+        }
+
+        // As Unity's EventSystem: calls the handler T on the enabled components of go that have it; false if none has.
+        static bool Send<T>(GameObject go, Action<T> call) where T : class
+        {
+            bool sent = false;
+            foreach (Component c in go.mComponents.ToArray())
+            {
+                MonoBehaviour mb = c as MonoBehaviour;
+                if (!(c is T) || ((object)mb != null && !mb.enabled)) continue;
+                sent = true;
+                call(c as T);
+            }
+            return sent;
         }
 
         static bool Command(string line, TextWriter output, ref float waitLeft)
@@ -315,8 +351,26 @@ namespace UnityEngine
                         return true;
                     case "click":
                         Button button = (object)go != null ? go.GetComponent<Button>() : null;
+                        if ((object)button == null && (object)go != null && Send<IPointerClickHandler>(go, h => h.OnPointerClick(new PointerEventData { clickCount = 1 }))) return true;
                         if ((object)button == null || !button.enabled || !button.interactable) output.WriteLine("cannot click: " + line);
                         else button.onClick.Invoke();
+                        return true;
+                    case "doubleclick":
+                        if ((object)go == null || !Send<IPointerClickHandler>(go, h => h.OnPointerClick(new PointerEventData { clickCount = 2 }))) output.WriteLine("cannot doubleclick: " + line);
+                        return true;
+                    case "drag":
+                        // begin-drag and one drag step on the source, enter and drop on the target, end-drag on the source
+                        GameObject target = parts.Length > 2 ? Find(parts[2]) : null;
+                        PointerEventData data = new PointerEventData { pointerDrag = go };
+                        if ((object)go == null || (object)target == null || !Send<IBeginDragHandler>(go, h => h.OnBeginDrag(data))) { output.WriteLine("cannot drag: " + line); return true; }
+                        Send<IDragHandler>(go, h => h.OnDrag(data));
+                        Send<IPointerEnterHandler>(target, h => h.OnPointerEnter(data));
+                        Send<IDropHandler>(target, h => h.OnDrop(data));
+                        Send<IEndDragHandler>(go, h => h.OnEndDrag(data));
+                        return true;
+                    case "pause":
+                    case "resume":
+                        foreach (GameObject root in sRoots.ToArray()) Pause(root, parts[0] == "pause");
                         return true;
                     case "type":
                         InputField field = (object)go != null ? go.GetComponent<InputField>() : null;
@@ -325,7 +379,7 @@ namespace UnityEngine
                         field.onEndEdit.Invoke(field.text);
                         return true;
                 }
-                output.WriteLine("unknown command: " + line + "  (click <path> | type <path> <text> | wait <seconds> | screen | quit)");
+                output.WriteLine("unknown command: " + line + "  (click <path> | doubleclick <path> | drag <path> <targetPath> | type <path> <text> | wait <seconds> | pause | resume | screen | quit)");
             }
             catch (Exception e)
             {

@@ -234,17 +234,23 @@ namespace UnityEngine
         public static bool Button(string text) { return false; }
     }
 
-    // No Java runtime: these do nothing and answer default values.
+    // No Java runtime: these do nothing and answer default values (a Java object answer is another
+    // do-nothing object, so that callers chaining calls on it never meet null).
     public class AndroidJavaObject : IDisposable
     {
         public AndroidJavaObject(string className, params object[] args) { }
 
         public void Call(string methodName, params object[] args) { }
-        public T Call<T>(string methodName, params object[] args) { return default(T); }
+        public T Call<T>(string methodName, params object[] args) { return Nothing<T>(); }
         public void CallStatic(string methodName, params object[] args) { }
-        public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
-        public T GetStatic<T>(string fieldName) { return default(T); }
+        public T CallStatic<T>(string methodName, params object[] args) { return Nothing<T>(); }
+        public T GetStatic<T>(string fieldName) { return Nothing<T>(); }
         public void Dispose() { }
+
+        static T Nothing<T>()
+        {
+            return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(string.Empty) : default(T);
+        }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

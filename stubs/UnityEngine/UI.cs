@@ -13,6 +13,9 @@ namespace UnityEngine.EventSystems
     public class PointerEventData
     {
         public Vector2 delta;
+        public int clickCount;
+        // The object being dragged (null when no drag is going on).
+        public GameObject pointerDrag;
     }
 }
 

@@ -17,7 +17,7 @@ public class ActivityTests
     public void MailListsReadsAndReceives()
     {
         GameHarness.LoginToLobby();
-        GameHarness.Do("click LobbySceneMainUIMgr/Panel_LobbyUI/BtnMail");
+        GameHarness.Do("click Panel_LobbyUI/BtnMail");
         Assert.True(GameHarness.StepUntil(() => UIRootMgr.Instance.GetOpenWindow<Window_Mail>(WinName.Window_Mail) != null), GameHarness.Screen());
         Assert.Equal(2, PlayerPrefsBridge.Instance.MailData.MailList.Count);
         // 新邮件在前，选中第一封
@@ -28,9 +28,114 @@ public class ActivityTests
         GameHarness.Do("click Window_Mail/Panel_Content/TBtnReceive");
         Assert.True(GameHarness.StepUntil(() => PlayerPrefsBridge.Instance.MailData.MailList.Count == 1), GameHarness.Screen());
         Assert.Equal("欢迎来到王国", TextOf("Window_Mail/Panel_Content/TextMailName"));
-        Assert.True(GameHarness.Find("LobbySceneMainUIMgr/DropTips").activeInHierarchy);
+        Assert.True(GameHarness.Find("DropTips").activeInHierarchy);
 
         GameHarness.Do("click Window_Mail/BtnClose");
         Assert.True(GameHarness.StepUntil(() => UIRootMgr.Instance.GetOpenWindow<Window_Mail>(WinName.Window_Mail) == null));
+    }
+
+    // J27: the airship lists work; a finished work (from the login snapshot) is ended, the server's
+    // reply brings the gold and a newly unlocked group, which the group tab then shows.
+    [Fact]
+    public void WorkFinishesAndUnlocksAGroup()
+    {
+        GameHarness.LoginToLobby();
+        GameHarness.Do("click Panel_MainDownBtn/BtnActivity");
+        Assert.True(GameHarness.StepUntil(() => UIRootMgr.Instance.GetOpenWindow<Window_DailyActivity>(WinName.Window_DailyActivity) != null), GameHarness.Screen());
+        // 第二项是巡演（克隆的条目同名，按顺序取）
+        GameHarness.Find("Window_DailyActivity/Content").transform.GetChild(1).GetComponentInChildren<Button>().onClick.Invoke();
+        Assert.True(GameHarness.StepUntil(() => UIRootMgr.Instance.GetOpenWindow<Window_Work>(WinName.Window_Work) != null), GameHarness.Screen());
+        Assert.Equal("酒馆帮工", TextOf("Window_Work/PanelWork/Content/Part_WorkItem(Clone)/TextName"));
+        Assert.Equal("完成", TextOf("Window_Work/PanelWork/Content/Part_WorkItem(Clone)/TBtnWorkFinish/TextBtn"));
+
+        GameHarness.Do("click Window_Work/PanelWork/Content/Part_WorkItem(Clone)/TBtnWorkFinish");
+        Assert.True(GameHarness.StepUntil(() => UIRootMgr.Instance.GetOpenWindow<Window_UnlcokWorkGroup>(WinName.Window_UnlcokWorkGroup) != null), GameHarness.Screen());
+        Assert.Empty(PlayerPrefsBridge.Instance.TrainAccessor.WorkMap);
+        Assert.Contains("×2", TextOf("Window_UnlcokWorkGroup/TextGroup"));
+        Assert.Equal("选择学员", TextOf("Window_Work/PanelWork/Content/Part_WorkItem(Clone)/TBtnWorkFinish/TextBtn"));
+        GameHarness.Do("click Window_UnlcokWorkGroup/BtnOk");
+
+        // 选择学员：需求 2 人，一人未选时不能开始
+        GameHarness.Do("click Window_Work/PanelWork/Content/Part_WorkItem(Clone)/TBtnWorkFinish");
+        Assert.Equal("已选学员:0/2", TextOf("Window_WorkSelectHero/TextNum"));
+        GameHarness.Do("click Window_WorkSelectHero/TBtnStartWork");
+        Assert.NotNull(GameHarness.Find("Window_MessageBox"));
+        GameHarness.Do("click Window_MessageBox/Bg/BtnOk");
+        GameHarness.Do("click Window_WorkSelectHero/BtnClose");
+
+        GameHarness.Do("click Window_Work/TBtnWorkGroup");
+        Assert.Equal("NO.1 双剑合璧", TextOf("Window_Work/PanelWorkGroup/ScrollView/Content/Part_WorkGroupItem(Clone)/TextSort"));
+        GameHarness.Do("click Window_Work/BtnClose");
+        Assert.True(GameHarness.StepUntil(() => UIRootMgr.Instance.GetOpenWindow<Window_Work>(WinName.Window_Work) == null));
+    }
+
+    // J30: the honor room pulls the prestige data, lists the achievements; a reachable one is
+    // rewarded by the server (points, drops, the step recorded).
+    [Fact]
+    public void HonorAchievementIsRewarded()
+    {
+        GameHarness.LoginToLobby();
+        GameHarness.Do("click LobbyScrollView/Content/BtnBookHero");
+        Assert.True(GameHarness.StepUntil(() => UIRootMgr.Instance.GetOpenWindow<Window_Achieve>(WinName.Window_Achieve) != null), GameHarness.Screen());
+        Assert.True(PlayerPrefsBridge.Instance.PrestigeAccessor.IsInit);
+        Assert.Equal("初级农夫", TextOf("Window_Achieve/Scroller/Content/Part_ItemAchieve(Clone)/TextName"));
+        Assert.Equal("领取", TextOf("Window_Achieve/Scroller/Content/Part_ItemAchieve(Clone)/BtnReward/TextBtn"));
+
+        GameHarness.Do("click Window_Achieve/Scroller/Content/Part_ItemAchieve(Clone)/BtnReward");
+        Assert.True(GameHarness.StepUntil(() => TextOf("Window_Achieve/TextPoint") == "10"), GameHarness.Screen());
+        Assert.Equal(0, PlayerPrefsBridge.Instance.AchieveAccessor.AchieveMap[2003000001].Step);
+        Assert.True(GameHarness.Find("DropTips").activeInHierarchy);
+
+        GameHarness.Do("click Window_Achieve/BtnReward");
+        Assert.NotNull(UIRootMgr.Instance.GetOpenWindow<Window_AchieveReward>(WinName.Window_AchieveReward));
+        GameHarness.Do("click Window_AchieveReward/BtnClose");
+
+        // 事件图鉴：服务器推来解锁的事件
+        GameHarness.Do("click WindowBig_Honor/BtnEventBook");
+        Assert.True(GameHarness.StepUntil(() => UIRootMgr.Instance.GetOpenWindow<Window_EventBook>(WinName.Window_EventBook) != null), GameHarness.Screen());
+        Assert.Equal("解锁进度：1/3", TextOf("Window_EventBook/TextUnlockNum"));
+        GameHarness.Do("click WindowBig_Honor/BtnBack");
+        Assert.True(GameHarness.StepUntil(() => UIRootMgr.Instance.GetOpenWindow<WindowBig_Honor>(WinName.WindowBig_Honor) == null));
+    }
+
+    // J28: the airship pulls the expedition (SnapshotExpedition); with no saved lineup the format
+    // window shows the server's bonus careers; starting with nobody seated is refused.
+    [Fact]
+    public void ExpeditionFormatShowsTheServersConditions()
+    {
+        GameHarness.LoginToLobby();
+        GameHarness.Do("click Panel_MainDownBtn/BtnActivity");
+        Assert.True(GameHarness.StepUntil(() => UIRootMgr.Instance.GetOpenWindow<Window_DailyActivity>(WinName.Window_DailyActivity) != null), GameHarness.Screen());
+        GameHarness.Find("Window_DailyActivity/Content").transform.GetChild(0).GetComponentInChildren<Button>().onClick.Invoke();
+        Assert.True(GameHarness.StepUntil(() => UIRootMgr.Instance.GetOpenWindow<Window_ExpeditionFormat>(WinName.Window_ExpeditionFormat) != null), GameHarness.Screen());
+        Assert.True(PlayerPrefsBridge.Instance.ExpeditionAccessor.IsInit);
+        Assert.Contains("上阵 骑士×3", TextOf("Window_ExpeditionFormat/TextCondition"));
+        Assert.Equal("奖励倍率：100%", TextOf("Window_ExpeditionFormat/TextAddition"));
+
+        GameHarness.Do("click Window_ExpeditionFormat/BtnStartExpedition");
+        Assert.NotNull(GameHarness.Find("Window_MessageBox"));
+        GameHarness.Do("click Window_MessageBox/Bg/BtnOk");
+        GameHarness.Do("click Window_ExpeditionFormat/BtnBack");
+        Assert.True(GameHarness.StepUntil(() => UIRootMgr.Instance.GetOpenWindow<Window_DailyActivity>(WinName.Window_DailyActivity) != null));
+        GameHarness.Do("click Window_DailyActivity/BtnBack");
+        Assert.Null(UIRootMgr.Instance.GetOpenWindow<Window_DailyActivity>(WinName.Window_DailyActivity));
+    }
+
+    // J30 (medals): only unlocked medals can be worn; the server's answer changes the worn medal.
+    [Fact]
+    public void MedalIsChanged()
+    {
+        GameHarness.LoginToLobby();
+        GameHarness.Do("click Panel_LobbyUI/BtnChangeMedal");
+        Assert.True(GameHarness.StepUntil(() => UIRootMgr.Instance.GetOpenWindow<Window_ChangeMedal>(WinName.Window_ChangeMedal) != null), GameHarness.Screen());
+        Assert.Equal("每位团长都有的勋章", TextOf("Window_ChangeMedal/TextDesc"));
+        Assert.True(GameHarness.Find("Window_ChangeMedal/BtnChange").GetComponent<TextButton>().Enabled);
+
+        GameHarness.Do("click Window_ChangeMedal/BtnChange");
+        Assert.True(GameHarness.StepUntil(() => PlayerPrefsBridge.Instance.PlayerData.CurMedalIdx == 2001000001), GameHarness.Screen());
+        Assert.True(GameHarness.StepUntil(() => !GameHarness.Find("Window_ChangeMedal/BtnChange").GetComponent<TextButton>().Enabled));
+        GameHarness.Do("click Window_ChangeMedal/BtnClose");
+        Assert.Null(UIRootMgr.Instance.GetOpenWindow<Window_ChangeMedal>(WinName.Window_ChangeMedal));
+        LobbySceneMainUIMgr.Instance.TurnToMainLobby();
     }
 }

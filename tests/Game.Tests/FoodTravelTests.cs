@@ -1,16 +1,132 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // J25 food, J26 travel: opened from the lobby by typed clicks, driven by the stand-in server's replies.
 [Collection("Game")]
 public class FoodTravelTests
 {
+    // The seed pull answers with five potato seeds and a potato on plot 0 of the dry land, sown long ago.
+    const string PullSeeds = "#frame 1 8\n@ bool:IsAll\tu8:LootType\ti16:Count\ti32:Idx\ti32:Num\ntrue\t4\t1\t1701100001\t5\n"
+        + "#frame 1 9\n@ u8:PlantType\tu8:Grids\tu8:Key\tu8:Pos\tu8:HarvestNum\ti32:SeedIdx\ti64:LastHarvestTime\tu8:Dels\n1\t1\t0\t0\t0\t1701100001\t0\t0\n"
+        + "#frame 0 7\n";
+
+    static string Text(string path)
+    {
+        return GameHarness.Find(path).GetComponent<Text>().text;
+    }
+
     [Fact]
-    public void KitchenOpensFromTheLobby()
+    public void FarmHarvestsAndTheKitchenCooksTheFruit()
     {
         GameHarness.LoginToLobby();
-        GameHarness.Do("click LobbySceneMainUIMgr/Panel_LobbyUI/LobbyScrollView/Content/BtnFoodProduce");
-        System.IO.File.WriteAllText("/tmp/tw/screen.txt", GameHarness.Screen());
-        Assert.NotNull(UIRootMgr.Instance.GetOpenWindow<Window_FoodKitchen>(WinName.Window_FoodKitchen));
+        GameHarness.Server.SetReply((short)SymmetricEnum.PullInfo, PullSeeds);
+        try
+        {
+            GameHarness.Do("click Panel_LobbyUI/LobbyScrollView/Content/BtnFarm");
+            Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_FoodPlant/AreaClick/Part_ItemFoodPlant0/BtnHarvest") != null), GameHarness.Screen());
+            Assert.Equal("可收获", Text("Window_FoodPlant/AreaClick/Part_ItemFoodPlant0/Process/TextTime"));
+
+            GameHarness.Do("click Window_FoodPlant/AreaClick/Part_ItemFoodPlant0/BtnHarvest");
+            Assert.True(GameHarness.StepUntil(() => PlayerPrefsBridge.Instance.GetFoodFruitNum(1701200001) == 3), GameHarness.Screen());
+            Assert.True(GameHarness.StepUntil(() => Text("Window_FoodPlant/AreaClick/Part_ItemFoodPlant0/Process/TextNum") == "1/3"), GameHarness.Screen());
+            GameHarness.Do("click Window_FoodPlant/BtnBack");
+
+            GameHarness.Do("click Panel_LobbyUI/LobbyScrollView/Content/BtnFoodProduce");
+            Assert.NotNull(UIRootMgr.Instance.GetOpenWindow<Window_FoodKitchen>(WinName.Window_FoodKitchen));
+            GameHarness.Do("click Window_FoodKitchen/RootFruit/Part_ItemFruit(Clone)/BtnFrame");
+            Assert.Equal("预计做出：烤土豆", Text("Window_FoodKitchen/TextRecipe"));
+            GameHarness.Do("click Window_FoodKitchen/TBtnCook");
+            // Three potatoes make up to three dishes: more than the batch minimum, so the count is asked.
+            Assert.NotNull(UIRootMgr.Instance.GetOpenWindow<Window_BatchProduceFood>(WinName.Window_BatchProduceFood));
+            GameHarness.Do("click Window_BatchProduceFood/BtnAddNum");
+            Assert.Equal("2", Text("Window_BatchProduceFood/TextNum"));
+            GameHarness.Do("click Window_BatchProduceFood/BtnProduce");
+            Assert.True(GameHarness.StepUntil(() => UIRootMgr.Instance.GetOpenWindow<Window_BatchProduceFood>(WinName.Window_BatchProduceFood) == null), GameHarness.Screen());
+            Assert.Equal(2, PlayerPrefsBridge.Instance.GetFoodNum(1701000001));
+            Assert.Equal("请放入食材", Text("Window_FoodKitchen/TextRecipe"));
+            GameHarness.Do("click Window_FoodKitchen/BtnClose");
+        }
+        finally
+        {
+            GameHarness.Server.SetReply((short)SymmetricEnum.PullInfo, null);
+        }
+    }
+
+    // A potato seed dragged from the bag onto the empty plot 1 asks where to sow; on yes the server's reply sows it there.
+    [Fact]
+    public void ASeedDraggedOntoAPlotIsSown()
+    {
+        GameHarness.LoginToLobby();
+        GameHarness.Server.SetReply((short)SymmetricEnum.PullInfo, PullSeeds);
+        try
+        {
+            GameHarness.Do("click Panel_LobbyUI/LobbyScrollView/Content/BtnFarm");
+            Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_FoodPlant/RootItem/Part_InvenItem(Clone)/BtnFrame") != null), GameHarness.Screen());
+            Assert.Null(GameHarness.Find("Window_FoodPlant/AreaClick/Part_ItemFoodPlant1/Process"));
+            GameHarness.Do("drag Window_FoodPlant/RootItem/Part_InvenItem(Clone)/BtnFrame Window_FoodPlant/AreaClick/Part_ItemFoodPlant1");
+            Assert.Equal("是否播种到2号位", Text("Window_MessageBox/Bg/TextContent"));
+            GameHarness.Do("click Window_MessageBox/Bg/BtnOk");
+            Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_FoodPlant/AreaClick/Part_ItemFoodPlant1/Process/TextNum") != null), GameHarness.Screen());
+            Assert.Equal("0/3", Text("Window_FoodPlant/AreaClick/Part_ItemFoodPlant1/Process/TextNum"));
+            Assert.Equal(4, PlayerPrefsBridge.Instance.GetFoodSeedInfoByIdx(1701100001).CurNum);
+            GameHarness.Do("click Window_FoodPlant/BtnBack");
+        }
+        finally
+        {
+            GameHarness.Server.SetReply((short)SymmetricEnum.PullInfo, null);
+        }
+    }
+
+    // Lobby → 新生院 (a hero recruited as the hero tests do) → 游历 → 王都近郊: the travel starts, its first
+    // event card finishes it and the finish window shows the travel's rewards.
+    [Fact]
+    public void TravelRunsItsEventAndShowsTheRewards()
+    {
+        GameHarness.LoginToLobby();
+        GameHarness.Do("click Panel_LobbyUI/LobbyScrollView/Content/BtnDevelop");
+        if (PlayerPrefsBridge.Instance.DevelopAccessor.DevelopHeroList.Count == 0)
+        {
+            GameHarness.Do("click Window_HeroDevelop/BtnDevelopFinish");
+            Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_HeroDevelopFinish/Bg/BtnOk") != null), GameHarness.Screen());
+            GameHarness.Do("click Window_HeroDevelopFinish/Bg/BtnOk");
+            GameHarness.Do("click Window_ChooseRecruitMap/RootCard/Card0/BtnPanel");
+            GameHarness.Do("click Window_RecruitHero/Bg/BtnRecruit");
+            Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_HeroInfo/TextHeroName") != null), GameHarness.Screen());
+        }
+        GameHarness.Do("click Window_HeroDevelop/BtnTravel");
+        // the list's order follows the prestige levels other tests may have raised: find the entry by its name
+        string item = null;
+        for (int n = 1; item == null && GameHarness.Find("Window_TravelList/ScrollView/Scroller/Content/Part_ItemTravel(Clone)#" + n) != null; n++)
+        {
+            if (Text("Window_TravelList/ScrollView/Scroller/Content/Part_ItemTravel(Clone)#" + n + "/TextName") == "王都近郊")
+                item = "Window_TravelList/ScrollView/Scroller/Content/Part_ItemTravel(Clone)#" + n;
+        }
+        Assert.True(item != null, GameHarness.Screen());
+        GameHarness.Do("click " + item + "/BtnEnter");
+        Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_TravelMap/TravelEventRoot/BtnContinue") != null), GameHarness.Screen());
+        Assert.Equal("6级", Text("Window_TravelMap/HeroListRoot/HeroPos0/TextLevel"));
+
+        GameHarness.Do("click Window_TravelMap/TravelEventRoot/BtnReward");
+        Assert.Equal("土豆", Text("Window_TravelRewards/Bg/TextName"));
+        GameHarness.Do("click Window_TravelRewards/Bg/BtnOk");
+        Assert.Null(GameHarness.Find("Window_TravelRewards"));
+        GameHarness.Do("click Window_TravelMap/TravelEventRoot/BtnContinue");
+        Assert.Equal("遭遇强盗", Text("Window_TravelMap/TravelEventRoot/EventCard/RootCard/EventCard0/BtnPanel/TextName"));
+        GameHarness.Do("click Window_TravelMap/TravelEventRoot/EventCard/RootCard/EventCard0/BtnPanel");
+        Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_TravelEventFinish/Bg/BtnOk") != null), GameHarness.Screen());
+        // A random event on the way: helping the child finishes it.
+        Assert.Equal("路边有个孩子在哭泣", Text("Window_RandomEvent/Bg/TextDesc"));
+        GameHarness.Do("click Window_RandomEvent/Bg/BtnYes");
+        Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_RandomEventResult/TextSort") != null), GameHarness.Screen());
+        Assert.Equal("NO.1 迷路的孩子", Text("Window_RandomEventResult/TextSort"));
+        GameHarness.Do("click Window_RandomEventResult/BtnMask");
+        Assert.Null(GameHarness.Find("Window_RandomEvent"));
+        Assert.Equal("　　委托人对你们的表现很满意", Text("Window_TravelEventFinish/Bg/TextDesc"));
+        GameHarness.Do("click Window_TravelEventFinish/Bg/BtnOk");
+        Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_TravelFinish/Bg/RootItem/Part_ItemGoodsDrop(Clone)") != null), GameHarness.Screen());
+        Assert.Equal("王都近郊", Text("Window_TravelFinish/Bg/TextName"));
+        GameHarness.Do("click Window_TravelFinish/Bg/BtnOk");
+        GameHarness.StepUntil(() => GameHarness.Find("Window_TravelFinish") == null, 1);
     }
 }

@@ -16,6 +16,8 @@ public static class GameHarness
 {
     public static StandInServer Server;
     public static readonly StringWriter Output = new StringWriter();
+    // The screen as the start left it (the first test to start the game records it).
+    public static string StartScreen;
     static int sAccounts;
 
     public static string RepoRoot
@@ -45,6 +47,7 @@ public static class GameHarness
         PlayerPrefs.FilePath = Path.Combine(data, "PlayerPrefs.txt");
         new GameObject("AppBridge").AddComponent<AppBridge>();
         Assert.True(StepUntil(() => UIRootMgr.Instance.GetOpenWindow<Window_Login>(WinName.Window_Login) != null), "no login window");
+        StartScreen = Screen();
         // the login window asks for the region list first; a request sent before it returns would cancel it
         Assert.True(StepUntil(() => ServerAreaInfo.ServerList.Count > 0), Screen());
     }
@@ -61,8 +64,39 @@ public static class GameHarness
         Do("type RegisterPanel/ConfirmPasswordInput secret12");
         Do("click RegisterPanel/BtnRegister");
         Assert.True(StepUntil(() => Find("LoginPassport/VerifyAccount/BtnLogin") != null), Screen());
+        // The server's snap_Player.txt sends GuideStep 0, so a new account gets the tutorial guide in the
+        // lobby (Window_Guide over BtnDevelop), as the game does at first login. The shared test account
+        // gets every guide bit finished in its Player snapshot instead, so that no guide window covers
+        // what the other tests open; a test of the guide clears PlayerData.FinishGuideStep bits itself
+        // and calls LobbySceneMainUIMgr.Instance.TurnToMainLobby() (see LobbyTests).
+        Server.SetSnapshot("Player", WithColumn(File.ReadAllText(Path.Combine(RepoRoot, "stubs", "Server", "replies", "snap_Player.txt")), "GuideStep", "-1"));
         Do("click LoginPassport/VerifyAccount/BtnLogin");
         Assert.True(StepUntil(() => UIRootMgr.Instance.GetOpenWindow<Window_CreateRole>(WinName.Window_CreateRole) != null), Screen());
+        // the story types slowly; a click on the background speeds it up, the next click goes on to the name
+        Do("click Window_CreateRole/StoryBgBtn");
+        Assert.True(StepUntil(() => Find("Window_CreateRole/Root_StartStory/ContinueTipsText") != null), Screen());
+        Do("click Window_CreateRole/StoryBgBtn");
+        Do("type Window_CreateRole/NameRoot/NameInputField 团长" + sAccounts);
+        Do("click Window_CreateRole/NameRoot/OkTBtn");
+        // the server's CreateRole, then (1.5 s later) EnterLobby: the closing story types on a new line
+        Assert.True(StepUntil(() => Find("Window_CreateRole/NameRoot") == null
+            && Find("Window_CreateRole/Root_StartStory/DescText").GetComponent<UnityEngine.UI.Text>().text.Contains("\n")), Screen());
+        Do("click Window_CreateRole/StoryBgBtn");
+        Assert.True(StepUntil(() => Find("Window_CreateRole/Root_StartStory/ContinueTipsText") != null), Screen());
+        Do("click Window_CreateRole/StoryBgBtn");
+        Assert.True(StepUntil(() => LobbySceneMainUIMgr.Instance != null && Find("LobbySceneMainUIMgr/LobbySceneMainUIMgr/Panel_LobbyUI") != null), Screen());
+        Server.SetSnapshot("Player", null);
+    }
+
+    // A one-row data source with the value of one column replaced.
+    static string WithColumn(string source, string column, string value)
+    {
+        string[] lines = source.Replace("\r", "").TrimEnd('\n').Split('\n');
+        string[] head = Array.Find(lines, l => l.StartsWith("@")).Substring(1).Trim().Split('\t');
+        string[] row = lines[lines.Length - 1].Split('\t');
+        row[Array.FindIndex(head, h => h.EndsWith(":" + column))] = value;
+        lines[lines.Length - 1] = string.Join("\t", row);
+        return string.Join("\n", lines);
     }
 
     public static void Do(string command)

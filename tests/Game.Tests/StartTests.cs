@@ -12,7 +12,7 @@ public class StartTests
         Assert.True(ConfigHelper.IsInited);
         Assert.NotNull(CErrorStatus.Fetcher.GetCErrorStatusByNoCopy(ServerStatusCode.HERO_WARN_MING_ZI_GUO_CHANG));
         Assert.NotNull(GameClient.Instance);
-        Assert.Contains("BtnLogin [button \"登录\"]", GameHarness.Screen());
-        Assert.Equal("1.0.0", GameHarness.Find("Window_Login/RootTop/TextVersion").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Contains("BtnLogin [button \"登录\"]", GameHarness.StartScreen);
+        Assert.Contains("TextVersion \"1.0.0\"", GameHarness.StartScreen);
     }
 }

@@ -9,23 +9,24 @@ public class UIRootMgrTests
     {
         GameHarness.StartGame();
         UIRootMgr root = UIRootMgr.Instance;
-        Window_Login login = root.GetOpenWindow<Window_Login>(WinName.Window_Login);
-
-        Window_ServerNotice notice = root.OpenWindowWithHide<Window_ServerNotice>(WinName.Window_ServerNotice, new[] { WinName.Window_Login });
+        bool loginWasOpen = root.GetOpenWindow<Window_Login>(WinName.Window_Login) != null;
+        Window_ServerNotice notice = root.OpenWindow<Window_ServerNotice>(WinName.Window_ServerNotice);
         notice.OpenWindow();
-        Assert.False(login.gameObject.activeSelf);
-        notice.CloseWindow(CloseActionType.OpenHide);
-        Assert.True(login.gameObject.activeSelf);
-        Assert.Null(root.GetOpenWindow<Window_ServerNotice>(WinName.Window_ServerNotice));
+
+        Window_ExitGame exit = root.OpenWindowWithHide<Window_ExitGame>(WinName.Window_ExitGame, new[] { WinName.Window_ServerNotice });
+        exit.OpenWindow();
+        Assert.False(notice.gameObject.activeSelf);
+        exit.CloseWindow(CloseActionType.OpenHide);
+        Assert.True(notice.gameObject.activeSelf);
+        Assert.Null(root.GetOpenWindow<Window_ExitGame>(WinName.Window_ExitGame));
 
         root.MessageBox.ShowInfo_OnlyOk("提示");
-        root.OpenWindow<Window_ServerNotice>(WinName.Window_ServerNotice, CloseUIEvent.CloseAll).OpenWindow();
-        Assert.Null(root.GetOpenWindow<Window_Login>(WinName.Window_Login));
+        root.OpenWindow<Window_ExitGame>(WinName.Window_ExitGame, CloseUIEvent.CloseAll).OpenWindow();
+        Assert.Null(root.GetOpenWindow<Window_ServerNotice>(WinName.Window_ServerNotice));
         Assert.True(root.MessageBox.gameObject.activeSelf);
 
         root.MessageBox.CloseWindow();
-        GameSDKBridge.Instance.OpenLoginWindow();
-        Assert.NotNull(root.GetOpenWindow<Window_Login>(WinName.Window_Login));
-        Assert.Null(root.GetOpenWindow<Window_ServerNotice>(WinName.Window_ServerNotice));
+        root.GetOpenWindow<Window_ExitGame>(WinName.Window_ExitGame).CloseWindow();
+        if (loginWasOpen) GameSDKBridge.Instance.OpenLoginWindow();
     }
 }

@@ -1,0 +1,97 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// J14 inventory, J31 shop, J32 charge: opened from the lobby, answered by the server stand-in.
+[Collection("Game")]
+public class InventoryTests
+{
+    static string TextOf(string path)
+    {
+        GameObject go = GameHarness.Find(path);
+        Assert.True(go != null, path + "\n" + GameHarness.Screen());
+        return go.GetComponent<Text>().text;
+    }
+
+    static bool IsOpen<T>(WinName name) where T : WindowBase
+    {
+        return UIRootMgr.Instance.GetOpenWindow<T>(name) != null;
+    }
+
+    // J14: the warehouse pulls the spell books (a full SpellBook snapshot before the PullInfo reply);
+    // selling one goes through the number chooser, the server's new count and drops are shown.
+    [Fact]
+    public void WarehouseSellsSpellBooksThroughTheNumberChooser()
+    {
+        GameHarness.LoginToLobby();
+        GameHarness.Server.SetReply(7, "#frame 1 8\n@ bool:IsAll\tu8:LootType\ti16:Count\n1\t6\t1\n@ i32:Idx\ti32:Num\n1104000001\t3\n#frame 0 7\n");
+        GameHarness.Server.SetReply(62, "#frame 1 8\n@ bool:IsAll\tu8:LootType\ti16:Count\n0\t6\t1\n@ i32:Idx\ti32:Num\n1104000001\t1\n"
+            + "#frame 0 62\n@ u8:Drops\n1\n@ u8:LootType\ti32:GoodsIdx\ti32:Amount\n1\t1\t200\n");
+        try
+        {
+            GameHarness.Do("click Panel_LobbyUI/LobbyScrollView/Content/BtnInventorys");
+            Assert.True(GameHarness.StepUntil(() => IsOpen<Window_Inventorys>(WinName.Window_Inventorys)), GameHarness.Screen());
+            Assert.Equal("力量之书", TextOf("Window_Inventorys/PanelItemInfo/TextItemName"));
+            Assert.Equal("数量:3", TextOf("Window_Inventorys/PanelItemInfo/TextNum"));
+
+            GameHarness.Do("click Window_Inventorys/PanelItemInfo/PanelBtn/BtnGroupSpell/BtnSellSpell");
+            Assert.True(IsOpen<Window_SellNumChoose>(WinName.Window_SellNumChoose), GameHarness.Screen());
+            GameHarness.Do("click Window_SellNumChoose/BtnAddNum");
+            Assert.Equal("出售数量:2", TextOf("Window_SellNumChoose/TextNum"));
+            GameHarness.Do("click Window_SellNumChoose/BtnOk");
+
+            Assert.True(GameHarness.StepUntil(() => !IsOpen<Window_SellNumChoose>(WinName.Window_SellNumChoose)), GameHarness.Screen());
+            Assert.Equal(1, PlayerPrefsBridge.Instance.GetSpellBookNum(1104000001));
+            Assert.Equal("数量:1", TextOf("Window_Inventorys/PanelItemInfo/TextNum"));
+            Assert.True(GameHarness.Find("DropTips") != null, GameHarness.Screen());
+        }
+        finally
+        {
+            GameHarness.Server.SetReply(7, null);
+            GameHarness.Server.SetReply(62, null);
+            GameHarness.Do("click Window_Inventorys/BtnBack");
+        }
+        Assert.False(IsOpen<Window_Inventorys>(WinName.Window_Inventorys));
+    }
+
+    // J31: the shop pulls the mystery store (its snapshot comes before the PullInfo reply); buying goods
+    // that cost more diamonds than the player has shows the game's own message and sends nothing.
+    [Fact]
+    public void ShopRefusesABuyWithTooFewDiamonds()
+    {
+        GameHarness.LoginToLobby();
+        GameHarness.Do("click Panel_LobbyUI/Panel_MainDownBtn/BtnShop");
+        Assert.True(GameHarness.StepUntil(() => IsOpen<Window_MysteryShop>(WinName.Window_MysteryShop)), GameHarness.Screen());
+        Assert.Equal("1000", TextOf("Window_MysteryShop/RootGoods/Part_ItemMysteryGoods(Clone)/BtnBuy/TextCostNum"));
+
+        GameHarness.Do("click Window_MysteryShop/RootGoods/Part_ItemMysteryGoods(Clone)/BtnBuy");
+        Assert.Equal("钻石不足", TextOf("Window_MessageBox/Bg/TextContent"));
+        GameHarness.Do("click Window_MessageBox/Bg/BtnOk");
+
+        GameHarness.Do("click WindowBig_Shop/BtnBack");
+        Assert.False(IsOpen<WindowBig_Shop>(WinName.WindowBig_Shop));
+    }
+
+    // J32: the recharge list comes from the Recharge table; paying by Alipay creates an order at the
+    // server, and the billing stand-in leaves it unpaid (no diamonds, no success tip).
+    [Fact]
+    public void ChargeCreatesAnOrderThatStaysUnpaid()
+    {
+        GameHarness.LoginToLobby();
+        int diamond = (int)PlayerPrefsBridge.Instance.PlayerData.Diamond;
+        UIRootMgr.Instance.OpenWindow<WindowBig_Charge>(WinName.WindowBig_Charge, CloseUIEvent.None).OpenWindow();
+        Assert.True(IsOpen<Window_Charge>(WinName.Window_Charge), GameHarness.Screen());
+        Assert.Equal("60钻石", TextOf("Window_Charge/ScrollView/RootItem/Part_ItemCharge(Clone)/TextName"));
+
+        GameHarness.Do("click Window_Charge/ScrollView/RootItem/Part_ItemCharge(Clone)/TBtnBuy");
+        Assert.True(IsOpen<Window_AndroidPay>(WinName.Window_AndroidPay), GameHarness.Screen());
+        GameHarness.Do("click Window_AndroidPay/Root/BtnAndroidAliPay");
+        Assert.False(IsOpen<Window_AndroidPay>(WinName.Window_AndroidPay));
+        Assert.True(GameHarness.StepUntil(() => !UIRootMgr.Instance.IsLoading), GameHarness.Screen());
+        Assert.Equal(diamond, (int)PlayerPrefsBridge.Instance.PlayerData.Diamond);
+
+        Assert.True(IsOpen<WindowBig_Charge>(WinName.WindowBig_Charge), GameHarness.Screen());
+        UIRootMgr.Instance.GetOpenWindow<WindowBig_Charge>(WinName.WindowBig_Charge).CloseWindow();
+        Assert.False(IsOpen<Window_Charge>(WinName.Window_Charge));
+    }
+}
