@@ -414,7 +414,7 @@ public class SnapshotPacket
 		{
 		HeroPos = ios.ReadInt16();
 		PartEnum = (HeroItem.HeroItemPartEnum) ios.ReadByte();
-		// The part byte decides which block follows. Only AdvanceAttr, Spell and AfterTrain carry
+		// The part byte decides which block follows. Only LevelUp, Spell and AfterTrain carry
 		// a body.
 		if (PartEnum == HeroItem.HeroItemPartEnum.LevelUp)
 		{

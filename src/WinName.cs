@@ -122,4 +122,5 @@ public enum WinName
     Window_BatchProduceFood,
     WindowBig_Charge,
     Window_Identify,
+    Window_TrialBattleChoose,
 }

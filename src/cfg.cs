@@ -181,7 +181,7 @@ public enum SpellWeatherEnum
 }
 
 /// <summary>
-/// Implicit values run from Ping = 0 to PlatformLogin = 105; inserting a member renumbers all later
+/// Implicit values run from Ping = 0 to TrialBattlePVE = 128; inserting a member renumbers all later
 /// requests, so append new ones at the end.
 /// </summary>
 public enum SymmetricEnum

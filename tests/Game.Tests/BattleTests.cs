@@ -80,4 +80,23 @@ public class BattleTests
         Assert.Null(GameHarness.Find("Window_SimpleBattle"));
         GameHarness.Server.SetReply(61, null);
     }
+
+    // The trial choice has no opener in this fragment: it is opened through UIRootMgr as its caller
+    // would; choosing sends TrialBattlePVE (128), answered with an EnterPVE record (sym_128).
+    [Fact]
+    public void TrialBattleChoosePlaysTheChosenTrial()
+    {
+        GameHarness.LoginToLobby();
+        UIRootMgr.Instance.OpenWindow<Window_TrialBattleChoose>(WinName.Window_TrialBattleChoose).OpenWindow(0);
+        Assert.Equal("力量试炼", GameHarness.Find("Window_TrialBattleChoose/Root/Part_0/TextRaceName").GetComponent<Text>().text);
+        GameHarness.Do("click Window_TrialBattleChoose/Root/Part_0/BtnChoose");
+        WaitForEnd();
+        Assert.Equal("试练学员", GameHarness.Find("Window_Battle/MyPlayerNameRoot/TextPlayerName").GetComponent<Text>().text);
+        Assert.Contains("200点伤害", Log());
+        Assert.Equal("战斗胜利", GameHarness.Find("Window_Battle/EndRoot/RootEndText/TextEnd").GetComponent<Text>().text);
+        GameHarness.Do("click Window_Battle/EndRoot/EndTBtn");
+        Assert.Null(GameHarness.Find("Window_Battle"));
+        GameHarness.Do("click Window_TrialBattleChoose/BtnClose");
+        Assert.Null(GameHarness.Find("Window_TrialBattleChoose"));
+    }
 }
