@@ -123,4 +123,7 @@ public enum WinName
     WindowBig_Charge,
     Window_Identify,
     Window_TrialBattleChoose,
+    Window_ExchangeStamina,
+    Window_CostMoneyTips,
+    Window_ItemInfo,
 }

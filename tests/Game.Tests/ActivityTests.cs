@@ -11,6 +11,22 @@ public class ActivityTests
         return GameHarness.Find(path).GetComponent<Text>().text;
     }
 
+    // 按名字取直接子物体（路径用 / 分隔）
+    static Transform Child(Transform t, string path)
+    {
+        foreach (string name in path.Split('/'))
+        {
+            Transform found = null;
+            for (int i = 0; i < t.childCount && found == null; i++)
+            {
+                if (t.GetChild(i).name == name)
+                    found = t.GetChild(i);
+            }
+            t = found;
+        }
+        return t;
+    }
+
     // J34: the lobby pulls the mail list (SnapshotMail before the PullInfo reply), the window lists it,
     // receiving a mail shows the server's goods and removes the mail.
     [Fact]
@@ -137,5 +153,74 @@ public class ActivityTests
         GameHarness.Do("click Window_ChangeMedal/BtnClose");
         Assert.Null(UIRootMgr.Instance.GetOpenWindow<Window_ChangeMedal>(WinName.Window_ChangeMedal));
         LobbySceneMainUIMgr.Instance.TurnToMainLobby();
+    }
+
+    // J30 (season pass): no lobby button and no packet reaches it (its only opener is Window_SeasonLevelRank,
+    // which nothing opens), so it is opened through UIRootMgr as the rank window does, over the player's data.
+    [Fact]
+    public void SeasonPassShowsLevelsAndRewards()
+    {
+        GameHarness.LoginToLobby();
+        SeasonPassAccessor accessor = PlayerPrefsBridge.Instance.SeasonPassAccessor;
+        accessor.SeasonPassId = 2006000001;
+        accessor.SeasonPassPoint = 150;
+        accessor.NormalRewardIndex = 1;
+        accessor.VIPRewardIndex = 0;
+        accessor.SeasonSession = 1;
+        accessor.VIPSession = 0;
+        accessor.SeasonPassEndTime = AppTimer.CurTimeStampMsSecond + 86400000L;
+        UIRootMgr.Instance.OpenWindow<Window_SeasonPass>(WinName.Window_SeasonPass, CloseUIEvent.CloseAll).OpenWindow();
+        Assert.Equal("等级：2", TextOf("Window_SeasonPass/TextLevel"));
+        Assert.Equal("积分：150", TextOf("Window_SeasonPass/TextPoint"));
+        Assert.Equal("至尊通行证未开通", TextOf("Window_SeasonPass/TextVIP"));
+        Transform root = GameHarness.Find("Window_SeasonPass/ScrollView/RootItem").transform;
+        Assert.Equal(3, root.childCount);
+        // 第 1 级普通奖励已领取，第 2 级可领取，第 3 级未达成；未开通至尊时至尊奖励未达成
+        string[] normal = { "已领取", "可领取", "未达成" };
+        for (int i = 0; i < 3; i++)
+        {
+            Transform row = root.GetChild(i);
+            Assert.Equal((i + 1) + "级", Child(row, "TextLevel").GetComponent<Text>().text);
+            Assert.Equal(normal[i], Child(row, "TextNormalState").GetComponent<Text>().text);
+            Assert.Equal("未达成", Child(row, "TextVIPState").GetComponent<Text>().text);
+            Assert.True(Child(row, "RootNormal").childCount > 0);
+        }
+        GameHarness.Do("click Window_SeasonPass/BtnClose");
+        Assert.Null(UIRootMgr.Instance.GetOpenWindow<Window_SeasonPass>(WinName.Window_SeasonPass));
+        LobbySceneMainUIMgr.Instance.TurnToMainLobby();
+    }
+
+    // J29: no window of this fragment hosts Panel_Prestige, so the test hosts it as a window would
+    // (its view from the window bundle, the component added, OpenPanel) after the honor room pulled
+    // the server's prestige data.
+    [Fact]
+    public void PrestigePanelShowsTheServersPrestige()
+    {
+        GameHarness.LoginToLobby();
+        GameHarness.Do("click LobbyScrollView/Content/BtnBookHero");
+        Assert.True(GameHarness.StepUntil(() => UIRootMgr.Instance.GetOpenWindow<Window_Achieve>(WinName.Window_Achieve) != null), GameHarness.Screen());
+        Assert.True(PlayerPrefsBridge.Instance.PrestigeAccessor.IsInit);
+
+        TLoader loader = AssetsLoader.Instance.LoadAssetSync(AssetsLoader.GetBundleName(BundleType.WindowBundle), "Panel_Prestige", typeof(GameObject));
+        GameObject obj = Object.Instantiate(loader.ResultObjTo<GameObject>(), GameHarness.Find("WindowBig_Honor").transform);
+        obj.name = "Panel_Prestige";
+        Panel_Prestige panel = UIExtend.CheckAddComponent<Panel_Prestige>(obj);
+        panel.OpenPanel();
+        Transform content = GameHarness.Find("WindowBig_Honor/Panel_Prestige/ScrollView/Content").transform;
+        Assert.Equal(2, content.childCount);
+        // 王国 2 级 120 经验（升级需 300-100），商会 1 级 30 经验
+        Transform kingdom = content.GetChild(0);
+        Assert.Equal("王国", Child(kingdom, "TextName").GetComponent<Text>().text);
+        Transform item = Child(kingdom, "ItemRoot").GetChild(0);
+        Assert.Equal("小有名气", Child(item, "TextLevel").GetComponent<Text>().text);
+        Assert.Equal("120/200", Child(item, "KitchenExpScroll/TextValue").GetComponent<Text>().text);
+        Transform guild = Child(content.GetChild(1), "ItemRoot").GetChild(0);
+        Assert.Equal("陌生人", Child(guild, "TextLevel").GetComponent<Text>().text);
+        Assert.Equal("30/100", Child(guild, "KitchenExpScroll/TextValue").GetComponent<Text>().text);
+        panel.ClosePanel();
+        Object.Destroy(obj);
+
+        GameHarness.Do("click WindowBig_Honor/BtnBack");
+        Assert.True(GameHarness.StepUntil(() => UIRootMgr.Instance.GetOpenWindow<WindowBig_Honor>(WinName.WindowBig_Honor) == null));
     }
 }

@@ -94,4 +94,89 @@ public class InventoryTests
         UIRootMgr.Instance.GetOpenWindow<WindowBig_Charge>(WinName.WindowBig_Charge).CloseWindow();
         Assert.False(IsOpen<Window_Charge>(WinName.Window_Charge));
     }
+
+    // J31: the stamina exchange opened through UIRootMgr; with fewer diamonds than the exchange costs
+    // the game's own message is shown and nothing is sent. The cost tips run the diamond callback
+    // before closing.
+    [Fact]
+    public void ExchangeStaminaRefusesWithTooFewDiamondsAndCostTipsConfirm()
+    {
+        GameHarness.LoginToLobby();
+        GamePlayer player = PlayerPrefsBridge.Instance.PlayerData;
+        int diamond = (int)player.Diamond;
+        player.Diamond = 0;
+        try
+        {
+            UIRootMgr.Instance.OpenWindow<Window_ExchangeStamina>(WinName.Window_ExchangeStamina, CloseUIEvent.None).OpenWindow();
+            Assert.Equal("是否花费20钻石兑换50体力？", TextOf("Window_ExchangeStamina/Bg/TextDesc"));
+            GameHarness.Do("click Window_ExchangeStamina/Bg/BtnOk");
+            Assert.Equal("钻石不足", TextOf("Window_MessageBox/Bg/TextContent"));
+            GameHarness.Do("click Window_MessageBox/Bg/BtnOk");
+            GameHarness.Do("click Window_ExchangeStamina/Bg/BtnCancel");
+            Assert.False(IsOpen<Window_ExchangeStamina>(WinName.Window_ExchangeStamina));
+        }
+        finally
+        {
+            player.Diamond = diamond;
+        }
+
+        // With diamonds enough and stamina below the cap the exchange goes to the server; its reply
+        // updates the stamina shown in the lobby and the gain is shown as a drop.
+        PlayerPrefsBridge.Instance.DevelopAccessor.TravelStamina = 50;
+        LobbySceneMainUIMgr.Instance.FreshStaminaNum();
+        Assert.Equal("50/100", TextOf("TopRoleInfo/TextStamina"));
+        UIRootMgr.Instance.OpenWindow<Window_ExchangeStamina>(WinName.Window_ExchangeStamina, CloseUIEvent.None).OpenWindow();
+        GameHarness.Do("click Window_ExchangeStamina/Bg/BtnOk");
+        Assert.True(GameHarness.StepUntil(() => TextOf("TopRoleInfo/TextStamina") == "100/100"), GameHarness.Screen());
+        Assert.True(GameHarness.StepUntil(() => !UIRootMgr.Instance.IsLoading), GameHarness.Screen());
+        Assert.Equal("50", TextOf("DropTips/RootDrop/Part_ItemGoodsDrop(Clone)/BtnFrame/TextNum"));
+        GameHarness.Do("click Window_ExchangeStamina/Bg/BtnCancel");
+        Assert.False(IsOpen<Window_ExchangeStamina>(WinName.Window_ExchangeStamina));
+
+        bool paid = false;
+        UIRootMgr.Instance.OpenWindow<Window_CostMoneyTips>(WinName.Window_CostMoneyTips, CloseUIEvent.None).OpenWindow("花费50钻石？", () => paid = true, null);
+        Assert.Equal("花费50钻石？", TextOf("Window_CostMoneyTips/Bg/TextDesc"));
+        GameHarness.Do("click Window_CostMoneyTips/Bg/BtnDiamond");
+        Assert.True(paid);
+        Assert.False(IsOpen<Window_CostMoneyTips>(WinName.Window_CostMoneyTips));
+    }
+
+    // J32: the first-charge window shows the Loot rewards; a paid player claims them, the server's
+    // drops are shown and the window closes.
+    [Fact]
+    public void FirstChargeClaimShowsTheServersDrops()
+    {
+        GameHarness.LoginToLobby();
+        GamePlayer player = PlayerPrefsBridge.Instance.PlayerData;
+        int state = player.FirstChargeState;
+        player.FirstChargeState = 1;
+        try
+        {
+            UIRootMgr.Instance.OpenWindow<Window_FirstCharge>(WinName.Window_FirstCharge, CloseUIEvent.None).OpenWindow();
+            Assert.Equal("100", TextOf("Window_FirstCharge/Bg/RootItem/Part_ItemGoodsDrop(Clone)/BtnFrame/TextNum"));
+            Assert.Equal("领取奖励", TextOf("Window_FirstCharge/Bg/TBtnOk/TextBtn"));
+
+            GameHarness.Do("click Window_FirstCharge/Bg/TBtnOk");
+            Assert.True(GameHarness.StepUntil(() => !IsOpen<Window_FirstCharge>(WinName.Window_FirstCharge)), GameHarness.Screen());
+            Assert.Equal("100", TextOf("DropTips/RootDrop/Part_ItemGoodsDrop(Clone)/BtnFrame/TextNum"));
+        }
+        finally
+        {
+            player.FirstChargeState = state;
+        }
+    }
+
+    // Window_ItemInfo: its view carries the component; Init then ShowItemInfo shows the spell's name.
+    [Fact]
+    public void ItemInfoShowsASpell()
+    {
+        GameHarness.LoginToLobby();
+        GameObject prefab = AssetsLoader.Instance.LoadAssetSync(AssetsLoader.GetBundleName(BundleType.WindowBundle), WinName.Window_ItemInfo.ToString(), typeof(GameObject)).ResultObjTo<GameObject>();
+        GameObject go = Object.Instantiate(prefab);
+        Window_ItemInfo info = go.GetComponent<Window_ItemInfo>();
+        info.Init();
+        info.ShowItemInfo(Window_ItemInfo.DescType.Spell, 1101000011);
+        Assert.Equal("重击", go.GetComponent<UIViewBase>().GetCommon<Text>("TextName").text);
+        Object.Destroy(go);
+    }
 }
