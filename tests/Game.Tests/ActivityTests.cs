@@ -223,4 +223,36 @@ public class ActivityTests
         GameHarness.Do("click WindowBig_Honor/BtnBack");
         Assert.True(GameHarness.StepUntil(() => UIRootMgr.Instance.GetOpenWindow<WindowBig_Honor>(WinName.WindowBig_Honor) == null));
     }
+
+    [Fact]
+    public void PrestigeQuestPanelShowsTheServersQuestsAndAccepts()
+    {
+        GameHarness.LoginToLobby();
+        GameHarness.Do("click LobbyScrollView/Content/BtnBookHero");
+        Assert.True(GameHarness.StepUntil(() => UIRootMgr.Instance.GetOpenWindow<Window_Achieve>(WinName.Window_Achieve) != null), GameHarness.Screen());
+        Assert.True(PlayerPrefsBridge.Instance.DevelopAccessor.IsPrestigeQuestInit);
+
+        TLoader loader = AssetsLoader.Instance.LoadAssetSync(AssetsLoader.GetBundleName(BundleType.WindowBundle), "Panel_PrestigeQuest", typeof(GameObject));
+        GameObject obj = Object.Instantiate(loader.ResultObjTo<GameObject>(), GameHarness.Find("WindowBig_Honor").transform);
+        obj.name = "Panel_PrestigeQuest";
+        Panel_PrestigeQuest panel = UIExtend.CheckAddComponent<Panel_PrestigeQuest>(obj);
+        panel.OpenPanel();
+        // 未接的 1807000001、1807000003 在前，已完成的 1807000002 在后
+        string content = "WindowBig_Honor/Panel_PrestigeQuest/ScrollView/Content/";
+        Assert.Equal("任务完成次数:1/3", TextOf("WindowBig_Honor/Panel_PrestigeQuest/TextFinish"));
+        Assert.Equal("清剿山贼", TextOf(content + "Part_PrestigeQuestItem(Clone)/TextName"));
+        Assert.Equal("任务地点：王都近郊", TextOf(content + "Part_PrestigeQuestItem(Clone)/TextTaskMap"));
+        Assert.Equal("接取", TextOf(content + "Part_PrestigeQuestItem(Clone)/TBtnWorkFinish/TextBtn"));
+        Assert.Equal("森林巡逻", TextOf(content + "Part_PrestigeQuestItem(Clone)#2/TextName"));
+        Assert.Equal("已完成", TextOf(content + "Part_PrestigeQuestItem(Clone)#3/TextStatus"));
+
+        GameHarness.Do("click " + content + "Part_PrestigeQuestItem(Clone)/TBtnWorkFinish");
+        Assert.True(GameHarness.StepUntil(() => TextOf(content + "Part_PrestigeQuestItem(Clone)/TBtnWorkFinish/TextBtn") == "放弃"), GameHarness.Screen());
+        Assert.Equal(1807000001, PlayerPrefsBridge.Instance.DevelopAccessor.PrestigeQuest.CurQuest);
+        panel.ClosePanel();
+        Object.Destroy(obj);
+
+        GameHarness.Do("click WindowBig_Honor/BtnBack");
+        Assert.True(GameHarness.StepUntil(() => UIRootMgr.Instance.GetOpenWindow<WindowBig_Honor>(WinName.WindowBig_Honor) == null));
+    }
 }

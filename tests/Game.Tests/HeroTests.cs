@@ -107,6 +107,44 @@ public class HeroTests
         BackToLobby();
     }
 
+    // J12: feeding. The game allows it only to a hero that has its career and is below the team's level:
+    // the transfer (as J13) is answered here also with the develop snapshot raising the team level to 10
+    // and a food snapshot bringing one 烤土豆; the feed reply (sym_10) levels the hero to 7.
+    [Fact]
+    public void J12_FeedTheTransferredHeroAFood()
+    {
+        RecruitFromLobby();
+        string transfer = System.IO.File.ReadAllText(System.IO.Path.Combine(GameHarness.RepoRoot, "stubs", "Server", "replies", "sym_12.txt"));
+        GameHarness.Server.SetReply((short)SymmetricEnum.CareerTransferSelect,
+            "#frame 1 12\n@ u8:MaxTeamLevel\tu8:HistoryTeamLv\ti32:TravelStamina\ti64:TravelLastStaminaTime\ti16[]:DevelopHeroList\tu8:Conditions\n10\t10\t100\t{Now}\t0\t0\n"
+            + "#frame 1 8\n@ bool:IsAll\tu8:LootType\ti16:Count\ti32:GoodsIdx\ti32:Num\n0\t3\t1\t1701000001\t1\n" + transfer);
+        try
+        {
+            GameHarness.Do("click Window_HeroInfo/BtnTransfer");
+            string option = "Window_CareerTransfer/Bg/ContentChoose/RootOption/Part_ItemCareerOption(Clone)";
+            Assert.True(GameHarness.StepUntil(() => GameHarness.Find(option) != null), Why());
+            GameHarness.Do("click " + option);
+            Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_TransferFinish/BtnMask") != null
+                && GameHarness.Find("Window_TransferFinish/BtnMask").GetComponent<Button>().enabled), Why());
+            GameHarness.Do("click Window_TransferFinish/BtnMask");
+            GameHarness.Do("click Window_HeroInfo/BtnFeed");
+            Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_FeedHero/Bg/FoodInfo/BtnFeed") != null), Why());
+            Assert.Equal("烤土豆", TextOf("Window_FeedHero/Bg/FoodInfo/TextName"));
+            Assert.Equal("6", TextOf("Window_FeedHero/Bg/TextLevel"));
+            GameHarness.Do("click Window_FeedHero/Bg/FoodInfo/BtnFeed");
+            Assert.True(GameHarness.StepUntil(() => GameHarness.Screen().Contains("的等级提升至7级")), Why());
+            Assert.Equal("7", TextOf("Window_FeedHero/Bg/TextLevel"));
+            Assert.Equal("食物可通过厨房制作获得", TextOf("Window_FeedHero/Bg/TextTips"));
+            GameHarness.Do("click Window_FeedHero/Bg/BtnClose");
+            Assert.Null(GameHarness.Find("Window_FeedHero"));
+            BackToLobby();
+        }
+        finally
+        {
+            GameHarness.Server.SetReply((short)SymmetricEnum.CareerTransferSelect, null);
+        }
+    }
+
     // J12: a hero's first passive spell is learnt for potential after the player confirms the cost.
     [Fact]
     public void J12_StudyTheFirstPassiveSpellForPotential()

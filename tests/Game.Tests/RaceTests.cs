@@ -56,6 +56,57 @@ public class RaceTests
         Assert.Null(UIRootMgr.Instance.GetOpenWindow<Window_CupRace>(WinName.Window_CupRace));
     }
 
+    // J19's knockout stage: this run's PullCupRace (29) puts the cup race in its knockout stage
+    // (SnapshotCupRace with stage 2, then SnapshotCupRaceKnockoutStage 30: grade 0, all 3 battles
+    // fought, my group 0); the group (sym_34) and its battles (sym_35) come from the stand-in.
+    const string KnockoutCupRace = "#frame 1 28\n"
+        + "@ i16:CupRaceSort\tu8:CurStage\ti64:NextFreshTime\ti64:a\ti64:b\ti64:c\ti64:d\tu8:CurLoopCount\tu8:NextLoopCount\tu8:EquipCount\tu8:ReserveCount\n"
+        + "1\t2\t4102444900000\t4102444800000\t4102444800000\t4102444800000\t4102444800000\t0\t0\t0\t0\n"
+        + "#frame 1 30\n@ i16:CupRaceSort\tu8:CurCupGrade\tu8:CupRaceBattleNum\ti64:KnockoutNexBattleTime\ti8:MyCupGrade\ti8:MyTeamIndex\n"
+        + "1\t0\t3\t4102444800000\t0\t0\n#frame 0 29\n";
+
+    [Fact]
+    public void J19_CupRaceKnockoutShowsTheGroupAndReplaysItsBattle()
+    {
+        GameHarness.LoginToLobby();
+        GameHarness.Server.SetReply(29, KnockoutCupRace);
+        try
+        {
+            UIRootMgr.Instance.OpenWindow<Window_RaceList>(WinName.Window_RaceList, CloseUIEvent.CloseAll).OpenWindow();
+            Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_RaceList/ScrollView/RootItem/Part_ItemRace(Clone)") != null), GameHarness.Screen());
+            GameHarness.Do("click Window_RaceList/ScrollView/RootItem/Part_ItemRace(Clone)/BtnEnter");
+            Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_CupRace/PanelRaceInfo/PanelKnockout/VsTree") != null), GameHarness.Screen());
+            Assert.Null(GameHarness.Find("Window_CupRace/PanelRaceInfo/PanelMyRaceInfo"));
+            string screen = GameHarness.Screen();
+            Assert.Contains("16强第1组", screen);
+            Assert.Contains("已结束", screen);
+            Assert.Equal("团长", GameHarness.Find("Window_CupRace/PanelRaceInfo/PanelKnockout/VsTree/OutPlayer/BtnPlayer/TextName").GetComponent<Text>().text);
+            Assert.Equal("红队长", GameHarness.Find("Window_CupRace/PanelRaceInfo/PanelKnockout/VsTree/Player1/BtnPlayer/TextName").GetComponent<Text>().text);
+            Assert.NotNull(GameHarness.Find("Window_CupRace/PanelRaceInfo/PanelKnockout/VsTree/Player1/MarkOut"));
+            Assert.Null(GameHarness.Find("Window_CupRace/PanelRaceInfo/PanelKnockout/VsTree/Player0/MarkOut"));
+
+            GameHarness.Do("click Window_CupRace/PanelRaceInfo/PanelKnockout/BtnBattleReport");
+            Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_RaceBattlePlayBack/Bg/RootItem/Part_RacePlayBack(Clone)") != null), GameHarness.Screen());
+            screen = GameHarness.Screen();
+            Assert.Contains("第三场", screen);
+            Assert.Contains("绿队长", screen);
+            GameHarness.Do("click Window_RaceBattlePlayBack/Bg/RootItem/Part_RacePlayBack(Clone)/BtnRePlay");
+            Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_Battle/EndRoot/EndTBtn") != null, 20f), GameHarness.Screen());
+            Assert.Contains("300点伤害", GameHarness.Find("Window_Battle/BattleDescScroll/BattleText").GetComponent<Text>().text);
+            GameHarness.Do("click Window_Battle/EndRoot/EndTBtn");
+            Assert.Null(GameHarness.Find("Window_Battle"));
+            GameHarness.Do("click Window_RaceBattlePlayBack/Bg/BtnClose");
+            Assert.Null(GameHarness.Find("Window_RaceBattlePlayBack"));
+            GameHarness.Do("click Window_CupRace/BtnBack");
+            GameHarness.Do("click Window_RaceList/BtnBack");
+        }
+        finally
+        {
+            GameHarness.Server.SetReply(29, null);
+        }
+        Assert.Null(UIRootMgr.Instance.GetOpenWindow<Window_CupRace>(WinName.Window_CupRace));
+    }
+
     [Fact]
     public void J22_RaceHistoryAndRaceGuessShowTheServersData()
     {

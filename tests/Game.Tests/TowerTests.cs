@@ -12,12 +12,23 @@ public class TowerTests
         return GameHarness.Find(path).GetComponent<Text>().text;
     }
 
-    // The tower opens when the dungeon map 1901000001 has been reached: the lobby shows its tip.
+    // The tower opens when the dungeon map 1901000001 has been reached: the lobby shows its tip. The tip
+    // shows once in a game (the function is new only once): a later test opens the tower as the tower
+    // games' results window reopens it.
+    static bool sTowerTipTaken;
     static void OpenTowerFromTheLobbyTip()
     {
         GameHarness.LoginToLobby();
-        GameConditionMgr.CheckModuleOpen(CModuleOpen.ConditionEnum.DungeonMap, () => Panel_ModuleOpen.CurGuideMapIdx = 1901000001);
-        ClickModuleOpenTip("新功能：爬塔");
+        if (sTowerTipTaken)
+        {
+            UIRootMgr.Instance.OpenWindow<Window_Tower>(WinName.Window_Tower, CloseUIEvent.CloseAll).OpenWindow();
+        }
+        else
+        {
+            GameConditionMgr.CheckModuleOpen(CModuleOpen.ConditionEnum.DungeonMap, () => Panel_ModuleOpen.CurGuideMapIdx = 1901000001);
+            ClickModuleOpenTip("新功能：爬塔");
+            sTowerTipTaken = true;
+        }
         Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_Tower/Panel_TowerInfo/BgInfo0") != null), GameHarness.Screen());
     }
 
@@ -76,6 +87,59 @@ public class TowerTests
         Assert.Null(GameHarness.Find("Window_TowerRank"));
         GameHarness.Do("click Window_Tower/BtnBack");
         Assert.Null(GameHarness.Find("Window_Tower"));
+    }
+
+    // Three heroes at inventory positions 1..3 (not in training), brought by a RecruitHero reply.
+    const string ThreeHeroes = "#frame 1 11\n@ u8:Count\n3\n"
+        + "@ i32:Pos\ti32:HeroIdx\n1\t1201000001\n@ u8:CurLevel\tu8:TrainNum\ti16:CurExp\tbutf:Name\ti16[]:Nature\ti32[]:CareerList\ti32[]:AtkSpellList\ti32[]:SpellBooks\ti32[]:TalentBooks\tu8:PromFakeMap\tu8:TalentMap\n6\t0\t0\t甲\t1,2,3,4\t\t1101000010\t\t\t0\t0\n"
+        + "@ i32:Pos\ti32:HeroIdx\n2\t1201000001\n@ u8:CurLevel\tu8:TrainNum\ti16:CurExp\tbutf:Name\ti16[]:Nature\ti32[]:CareerList\ti32[]:AtkSpellList\ti32[]:SpellBooks\ti32[]:TalentBooks\tu8:PromFakeMap\tu8:TalentMap\n6\t0\t0\t乙\t1,2,3,4\t\t1101000010\t\t\t0\t0\n"
+        + "@ i32:Pos\ti32:HeroIdx\n3\t1201000001\n@ u8:CurLevel\tu8:TrainNum\ti16:CurExp\tbutf:Name\ti16[]:Nature\ti32[]:CareerList\ti32[]:AtkSpellList\ti32[]:SpellBooks\ti32[]:TalentBooks\tu8:PromFakeMap\tu8:TalentMap\n6\t0\t0\t丙\t1,2,3,4\t\t1101000010\t\t\t0\t0\n"
+        + "#frame 0 8\n";
+
+    // J23 招工: today's game is 招工 (PullTowerInfo, after the day's refresh), its NPC groups come with
+    // PullTowerGame; three heroes are put on the slots (drag, double-click, drag), the start is confirmed
+    // and the server's score (sym_123) shows on the results window after the animation.
+    [Fact]
+    public void ZhaoGongPlaysAndShowsTheServersScore()
+    {
+        GameHarness.LoginToLobby();
+        GameHarness.Server.SetReply(8, ThreeHeroes);
+        GameHarness.Server.SetReply(114, System.IO.File.ReadAllText(System.IO.Path.Combine(GameHarness.RepoRoot, "stubs", "Server", "replies", "sym_114.txt")).Replace("\n0\t0\t0\t2\t1\t0\t0\n", "\n2\t0\t0\t2\t1\t0\t0\n"));
+        GameHarness.Server.SetReply(115, "@ i32[]:UsedHeroList\tu8:NpcNum\n\t3\n@ u8:NpcIdx\ti32[]:BookCareers\n0\t1307000002\n1\t1307000003\n2\t1307000006\n");
+        try
+        {
+            GameClient.Instance.SendMessage(MessageBridge.Instance.C2S_RecruitHero(0, 0), true);
+            Assert.True(GameHarness.StepUntil(() => PlayerPrefsBridge.Instance.GetHeroByPosInInventory(3) != null), GameHarness.Screen());
+            PlayerPrefsBridge.Instance.TowerAccessor.NextFreshTime = 0;
+            OpenTowerFromTheLobbyTip();
+            GameHarness.Do("click Window_Tower/Panel_TowerInfo/BtnDevelopTower");
+            const string Inven = "Window_TowerZhaoGong/RootInventory/Panel_HeroInventory(Clone)/RootItem/Part_HeroInvenItem(Clone)#";
+            const string Slot = "Window_TowerZhaoGong/RootHeroItem/Part_ItemTowerHeroCareer(Clone)#";
+            Assert.True(GameHarness.StepUntil(() => GameHarness.Find(Inven + "3/BtnFrame") != null), GameHarness.Screen());
+            Assert.Equal("劳动阵容", Text("Window_TowerZhaoGong/TextTitleGroup"));
+            GameHarness.Do("drag " + Inven + "1/BtnFrame " + Slot + "1/BtnFrame");
+            Assert.Equal("6级", Text(Slot + "1/BtnFrame/TextLevel"));
+            GameHarness.Do("doubleclick " + Inven + "2/BtnFrame");
+            Assert.True(GameHarness.StepUntil(() => GameHarness.Find(Slot + "2/BtnFrame/Frame") != null), GameHarness.Screen());
+            GameHarness.Do("drag " + Inven + "3/BtnFrame " + Slot + "3/BtnFrame");
+            Assert.Equal("小队准备完毕，是否开始招工？", Text("Window_MessageBox/Bg/TextContent"));
+            GameHarness.Do("click Window_MessageBox/Bg/BtnOk");
+            Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_TowerGameFinish/Bg/BgDesc/Grid/Part_TowerStatis(Clone)/TextNum3") != null), GameHarness.Screen() + FrameLoop.LastException);
+            Assert.Equal("120", Text("Window_TowerGameFinish/Bg/BgDesc/Grid/Part_TowerStatis(Clone)/TextNum3"));
+            Assert.Equal("2", Text("Window_TowerGameFinish/Bg/BgDesc/Grid/Part_TowerStatis(Clone)/TextNum0"));
+            Assert.Equal("建设进度：+4", Text("Window_TowerGameFinish/Bg/TextProgress"));
+            GameHarness.Do("click Window_TowerGameFinish/Bg/BtnOk");
+            Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_Tower/Panel_TowerInfo/BgInfo0") != null), GameHarness.Screen());
+            GameHarness.Do("click Window_Tower/BtnBack");
+            Assert.Null(GameHarness.Find("Window_Tower"));
+        }
+        finally
+        {
+            GameHarness.Server.SetReply(8, null);
+            GameHarness.Server.SetReply(114, null);
+            GameHarness.Server.SetReply(115, null);
+            PlayerPrefsBridge.Instance.TowerAccessor.NextFreshTime = 0;
+        }
     }
 
     // J24: the special training opens when one rating has been passed: its lobby tip opens the start
