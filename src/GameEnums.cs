@@ -405,7 +405,7 @@ public enum EnviormentType
     Standalone,
     Android,
     iOS,
-    None,
+    None = Standalone, // AdsMgr 的叫法：不在手机上（编辑器之外的桌面），同 Standalone
 }
 
 public enum EvtListenerType

@@ -126,4 +126,5 @@ public enum WinName
     Window_ExchangeStamina,
     Window_CostMoneyTips,
     Window_ItemInfo,
+    Window_BindPhone,
 }
