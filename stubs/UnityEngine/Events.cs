@@ -1,7 +1,9 @@
 // Plain stand-in of the Unity engine for this .NET build: UnityAction delegates and UnityEvents that keep
-// their listeners and call them in order on Invoke.
+// their listeners and call them in order on Invoke, after the calls set in the editor (a view file).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
 
 namespace UnityEngine.Events
 {
@@ -13,6 +15,33 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         [NonSerialized] readonly List<Delegate> mListeners = new List<Delegate>();
+        [SerializeField] List<PersistentCall> mPersistentCalls = new List<PersistentCall>();
+
+        // As Unity's persistent listener: sets the property or calls the method of target, with a constant argument.
+        [Serializable]
+        public class PersistentCall
+        {
+            public Object target;
+            public string member;
+            public string argument;
+        }
+
+        internal void AddPersistentCall(Object target, string member, string argument)
+        {
+            mPersistentCalls.Add(new PersistentCall { target = target, member = member, argument = argument });
+        }
+
+        protected void InvokePersistentCalls()
+        {
+            foreach (PersistentCall call in mPersistentCalls.ToArray())
+            {
+                PropertyInfo p = call.target.GetType().GetProperty(call.member);
+                MethodInfo m = p != null ? p.GetSetMethod() : call.target.GetType().GetMethod(call.member);
+                ParameterInfo[] ps = m.GetParameters();
+                m.Invoke(call.target, ps.Length == 0 ? null : new object[] { ps[0].ParameterType.IsEnum ? Enum.Parse(ps[0].ParameterType, call.argument)
+                    : Convert.ChangeType(call.argument, ps[0].ParameterType, CultureInfo.InvariantCulture) });
+            }
+        }
 
         public void RemoveAllListeners() { mListeners.Clear(); }
 
@@ -31,6 +60,7 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
+            InvokePersistentCalls();
             foreach (Delegate d in Listeners()) ((UnityAction)d)();
         }
     }
@@ -43,6 +73,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0)
         {
+            InvokePersistentCalls();
             foreach (Delegate d in Listeners()) ((UnityAction<T0>)d)(arg0);
         }
     }

@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using UnityEngine.Events;
 
 namespace UnityEngine
 {
@@ -155,11 +154,10 @@ namespace UnityEngine
         {
             Object o = v as Object;
             if ((object)o != null) { Object mapped; return map.TryGetValue(o, out mapped) ? mapped : o; }
-            if (v is UnityEventBase) return Activator.CreateInstance(v.GetType(), true);   // listeners added at run time are not copied
             IList list = v as IList;
             if (list == null && v != null && !(v is string) && v.GetType().IsClass)
             {
-                object inner = Activator.CreateInstance(v.GetType(), true);   // a [Serializable] class is copied too
+                object inner = Activator.CreateInstance(v.GetType(), true);   // a [Serializable] class is copied too (a UnityEvent without the listeners added at run time)
                 CopyFields(v, inner, map);
                 return inner;
             }

@@ -96,23 +96,38 @@ public class TowerTests
         + "@ i32:Pos\ti32:HeroIdx\n3\t1201000001\n@ u8:CurLevel\tu8:TrainNum\ti16:CurExp\tbutf:Name\ti16[]:Nature\ti32[]:CareerList\ti32[]:AtkSpellList\ti32[]:SpellBooks\ti32[]:TalentBooks\tu8:PromFakeMap\tu8:TalentMap\n6\t0\t0\t丙\t1,2,3,4\t\t1101000010\t\t\t0\t0\n"
         + "#frame 0 8\n";
 
+    // Three heroes are recruited (a RecruitHero reply), today's game is set (PullTowerInfo, after the day's
+    // refresh) with its data (PullTowerGame), and the tower's develop button opens the game.
+    static void OpenTodaysTowerGame(TowerGameEnum game, string pullTowerGame)
+    {
+        GameHarness.LoginToLobby();
+        GameHarness.Server.SetReply(8, ThreeHeroes);
+        GameHarness.Server.SetReply(114, System.IO.File.ReadAllText(System.IO.Path.Combine(GameHarness.RepoRoot, "stubs", "Server", "replies", "sym_114.txt")).Replace("\n0\t0\t0\t2\t1\t0\t0\n", "\n" + (int)game + "\t0\t0\t2\t1\t0\t0\n"));
+        GameHarness.Server.SetReply(115, pullTowerGame);
+        GameClient.Instance.SendMessage(MessageBridge.Instance.C2S_RecruitHero(0, 0), true);
+        Assert.True(GameHarness.StepUntil(() => PlayerPrefsBridge.Instance.GetHeroByPosInInventory(3) != null), GameHarness.Screen());
+        PlayerPrefsBridge.Instance.TowerAccessor.NextFreshTime = 0;
+        OpenTowerFromTheLobbyTip();
+        GameHarness.Do("click Window_Tower/Panel_TowerInfo/BtnDevelopTower");
+    }
+
+    static void ClearTowerGameReplies()
+    {
+        GameHarness.Server.SetReply(8, null);
+        GameHarness.Server.SetReply(114, null);
+        GameHarness.Server.SetReply(115, null);
+        PlayerPrefsBridge.Instance.TowerAccessor.NextFreshTime = 0;
+    }
+
     // J23 招工: today's game is 招工 (PullTowerInfo, after the day's refresh), its NPC groups come with
     // PullTowerGame; three heroes are put on the slots (drag, double-click, drag), the start is confirmed
     // and the server's score (sym_123) shows on the results window after the animation.
     [Fact]
     public void ZhaoGongPlaysAndShowsTheServersScore()
     {
-        GameHarness.LoginToLobby();
-        GameHarness.Server.SetReply(8, ThreeHeroes);
-        GameHarness.Server.SetReply(114, System.IO.File.ReadAllText(System.IO.Path.Combine(GameHarness.RepoRoot, "stubs", "Server", "replies", "sym_114.txt")).Replace("\n0\t0\t0\t2\t1\t0\t0\n", "\n2\t0\t0\t2\t1\t0\t0\n"));
-        GameHarness.Server.SetReply(115, "@ i32[]:UsedHeroList\tu8:NpcNum\n\t3\n@ u8:NpcIdx\ti32[]:BookCareers\n0\t1307000002\n1\t1307000003\n2\t1307000006\n");
         try
         {
-            GameClient.Instance.SendMessage(MessageBridge.Instance.C2S_RecruitHero(0, 0), true);
-            Assert.True(GameHarness.StepUntil(() => PlayerPrefsBridge.Instance.GetHeroByPosInInventory(3) != null), GameHarness.Screen());
-            PlayerPrefsBridge.Instance.TowerAccessor.NextFreshTime = 0;
-            OpenTowerFromTheLobbyTip();
-            GameHarness.Do("click Window_Tower/Panel_TowerInfo/BtnDevelopTower");
+            OpenTodaysTowerGame(TowerGameEnum.ZhaoGong, "@ i32[]:UsedHeroList\tu8:NpcNum\n\t3\n@ u8:NpcIdx\ti32[]:BookCareers\n0\t1307000002\n1\t1307000003\n2\t1307000006\n");
             const string Inven = "Window_TowerZhaoGong/RootInventory/Panel_HeroInventory(Clone)/RootItem/Part_HeroInvenItem(Clone)#";
             const string Slot = "Window_TowerZhaoGong/RootHeroItem/Part_ItemTowerHeroCareer(Clone)#";
             Assert.True(GameHarness.StepUntil(() => GameHarness.Find(Inven + "3/BtnFrame") != null), GameHarness.Screen());
@@ -135,10 +150,50 @@ public class TowerTests
         }
         finally
         {
-            GameHarness.Server.SetReply(8, null);
-            GameHarness.Server.SetReply(114, null);
-            GameHarness.Server.SetReply(115, null);
-            PlayerPrefsBridge.Instance.TowerAccessor.NextFreshTime = 0;
+            ClearTowerGameReplies();
+        }
+    }
+
+    // J23 挖矿: today's game is 挖矿 (1); PullTowerGame brings the team (heroes 1..3, already on the slots)
+    // and two pairs of pits. Each pair turns up and its tiles become clickable when the turn-up ends; one
+    // tile of each pair is picked (a blue and a purple ore), and after the last pair turns down the picks
+    // go to the server, whose answer opens the results with the client's score.
+    [Fact]
+    public void DaDiShuPlaysAPickPerPairAndSendsThePicks()
+    {
+        GameHarness.Server.SetReply((short)SymmetricEnum.TowerDaDiShuFinish, "@ i32:ExpAdd\ti32:SeasonPoint\n3\t0\n");
+        try
+        {
+            OpenTodaysTowerGame(TowerGameEnum.DaDiShu, "@ i32[]:UsedHeroList\ti32[]:CurHeroList\tu8:PitNum\n\t1,2,3\t4\n@ u8:Seq\tu8:Pos\tu8:Type\ti16:Rand\n"
+                + "0\t0\t1\t0\n0\t1\t0\t0\n1\t2\t2\t5000\n1\t3\t0\t0\n");
+            const string Tile = "Window_TowerDaDiShu/Panel_TowerDaDiShu/RootItem/Part_ItemMining(Clone)#";
+            Assert.True(GameHarness.StepUntil(() => GameHarness.Find(Tile + "6/BtnTouch") != null), GameHarness.Screen());
+            Assert.Equal("6级", Text("Window_TowerDaDiShu/RootHeroItem/Part_ItemTowerHero(Clone)#3/BtnFrame/TextLevel"));
+            Assert.False(GameHarness.Find(Tile + "1/BtnTouch").GetComponent<Button>().enabled);
+            GameHarness.Do("click Window_TowerDaDiShu/Panel_TowerDaDiShu/BtnStart");
+            Assert.True(GameHarness.StepUntil(() => GameHarness.Find(Tile + "1/BtnTouch").GetComponent<Button>().enabled), GameHarness.Screen());
+            Assert.False(GameHarness.Find(Tile + "3/BtnTouch").GetComponent<Button>().enabled);
+            GameHarness.Do("click " + Tile + "1/BtnTouch");
+            Assert.False(GameHarness.Find(Tile + "2/BtnTouch").GetComponent<Button>().enabled);
+            Assert.Equal("1", Text("Window_TowerDaDiShu/Panel_TowerDaDiShu/TextNum0"));
+            TowerDaDiShu data = PlayerPrefsBridge.Instance.TowerAccessor.DaDiShu;
+            int score = data.DiShuList[0].GetScore(data.PromDic) + data.DiShuList[2].GetScore(data.PromDic);
+            Assert.True(score > 0);
+            Assert.True(GameHarness.StepUntil(() => GameHarness.Find(Tile + "3/BtnTouch").GetComponent<Button>().enabled, 5f), GameHarness.Screen());
+            GameHarness.Do("click " + Tile + "3/BtnTouch");
+            Assert.Equal("1", Text("Window_TowerDaDiShu/Panel_TowerDaDiShu/TextNum1"));
+            Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_TowerGameFinish/Bg/BgDesc/Grid/Part_TowerStatis(Clone)/TextNum3") != null), GameHarness.Screen() + FrameLoop.LastException);
+            Assert.Equal(score.ToString(), Text("Window_TowerGameFinish/Bg/BgDesc/Grid/Part_TowerStatis(Clone)/TextNum3"));
+            Assert.Equal("1", Text("Window_TowerGameFinish/Bg/BgDesc/Grid/Part_TowerStatis(Clone)/TextNum0"));
+            Assert.Equal("建设进度：+3", Text("Window_TowerGameFinish/Bg/TextProgress"));
+            GameHarness.Do("click Window_TowerGameFinish/Bg/BtnOk");
+            Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_Tower/Panel_TowerInfo/BgInfo0") != null), GameHarness.Screen());
+            GameHarness.Do("click Window_Tower/BtnBack");
+        }
+        finally
+        {
+            ClearTowerGameReplies();
+            GameHarness.Server.SetReply((short)SymmetricEnum.TowerDaDiShuFinish, null);
         }
     }
 
