@@ -1,3 +1,4 @@
+// Plain stand-in of the OneWay ad wrapper for the .NET build: no SDK, never ready.
 using System;
 using UnityEngine;
 

@@ -1,3 +1,4 @@
+// Plain stand-in of the Android Java helper for the .NET build: no Java side.
 using System.IO;
 
 /// <summary>

@@ -1,3 +1,4 @@
+// Plain stand-in of YiJie's pay helper (APaymentHelperDemo) for the .NET build: no SDK; it answers at once.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
