@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -197,10 +198,22 @@ public class TowerTests
         }
     }
 
+    // The state of a special training as the server would give it through SpTrainAccessor.ReadFrom (no
+    // packet of this fragment carries it, and no request starts a training): the hero at inventory
+    // position 1 trains on 新兵训练营, whose three members are unlocked (bits 1..3).
+    static void GiveSpecialTraining(SpTrainAccessor.TrainSpStatusEnum status, int member, string challenged)
+    {
+        MemoryStream m = new MemoryStream(DataWriter.Write("@ u8:SpTrainNum\tu8:Status\tu8:WinNum\tu8:ReviveNum\ti32:CurHeroPos\ti32:SpTrainMap\ti32:Member\ti64:NextFreshTime\tutf:Challenged\tu8:MapNum\ti32:MapIdx\tutf:Unlocked\n"
+            + "1\t" + (int)status + "\t0\t0\t1\t1327000001\t" + member + "\t2524608000000\t" + challenged + "\t1\t1327000001\t14\n", false));
+        PlayerPrefsBridge.Instance.SpTrainAccessor.ReadFrom(new BinaryReader(m), true);
+    }
+
     // J24: the special training opens when one rating has been passed: its lobby tip opens the start
-    // page. (No request of this client starts a special training or brings its map: see the report.)
+    // page. With a training under way the same window opens its map: the first member is fought (the
+    // challenge is answered with a battle record and the win count); after a lost fight (the state the
+    // server gives) the challenge offers a revive, then the settlement, which shows the finish.
     [Fact]
-    public void SpecialTrainingOpensFromItsLobbyTip()
+    public void SpecialTrainingStartsFightsRevivesAndSettles()
     {
         GameHarness.LoginToLobby();
         // (the dungeon's end may have passed the rating already: then its tip is the queued one)
@@ -208,8 +221,55 @@ public class TowerTests
         ClickModuleOpenTip("新功能：集体训练");
         Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_SpTrainStart/TextRemainNum") != null), GameHarness.Screen());
         Assert.Equal("今日剩余特训次数：" + GameConstUtils.train_sp_daily_max, Text("Window_SpTrainStart/TextRemainNum"));
-        Assert.NotNull(UIRootMgr.Instance.GetOpenWindow<WindowBig_SpTrain>(WinName.WindowBig_SpTrain));
-        UIRootMgr.Instance.GetOpenWindow<WindowBig_SpTrain>(WinName.WindowBig_SpTrain).CloseWindow();
-        LobbySceneMainUIMgr.Instance.TurnToMainLobby();
+
+        GameHarness.Server.SetReply(8, ThreeHeroes);
+        GameHarness.Server.SetReply((short)SymmetricEnum.TrainSpEnterPVE, File.ReadAllText(Path.Combine(GameHarness.RepoRoot, "stubs", "Server", "replies", "sym_128.txt"))
+            + "#frame 0 " + (int)SymmetricEnum.TrainSpEnterPVE + "\n@ i32:TrainSpWinNum\n1\n");
+        GameHarness.Server.SetReply((short)SymmetricEnum.TrainSpEnd, "@ i32:TrainSpPoint\ti32:HeroPos\ti32:MapIdx\tu8:DropNum\n10\t1\t1327000001\t0\n");
+        try
+        {
+            GameClient.Instance.SendMessage(MessageBridge.Instance.C2S_RecruitHero(0, 0), true);
+            Assert.True(GameHarness.StepUntil(() => PlayerPrefsBridge.Instance.GetHeroByPosInInventory(1) != null), GameHarness.Screen());
+            GiveSpecialTraining(SpTrainAccessor.TrainSpStatusEnum.CanChallege, 0, "0");
+            UIRootMgr.Instance.OpenWindow<WindowBig_SpTrain>(WinName.WindowBig_SpTrain, CloseUIEvent.CloseAll).OpenWindow();
+            Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_SpTrainMap/ChallengeInfo/TextEnemyName") != null), GameHarness.Screen());
+            Assert.Equal("新兵训练营", Text("Window_SpTrainMap/TextTitleMap"));
+            Assert.Equal("擂主：热身", Text("Window_SpTrainMap/ChallengeInfo/TextEnemyName"));
+            Assert.True(GameHarness.Find("Window_SpTrainMap/RootHeros/Part_SpTrainHero(Clone)#1/BtnHero").GetComponent<Button>().enabled);
+            Assert.False(GameHarness.Find("Window_SpTrainMap/RootHeros/Part_SpTrainHero(Clone)#2/BtnHero").GetComponent<Button>().enabled);
+
+            GameHarness.Do("click Window_SpTrainMap/ChallengeInfo/TBtnChallenge");
+            Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_Battle/EndRoot/EndTBtn") != null, 20f), GameHarness.Screen());
+            Assert.Equal(1, PlayerPrefsBridge.Instance.AchieveAccessor.TrainSpWinNum);
+            GameHarness.Do("click Window_Battle/EndRoot/EndTBtn");
+            Assert.Null(GameHarness.Find("Window_MessageBox"));
+
+            // Lost at the second member: the challenge offers a revive for the first price (10 diamonds).
+            GiveSpecialTraining(SpTrainAccessor.TrainSpStatusEnum.Fail, 1328000001, "2");
+            GameHarness.Do("click Window_SpTrainMap/ChallengeInfo/TBtnChallenge");
+            Assert.Equal("战斗失败，是否花费10钻石重新挑战？", Text("Window_MessageBox/Bg/TextContent"));
+            GameHarness.Do("click Window_MessageBox/Bg/BtnOk");
+            GameHarness.Do("wait 0.1");
+            Assert.Null(GameHarness.Find("Window_MessageBox"));
+            GameHarness.Do("click Window_SpTrainMap/ChallengeInfo/TBtnChallenge");
+            Assert.Equal("立即结算", Text("Window_MessageBox/Bg/BtnCancel/TextBtn"));
+            GameHarness.Do("click Window_MessageBox/Bg/BtnCancel");
+            Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_SpTrainFinish/Bg/TextAddSp") != null), GameHarness.Screen());
+            Assert.Equal("获得训练点：10", Text("Window_SpTrainFinish/Bg/TextAddSp"));
+            Assert.Equal("特训地点：新兵训练营", Text("Window_SpTrainFinish/Bg/TextTrainMap"));
+            Assert.Equal("特训队员：甲", Text("Window_SpTrainFinish/Bg/TextTrainHero"));
+            GameHarness.Do("click Window_SpTrainFinish/Bg/TBtnOk");
+            Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_SpTrainMap/BtnBack") != null), GameHarness.Screen());
+            GameHarness.Do("click Window_SpTrainMap/BtnBack");
+            Assert.Null(GameHarness.Find("Window_SpTrainMap"));
+        }
+        finally
+        {
+            GameHarness.Server.SetReply(8, null);
+            GameHarness.Server.SetReply((short)SymmetricEnum.TrainSpEnterPVE, null);
+            GameHarness.Server.SetReply((short)SymmetricEnum.TrainSpEnd, null);
+            PlayerPrefsBridge.Instance.SpTrainAccessor.SpTrainMap = 0;
+            LobbySceneMainUIMgr.Instance.TurnToMainLobby();
+        }
     }
 }
