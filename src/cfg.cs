@@ -135,7 +135,11 @@ public enum SpellAttributeEnum
     DefMagic,
     DmgPhysical,
     DmgMagic,
-    HealPercent
+    HealPercent,
+    Agility = Agi,
+    Constitution = Con,
+    Vitality = Vit,
+    Int = Brains,
 }
 
 public enum SpellObjective
