@@ -60,29 +60,8 @@ public class TAppUtility
     /// </summary>
     public List<Part_ItemGoodsDrop> AddDropInstantiate(List<Part_ItemGoodsDrop> list, GameObject prefab, Transform parent, List<GoodsDrop> drops, bool setActive = false)
     {
-        if (list == null)
-        {
-            list = new List<Part_ItemGoodsDrop>();
-        }
-        while (list.Count < drops.Count)
-        {
-            Part_ItemGoodsDrop item = new Part_ItemGoodsDrop();
-            item.Init(NewView(prefab, parent));
-            list.Add(item);
-        }
-        for (int i = 0; i < list.Count; i++)
-        {
-            if (i < drops.Count)
-            {
-                list[i].View.gameObject.SetActive(true);
-                list[i].InitItem(drops[i]);
-            }
-            else if (setActive)
-            {
-                list[i].View.gameObject.SetActive(false);
-            }
-        }
-        return list;
+        return AddGoodsInstantiate(list, prefab, parent, drops, setActive, view => { Part_ItemGoodsDrop item = new Part_ItemGoodsDrop(); item.Init(view); return item; },
+            item => item.View, (item, drop) => item.InitItem(drop));
     }
 
     /// <summary>
@@ -90,26 +69,31 @@ public class TAppUtility
     /// </summary>
     public List<Part_ItemIconWithNum> AddItemInstantiate(List<Part_ItemIconWithNum> list, GameObject prefab, Transform parent, List<GoodsDrop> drops, bool setActive = false)
     {
+        return AddGoodsInstantiate(list, prefab, parent, drops, setActive, view => { Part_ItemIconWithNum item = new Part_ItemIconWithNum(); item.Init(view); return item; },
+            item => item.View, (item, drop) => item.InitItem(drop));
+    }
+
+    private List<T> AddGoodsInstantiate<T>(List<T> list, GameObject prefab, Transform parent, List<GoodsDrop> drops, bool setActive,
+        System.Func<UIViewBase, T> create, System.Func<T, UIViewBase> viewOf, System.Action<T, GoodsDrop> show)
+    {
         if (list == null)
         {
-            list = new List<Part_ItemIconWithNum>();
+            list = new List<T>();
         }
         while (list.Count < drops.Count)
         {
-            Part_ItemIconWithNum item = new Part_ItemIconWithNum();
-            item.Init(NewView(prefab, parent));
-            list.Add(item);
+            list.Add(create(NewView(prefab, parent)));
         }
         for (int i = 0; i < list.Count; i++)
         {
             if (i < drops.Count)
             {
-                list[i].View.gameObject.SetActive(true);
-                list[i].InitItem(drops[i]);
+                viewOf(list[i]).gameObject.SetActive(true);
+                show(list[i], drops[i]);
             }
             else if (setActive)
             {
-                list[i].View.gameObject.SetActive(false);
+                viewOf(list[i]).gameObject.SetActive(false);
             }
         }
         return list;
