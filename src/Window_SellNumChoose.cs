@@ -7,7 +7,8 @@ using UnityEngine.UI;
 /// </summary>
 public class Window_SellNumChoose : WindowBase
 {
-    ViewObj mViewObj;
+    // the same view as Window_UseNumChoose
+    Window_UseNumChoose.ViewObj mViewObj;
 
     System.Action<int, int> mChooseOver;
 
@@ -24,7 +25,7 @@ public class Window_SellNumChoose : WindowBase
     {
         if (mViewObj == null)
         {
-            mViewObj = new ViewObj(mViewBase);
+            mViewObj = new Window_UseNumChoose.ViewObj(mViewBase);
         }
         mChooseOver = chooseOver;
         OpenWin();
@@ -99,40 +100,6 @@ public class Window_SellNumChoose : WindowBase
         if (mChooseOver != null)
         {
             mChooseOver(mCurIdx, mCurNum);
-        }
-    }
-
-    public class ViewObj
-    {
-        public Button MaskBtn;
-        public Text TextName;
-        public Text TextNum;
-        public Button BtnSubNum;
-        public Button BtnAddNum;
-        public Button BtnClose;
-        public Slider NumSlider;
-        public TextButton BtnOk;
-        public Text TextTitle;
-        public Text TextTitleNum;
-        public Text TextDesc;
-        public Image IconItem;
-        public Image Frame;
-
-        public ViewObj(UIViewBase view)
-        {
-            MaskBtn = view.GetCommon<Button>("MaskBtn");
-            TextName = view.GetCommon<Text>("TextName");
-            TextNum = view.GetCommon<Text>("TextNum");
-            BtnSubNum = view.GetCommon<Button>("BtnSubNum");
-            BtnAddNum = view.GetCommon<Button>("BtnAddNum");
-            BtnClose = view.GetCommon<Button>("BtnClose");
-            NumSlider = view.GetCommon<Slider>("NumSlider");
-            BtnOk = view.GetCommon<TextButton>("BtnOk");
-            TextTitle = view.GetCommon<Text>("TextTitle");
-            TextTitleNum = view.GetCommon<Text>("TextTitleNum");
-            TextDesc = view.GetCommon<Text>("TextDesc");
-            IconItem = view.GetCommon<Image>("IconItem");
-            Frame = view.GetCommon<Image>("Frame");
         }
     }
 }
