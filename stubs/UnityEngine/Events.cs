@@ -17,7 +17,7 @@ namespace UnityEngine.Events
         [NonSerialized] readonly List<Delegate> mListeners = new List<Delegate>();
         [SerializeField] List<PersistentCall> mPersistentCalls = new List<PersistentCall>();
 
-        // As Unity's persistent listener: sets the property or calls the method of target, with a constant argument.
+        // As Unity's persistent listener: sets a property of target to a constant.
         [Serializable]
         public class PersistentCall
         {
@@ -36,10 +36,7 @@ namespace UnityEngine.Events
             foreach (PersistentCall call in mPersistentCalls.ToArray())
             {
                 PropertyInfo p = call.target.GetType().GetProperty(call.member);
-                MethodInfo m = p != null ? p.GetSetMethod() : call.target.GetType().GetMethod(call.member);
-                ParameterInfo[] ps = m.GetParameters();
-                m.Invoke(call.target, ps.Length == 0 ? null : new object[] { ps[0].ParameterType.IsEnum ? Enum.Parse(ps[0].ParameterType, call.argument)
-                    : Convert.ChangeType(call.argument, ps[0].ParameterType, CultureInfo.InvariantCulture) });
+                p.SetValue(call.target, Convert.ChangeType(call.argument, p.PropertyType, CultureInfo.InvariantCulture));
             }
         }
 
@@ -73,7 +70,6 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0)
         {
-            InvokePersistentCalls();
             foreach (Delegate d in Listeners()) ((UnityAction<T0>)d)(arg0);
         }
     }
