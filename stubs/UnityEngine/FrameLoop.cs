@@ -1,7 +1,7 @@
 // Plain stand-in of the Unity engine for this .NET build: the player loop. Step advances Time, wakes
 // (Awake), starts (Start) and updates (Update) the enabled MonoBehaviours of active objects in the scene and
 // resumes coroutines. PrintScreen writes the active objects as indented text; Run plays frames while reading
-// typed commands (click / doubleclick / drag / type / wait / pause / resume / screen / quit).
+// typed commands (click / doubleclick / drag / press / release / type / wait / pause / resume / screen / quit).
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -368,6 +368,13 @@ namespace UnityEngine
                         Send<IDropHandler>(target, h => h.OnDrop(data));
                         Send<IEndDragHandler>(go, h => h.OnEndDrag(data));
                         return true;
+                    case "press":
+                        // the pointer goes down on the object and stays there until "release"
+                        if ((object)go == null || !Send<IPointerDownHandler>(go, h => h.OnPointerDown(new PointerEventData()))) output.WriteLine("cannot press: " + line);
+                        return true;
+                    case "release":
+                        if ((object)go == null || !Send<IPointerUpHandler>(go, h => h.OnPointerUp(new PointerEventData()))) output.WriteLine("cannot release: " + line);
+                        return true;
                     case "pause":
                     case "resume":
                         foreach (GameObject root in sRoots.ToArray()) Pause(root, parts[0] == "pause");
@@ -379,7 +386,7 @@ namespace UnityEngine
                         field.onEndEdit.Invoke(field.text);
                         return true;
                 }
-                output.WriteLine("unknown command: " + line + "  (click <path> | doubleclick <path> | drag <path> <targetPath> | type <path> <text> | wait <seconds> | pause | resume | screen | quit)");
+                output.WriteLine("unknown command: " + line + "  (click <path> | doubleclick <path> | drag <path> <targetPath> | press <path> | release <path> | type <path> <text> | wait <seconds> | pause | resume | screen | quit)");
             }
             catch (Exception e)
             {

@@ -121,7 +121,7 @@ public class TowerTests
     }
 
     // J23 招工: today's game is 招工 (PullTowerInfo, after the day's refresh), its NPC groups come with
-    // PullTowerGame; three heroes are put on the slots (drag, double-click, drag), the start is confirmed
+    // PullTowerGame; a long press shows a hero's intro; three heroes are put on the slots (drag, double-click, drag), the start is confirmed
     // and the server's score (sym_123) shows on the results window after the animation.
     [Fact]
     public void ZhaoGongPlaysAndShowsTheServersScore()
@@ -133,6 +133,12 @@ public class TowerTests
             const string Slot = "Window_TowerZhaoGong/RootHeroItem/Part_ItemTowerHeroCareer(Clone)#";
             Assert.True(GameHarness.StepUntil(() => GameHarness.Find(Inven + "3/BtnFrame") != null), GameHarness.Screen());
             Assert.Equal("劳动阵容", Text("Window_TowerZhaoGong/TextTitleGroup"));
+            // a long press on a hero shows its intro
+            GameHarness.Do("press " + Inven + "1/BtnFrame");
+            GameHarness.Do("wait 0.6");
+            GameHarness.Do("release " + Inven + "1/BtnFrame");
+            Assert.Equal("甲", Text("Window_HeroIntro/Bg/TextName"));
+            GameHarness.Do("click Window_HeroIntro/Bg/BtnClose");
             GameHarness.Do("drag " + Inven + "1/BtnFrame " + Slot + "1/BtnFrame");
             Assert.Equal("6级", Text(Slot + "1/BtnFrame/TextLevel"));
             GameHarness.Do("doubleclick " + Inven + "2/BtnFrame");
