@@ -3,7 +3,8 @@ using System.Linq;
 using System.Reflection;
 using Xunit;
 
-// J37: the generated bindings register their redirections into an AppDomain, and a call goes through one.
+// J37: the generated bindings register their redirections into an AppDomain (a lookup that finds nothing
+// throws), and a call goes through one.
 public class ILRuntimeBindingTests
 {
     [Fact]

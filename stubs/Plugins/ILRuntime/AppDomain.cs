@@ -20,20 +20,20 @@ namespace ILRuntime.Runtime.Enviorment
         Dictionary<FieldInfo, CLRFieldSetterDelegate> mFieldSetterMap = new Dictionary<FieldInfo, CLRFieldSetterDelegate>();
         Dictionary<Type, CLRCreateDefaultInstanceDelegate> mCreateDefaultInstanceMap = new Dictionary<Type, CLRCreateDefaultInstanceDelegate>();
 
-        // A binding whose member lookup found nothing passes null; there is nothing to redirect then.
+        // A binding whose member lookup found nothing passes null: that throws (ArgumentNullException).
         public void RegisterCLRMethodRedirection(MethodBase mi, CLRRedirectionDelegate func)
         {
-            if (mi != null) mRedirectMap[mi] = func;
+            mRedirectMap[mi] = func;
         }
 
         public void RegisterCLRFieldGetter(FieldInfo f, CLRFieldGetterDelegate getter)
         {
-            if (f != null) mFieldGetterMap[f] = getter;
+            mFieldGetterMap[f] = getter;
         }
 
         public void RegisterCLRFieldSetter(FieldInfo f, CLRFieldSetterDelegate setter)
         {
-            if (f != null) mFieldSetterMap[f] = setter;
+            mFieldSetterMap[f] = setter;
         }
 
         public void RegisterCLRCreateDefaultInstance(Type t, CLRCreateDefaultInstanceDelegate creator)
