@@ -715,12 +715,11 @@ public class SnapshotPacket
 			get { return 70; }
 		}
 
-		/// <summary>
-		/// This packet carries no payload fields, so RepeatNum, Context and MinOffsetTime keep
-		/// their defaults.
-		/// </summary>
 		public override void ReadFrom(BinaryReader ios)
 		{
+		RepeatNum = ios.ReadInt32();
+		Context = NetUtils.ReadUTF(ios);
+		MinOffsetTime = ios.ReadInt32();
 		}
 
 		public override void WriteTo(BinaryWriter ios)

@@ -6,7 +6,8 @@
 //
 // Files under the replies folder, DataWriter sources read at each use:
 //   sym_<code>.txt   the reply to symmetric request <code>
-//   snap_<name>.txt  a snapshot pushed at EnterLobby (Time, Player, Inventory, EnterBotting, Travel)
+//   snap_<name>.txt  a snapshot pushed at EnterLobby (Time, Player, Inventory, EnterBotting, Travel), and
+//                    snap_Banner.txt (the lobby's marquee) before the first answer after it to a request that is no Ping
 // A file is one body, unless it holds lines "#frame <channel> <code>": then each such line starts
 // a frame of its own, sent in file order (e.g. snapshots before the reply, or only a broadcast).
 // In a file, {Now} stands for the time in ms, {PlayerIdx} and {RoleName} for the player's.
@@ -90,6 +91,7 @@ public class GameServer
     void Serve(TcpClient client)
     {
         ServerAccount account = null;
+        bool bannerDue = false;
         try
         {
             NetworkStream stream = client.GetStream();
@@ -123,18 +125,14 @@ public class GameServer
                         Send(stream, 0, code, new byte[0]);
                         break;
                     case 6: // EnterLobby {UTF Token} -> the login snapshots, then {}
-                        for (int i = 0; i < LoginSnapshots.Length; i++)
-                        {
-                            string path = Path.Combine(mRepliesDir, "snap_" + LoginSnapshots[i] + ".txt");
-                            string snapshot;
-                            lock (mSnapshots) mSnapshots.TryGetValue(LoginSnapshots[i], out snapshot);
-                            if (snapshot != null) SendSource(stream, snapshot, 1, LoginSnapshotCodes[i], account);
-                            else if (File.Exists(path)) SendSource(stream, File.ReadAllText(path, Encoding.UTF8), 1, LoginSnapshotCodes[i], account);
-                            else Console.WriteLine("game: no " + path);
-                        }
+                        for (int i = 0; i < LoginSnapshots.Length; i++) SendSnapshot(stream, LoginSnapshots[i], LoginSnapshotCodes[i], account);
                         Send(stream, 0, code, new byte[0]);
+                        bannerDue = true;
                         break;
                     default:
+                        // the banner goes to a player in the lobby: before the first answer after EnterLobby to a request that is no Ping
+                        if (bannerDue && code != 0) SendSnapshot(stream, "Banner", 70, account);
+                        bannerDue &= code == 0;
                         Reply(stream, code, body, account);
                         break;
                 }
@@ -149,6 +147,16 @@ public class GameServer
             client.Close();
             lock (mClients) mClients.Remove(client);
         }
+    }
+
+    void SendSnapshot(NetworkStream stream, string name, short code, ServerAccount account)
+    {
+        string path = Path.Combine(mRepliesDir, "snap_" + name + ".txt");
+        string snapshot;
+        lock (mSnapshots) mSnapshots.TryGetValue(name, out snapshot);
+        if (snapshot != null) SendSource(stream, snapshot, 1, code, account);
+        else if (File.Exists(path)) SendSource(stream, File.ReadAllText(path, Encoding.UTF8), 1, code, account);
+        else Console.WriteLine("game: no " + path);
     }
 
     void Reply(NetworkStream stream, short code, BinaryReader request, ServerAccount account)
