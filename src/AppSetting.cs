@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 
 /// <summary>
-/// 应用设置：启动时从 StreamingAssets/AppSetting.cfg 读取，每行 key=value，# 开头为注释
+/// 应用设置：启动时从 StreamingAssets/AppSetting.cfg 读取，一个 JSON 对象（键为设置名）
 /// </summary>
 public static class AppSetting
 {
@@ -50,14 +50,11 @@ public static class AppSetting
     public static void Load()
     {
         mSettingDic.Clear();
-        string[] lines = File.ReadAllLines(FileBaseUtils.StreamingAssetsPathReadPath("/", "AppSetting.cfg"));
-        for (int i = 0; i < lines.Length; i++)
+        string text = File.ReadAllText(FileBaseUtils.StreamingAssetsPathReadPath("/", "AppSetting.cfg"));
+        Dictionary<string, object> dic = LitJson.JsonMapper.ToObject<Dictionary<string, object>>(text);
+        foreach (KeyValuePair<string, object> pair in dic)
         {
-            int index = lines[i].IndexOf('=');
-            if (index > 0 && !lines[i].StartsWith("#"))
-            {
-                mSettingDic[lines[i].Substring(0, index).Trim()] = lines[i].Substring(index + 1).Trim();
-            }
+            mSettingDic[pair.Key] = pair.Value.ToString();
         }
         mChannelGroup = (ChannelGroupType)Enum.Parse(typeof(ChannelGroupType), GetValue("ChannelGroup"));
     }
