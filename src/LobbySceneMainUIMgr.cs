@@ -105,6 +105,9 @@ public class LobbySceneMainUIMgr : BaseMainUIMgr
             PanelLobby.InitPanel();
             PanelLobbyAnimation.InitPanel();
             PanelModuleOpen.InitPanel();
+            // 加钻石按钮：打开充值
+            mViewObj.BtnAddDiamond.GetComponent<Button>().SetOnAduioClick(() =>
+                UIRootMgr.Instance.OpenWindow<WindowBig_Charge>(WinName.WindowBig_Charge, CloseUIEvent.None).OpenWindow());
         }
         // 新功能提示按已通过的评定判断是否开放
         Panel_ModuleOpen.DevelopEnd = PlayerPrefsBridge.Instance.AchieveAccessor.DevelopEnd;

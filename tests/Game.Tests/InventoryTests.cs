@@ -72,23 +72,25 @@ public class InventoryTests
         Assert.False(IsOpen<WindowBig_Shop>(WinName.WindowBig_Shop));
     }
 
-    // J32: the recharge list comes from the Recharge table; paying by Alipay creates an order at the
+    // J32: the lobby's "+" opens the recharge list, which comes from the Recharge table; paying by Alipay creates an order at the
     // server, and the billing stand-in leaves it unpaid (no diamonds, no success tip).
     [Fact]
     public void ChargeCreatesAnOrderThatStaysUnpaid()
     {
         GameHarness.LoginToLobby();
         int diamond = (int)PlayerPrefsBridge.Instance.PlayerData.Diamond;
-        UIRootMgr.Instance.OpenWindow<WindowBig_Charge>(WinName.WindowBig_Charge, CloseUIEvent.None).OpenWindow();
+        GameHarness.Do("click TopRoleInfo/BtnAddDiamond");
         Assert.True(IsOpen<Window_Charge>(WinName.Window_Charge), GameHarness.Screen());
         Assert.Equal("60钻石", TextOf("Window_Charge/ScrollView/RootItem/Part_ItemCharge(Clone)/TextName"));
 
         GameHarness.Do("click Window_Charge/ScrollView/RootItem/Part_ItemCharge(Clone)/TBtnBuy");
         Assert.True(IsOpen<Window_AndroidPay>(WinName.Window_AndroidPay), GameHarness.Screen());
+        Assert.Null(GameHarness.Find("TopRoleInfo/BtnAddDiamond"));
         GameHarness.Do("click Window_AndroidPay/Root/BtnAndroidAliPay");
         Assert.False(IsOpen<Window_AndroidPay>(WinName.Window_AndroidPay));
         Assert.True(GameHarness.StepUntil(() => !UIRootMgr.Instance.IsLoading), GameHarness.Screen());
         Assert.Equal(diamond, (int)PlayerPrefsBridge.Instance.PlayerData.Diamond);
+        Assert.NotNull(GameHarness.Find("TopRoleInfo/BtnAddDiamond"));
 
         Assert.True(IsOpen<WindowBig_Charge>(WinName.WindowBig_Charge), GameHarness.Screen());
         UIRootMgr.Instance.GetOpenWindow<WindowBig_Charge>(WinName.WindowBig_Charge).CloseWindow();
