@@ -211,7 +211,7 @@ public class TUtility : TUtilityBase
     }
 
     /// <summary>
-    /// 名字检查(同 Window_CreatName):非空、不超过6个字、只含汉字字母数字、不含屏蔽字;true 为可用
+    /// 名字检查(同 Window_CreatName):非空、不超过6个字、只含汉字字母数字、不含屏蔽字(不分大小写);true 为可用
     /// </summary>
     public static bool CheckIllegalName(string name)
     {
@@ -236,7 +236,7 @@ public class TUtility : TUtilityBase
         }
         for (int i = 0; i < sIllegalStrArray.Length; i++)
         {
-            if (sIllegalStrArray[i].Length > 0 && name.Contains(sIllegalStrArray[i]) && UIRootMgr.Instance.MessageBox.ShowStatus(930040002))
+            if (sIllegalStrArray[i].Length > 0 && name.IndexOf(sIllegalStrArray[i], StringComparison.OrdinalIgnoreCase) >= 0 && UIRootMgr.Instance.MessageBox.ShowStatus(930040002))
             {
                 return false;
             }

@@ -165,7 +165,7 @@ public class LoginTests
         GameHarness.Do("click Window_CreateRole/StoryBgBtn");
         Assert.Equal("请为你的队伍取一个响亮的名字", Text("Window_CreateRole/NameRoot/NameTipsText"));
         foreach (string[] c in new[] { new[] { "", "请输入想要创建的名称" }, new[] { "abcdefg", "名字过长" },
-            new[] { "a-b", "名字含有不允许的字符" }, new[] { "fuck", "名字含有不允许的字符" } })
+            new[] { "a-b", "名字含有不允许的字符" }, new[] { "FUCKer", "名字含有不允许的字符" } })
         {
             GameHarness.Do("type Window_CreateRole/NameRoot/NameInputField " + c[0]);
             GameHarness.Do("click Window_CreateRole/NameRoot/OkTBtn");
