@@ -103,6 +103,8 @@ public class HeroTests
         Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_TransferFinish/BtnMask").GetComponent<Button>().enabled), Why());
         GameHarness.Do("click Window_TransferFinish/BtnMask");
         Assert.Null(GameHarness.Find("Window_CareerTransfer"));
+        // the transfer snapshot's achievement count is taken (it needs the Transfer achievement row)
+        Assert.Equal(1, PlayerPrefsBridge.Instance.AchieveAccessor.Transfer);
         Assert.NotNull(GameHarness.Find("Window_HeroInfo/BtnFeed"));
         BackToLobby();
     }
@@ -134,6 +136,7 @@ public class HeroTests
             GameHarness.Do("click Window_FeedHero/Bg/FoodInfo/BtnFeed");
             Assert.True(GameHarness.StepUntil(() => GameHarness.Screen().Contains("的等级提升至7级")), Why());
             Assert.Equal("7", TextOf("Window_FeedHero/Bg/TextLevel"));
+            Assert.Equal(1, PlayerPrefsBridge.Instance.AchieveAccessor.Feed);
             Assert.Equal("食物可通过厨房制作获得", TextOf("Window_FeedHero/Bg/TextTips"));
             GameHarness.Do("click Window_FeedHero/Bg/BtnClose");
             Assert.Null(GameHarness.Find("Window_FeedHero"));

@@ -56,8 +56,9 @@ public class InventoryTests
 
     // J31: the shop pulls the mystery store (its snapshot comes before the PullInfo reply); buying goods
     // that cost more diamonds than the player has shows the game's own message and sends nothing.
+    // J10: the passive box draws a card (sym_77), past the store-buy achievement.
     [Fact]
-    public void ShopRefusesABuyWithTooFewDiamonds()
+    public void ShopRefusesABuyWithTooFewDiamondsAndDrawsACard()
     {
         GameHarness.LoginToLobby();
         GameHarness.Do("click Panel_LobbyUI/Panel_MainDownBtn/BtnShop");
@@ -68,6 +69,10 @@ public class InventoryTests
         Assert.Equal("钻石不足", TextOf("Window_MessageBox/Bg/TextContent"));
         GameHarness.Do("click Window_MessageBox/Bg/BtnOk");
 
+        GameHarness.Do("click Window_MysteryShop/Item1/BtnBuy");
+        Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_DrawCard/Root/RootItem/TextName") != null), GameHarness.Screen() + FrameLoop.LastException);
+        Assert.Equal("坚韧之书", TextOf("Window_DrawCard/Root/RootItem/TextName"));
+        GameHarness.Do("click Window_DrawCard/BottomPanel/BtnBack");
         GameHarness.Do("click WindowBig_Shop/BtnBack");
         Assert.False(IsOpen<WindowBig_Shop>(WinName.WindowBig_Shop));
     }
