@@ -86,7 +86,8 @@ public class ActivityTests
     }
 
     // J30: the honor room pulls the prestige data, lists the achievements; a reachable one is
-    // rewarded by the server (points, drops, the step recorded).
+    // rewarded by the server (points, drops, the step recorded); the event book, and the career book with a
+    // career's info (J13).
     [Fact]
     public void HonorAchievementIsRewarded()
     {
@@ -110,6 +111,15 @@ public class ActivityTests
         GameHarness.Do("click WindowBig_Honor/BtnEventBook");
         Assert.True(GameHarness.StepUntil(() => UIRootMgr.Instance.GetOpenWindow<Window_EventBook>(WinName.Window_EventBook) != null), GameHarness.Screen());
         Assert.Equal("解锁进度：1/3", TextOf("Window_EventBook/TextUnlockNum"));
+
+        // 职业图鉴：五个种族的卡片，第一个种族的职业列表(服务器替身的 sym_7 解锁了人类骑士)，点开它的详情
+        GameHarness.Do("click WindowBig_Honor/BtnCareerBook");
+        Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_CareerBook/Scroller/Content/Part_ItemCareer(Clone)/BtnFrame") != null), GameHarness.Screen() + FrameLoop.LastException);
+        Assert.Equal("龙人", TextOf("Window_CareerBook/EnhanceScrollView/Card4/TextSpecies"));
+        Assert.Equal("1/4", TextOf("Window_CareerBook/TextUnlockNum"));
+        GameHarness.Do("click Window_CareerBook/Scroller/Content/Part_ItemCareer(Clone)/BtnFrame");
+        Assert.Equal("职业：骑士", TextOf("Window_CareerInfo/Bg/TextCareerName"));
+        GameHarness.Do("click Window_CareerInfo/BtnMask");
         GameHarness.Do("click WindowBig_Honor/BtnBack");
         Assert.True(GameHarness.StepUntil(() => UIRootMgr.Instance.GetOpenWindow<WindowBig_Honor>(WinName.WindowBig_Honor) == null));
     }
