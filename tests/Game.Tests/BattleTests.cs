@@ -29,6 +29,10 @@ public class BattleTests
         Assert.Equal("见习骑士队", GameHarness.Find("Window_Battle/MyPlayerNameRoot/TextPlayerName").GetComponent<Text>().text);
         Assert.Contains("第1回合", Log());
         Assert.Contains("300点伤害", Log());
+        // the attack's sub-spell plays: the bandit's hp bar falls by the damage that floats over him
+        string enemy = "Window_Battle/EnemyRoot/Part_BattleRole(Clone)/Root/";
+        Assert.Equal("0/300", GameHarness.Find(enemy + "HpScrollTool/TextHp").GetComponent<Text>().text);
+        Assert.Equal("-300", GameHarness.Find(enemy + "SkillTextRoot/Part_DmgText(Clone)").GetComponent<Text>().text);
         Assert.Equal("战斗胜利", GameHarness.Find("Window_Battle/EndRoot/RootEndText/TextEnd").GetComponent<Text>().text);
         GameHarness.Do("click Window_Battle/EndRoot/EndTBtn");
         Assert.Null(GameHarness.Find("Window_Battle"));

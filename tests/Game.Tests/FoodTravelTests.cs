@@ -95,15 +95,7 @@ public class FoodTravelTests
             Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_HeroInfo/TextHeroName") != null), GameHarness.Screen());
         }
         GameHarness.Do("click Window_HeroDevelop/BtnTravel");
-        // the list's order follows the prestige levels other tests may have raised: find the entry by its name
-        string item = null;
-        for (int n = 1; item == null && GameHarness.Find("Window_TravelList/ScrollView/Scroller/Content/Part_ItemTravel(Clone)#" + n) != null; n++)
-        {
-            if (Text("Window_TravelList/ScrollView/Scroller/Content/Part_ItemTravel(Clone)#" + n + "/TextName") == "王都近郊")
-                item = "Window_TravelList/ScrollView/Scroller/Content/Part_ItemTravel(Clone)#" + n;
-        }
-        Assert.True(item != null, GameHarness.Screen());
-        GameHarness.Do("click " + item + "/BtnEnter");
+        GameHarness.Do("click " + TravelItem("王都近郊") + "/BtnEnter");
         Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_TravelMap/TravelEventRoot/BtnContinue") != null), GameHarness.Screen());
         Assert.Equal("6级", Text("Window_TravelMap/HeroListRoot/HeroPos0/TextLevel"));
 
@@ -128,5 +120,51 @@ public class FoodTravelTests
         Assert.Equal("王都近郊", Text("Window_TravelFinish/Bg/TextName"));
         GameHarness.Do("click Window_TravelFinish/Bg/BtnOk");
         GameHarness.StepUntil(() => GameHarness.Find("Window_TravelFinish") == null, 1);
+
+        // 迷雾森林 opens at kingdom prestige 2, which the honor room pulls (sym_92). The server starts it (sym_24 for
+        // that place) and answers the chosen card with a fight (强盗拦路): the battle of sym_16 plays, leaving it
+        // finishes the travel.
+        GameHarness.Do("click Window_TravelList/BtnBack");
+        GameHarness.Do("click Panel_LobbyUI/LobbyScrollView/Content/BtnBookHero");
+        Assert.True(GameHarness.StepUntil(() => PlayerPrefsBridge.Instance.PrestigeAccessor.IsInit), GameHarness.Screen());
+        GameHarness.Do("click WindowBig_Honor/BtnBack");
+        string replies = System.IO.Path.Combine(GameHarness.RepoRoot, "stubs", "Server", "replies");
+        GameHarness.Server.SetReply((short)SymmetricEnum.TravelStart, System.IO.File.ReadAllText(System.IO.Path.Combine(replies, "sym_24.txt")).Replace("1801000001", "1801000002"));
+        GameHarness.Server.SetReply((short)SymmetricEnum.TravelSelect, System.IO.File.ReadAllText(System.IO.Path.Combine(replies, "sym_16.txt"))
+            + "#frame 0 26\n@ u8:State\tbool:IsBattle\ti32:SmallEventId\tu8:DropsAll\tu8:Type\ti32:Idx\ti32:Amount\tu8:Heroes\ti32:Pos\tu8:DropsAdd\n2\ttrue\t1804000002\t1\t3\t1701000001\t1\t1\t0\t0\n");
+        try
+        {
+            GameHarness.Do("click Panel_LobbyUI/LobbyScrollView/Content/BtnDevelop");
+            GameHarness.Do("click Window_HeroDevelop/BtnTravel");
+            GameHarness.Do("click " + TravelItem("迷雾森林") + "/BtnEnter");
+            // the map window keeps its cards turned up from the last travel
+            Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_TravelMap/TravelEventRoot/EventCard/RootCard/EventCard0/BtnPanel") != null), GameHarness.Screen());
+            Assert.Equal("迷雾森林", Text("Window_TravelMap/BtnTitle/Enable/TextEnable"));
+            GameHarness.Do("click Window_TravelMap/TravelEventRoot/EventCard/RootCard/EventCard0/BtnPanel");
+            Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_Battle/EndRoot/EndTBtn") != null, 20f), GameHarness.Screen());
+            GameHarness.Do("click Window_Battle/EndRoot/EndTBtn");
+            Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_TravelEventFinish/Bg/BtnOk") != null), GameHarness.Screen());
+            GameHarness.Do("click Window_TravelEventFinish/Bg/BtnOk");
+            Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_TravelFinish/Bg/TextName") != null), GameHarness.Screen() + FrameLoop.LastException);
+            Assert.Equal("迷雾森林", Text("Window_TravelFinish/Bg/TextName"));
+            GameHarness.Do("click Window_TravelFinish/Bg/BtnOk");
+        }
+        finally
+        {
+            GameHarness.Server.SetReply((short)SymmetricEnum.TravelStart, null);
+            GameHarness.Server.SetReply((short)SymmetricEnum.TravelSelect, null);
+        }
+    }
+
+    // The travel list's entry of that name (its order follows the prestige levels that other tests may have raised).
+    static string TravelItem(string name)
+    {
+        string item = "Window_TravelList/ScrollView/Scroller/Content/Part_ItemTravel(Clone)#";
+        for (int n = 1; GameHarness.Find(item + n) != null; n++)
+        {
+            if (Text(item + n + "/TextName") == name) return item + n;
+        }
+        Assert.Fail(GameHarness.Screen());
+        return null;
     }
 }
