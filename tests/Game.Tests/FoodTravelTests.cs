@@ -79,7 +79,8 @@ public class FoodTravelTests
     }
 
     // Lobby → 新生院 (a hero recruited as the hero tests do) → 游历 → 王都近郊: the travel starts, its first
-    // event card finishes it and the finish window shows the travel's rewards.
+    // event card finishes it; the prestige quest under way there (清剿山贼) has its dialog and battle, then
+    // the finish window shows the travel's rewards.
     [Fact]
     public void TravelRunsItsEventAndShowsTheRewards()
     {
@@ -94,6 +95,7 @@ public class FoodTravelTests
             GameHarness.Do("click Window_RecruitHero/Bg/BtnRecruit");
             Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_HeroInfo/TextHeroName") != null), GameHarness.Screen());
         }
+        PlayerPrefsBridge.Instance.DevelopAccessor.PrestigeQuest.CurQuest = 1807000001; // as SnapshotPrestigeQuest sets it on accepting
         GameHarness.Do("click Window_HeroDevelop/BtnTravel");
         GameHarness.Do("click " + TravelItem("王都近郊") + "/BtnEnter");
         Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_TravelMap/TravelEventRoot/BtnContinue") != null), GameHarness.Screen());
@@ -116,6 +118,12 @@ public class FoodTravelTests
         Assert.Null(GameHarness.Find("Window_RandomEvent"));
         Assert.Equal("　　委托人对你们的表现很满意", Text("Window_TravelEventFinish/Bg/TextDesc"));
         GameHarness.Do("click Window_TravelEventFinish/Bg/BtnOk");
+        Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_QuestDialog/BtnMask") != null), GameHarness.Screen());
+        Assert.Equal("奉命前来剿灭你们！", Text("Window_QuestDialog/TextTitle"));
+        GameHarness.Do("click Window_QuestDialog/BtnMask");
+        Assert.Equal("山贼", Text("Window_QuestDialog/TextHeroName"));
+        GameHarness.Do("click Window_QuestDialog/BtnMask");
+        Assert.True(GameHarness.StepUntil(() => PlayerPrefsBridge.Instance.DevelopAccessor.PrestigeQuest.CurQuest == 0), GameHarness.Screen());
         Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_TravelFinish/Bg/RootItem/Part_ItemGoodsDrop(Clone)") != null), GameHarness.Screen());
         Assert.Equal("王都近郊", Text("Window_TravelFinish/Bg/TextName"));
         GameHarness.Do("click Window_TravelFinish/Bg/BtnOk");
