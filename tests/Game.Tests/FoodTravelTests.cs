@@ -46,6 +46,15 @@ public class FoodTravelTests
             Assert.Equal(2, PlayerPrefsBridge.Instance.GetFoodNum(1701000001));
             Assert.Equal("请放入食材", Text("Window_FoodKitchen/TextRecipe"));
             GameHarness.Do("click Window_FoodKitchen/BtnClose");
+
+            // The food book (nothing in the lobby opens WindowBig_FoodProduce): its second tab, then a dish's recipes.
+            UIRootMgr.Instance.OpenWindow<WindowBig_FoodProduce>(WinName.WindowBig_FoodProduce).OpenWindow();
+            GameHarness.Do("click WindowBig_FoodProduce/BtnTitle1");
+            Assert.Equal("烤土豆", Text("Window_FoodBook/ScrollView/Content/Part_ItemFoodBook(Clone)/TextName"));
+            GameHarness.Do("click Window_FoodBook/ScrollView/Content/Part_ItemFoodBook(Clone)/BtnDetial");
+            Assert.Equal("土豆", Text("Window_BookFoodDetial/Bg/Grid/Part_ItemFoodRecipe(Clone)/TextName"));
+            GameHarness.Do("click Window_BookFoodDetial/Bg/BtnOk");
+            GameHarness.Do("click WindowBig_FoodProduce/BtnBack");
         }
         finally
         {
