@@ -139,6 +139,11 @@ public class TowerTests
             GameHarness.Do("release " + Inven + "1/BtnFrame");
             Assert.Equal("甲", Text("Window_HeroIntro/Bg/TextName"));
             GameHarness.Do("click Window_HeroIntro/Bg/BtnClose");
+            // today's rank, pulled from the server (nobody ranked yet)
+            GameHarness.Do("click Window_TowerZhaoGong/BtnRank");
+            Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_TowerRankToday/Bg/TextNull") != null), GameHarness.Screen());
+            Assert.Equal("今日排行榜", Text("Window_TowerRankToday/Bg/TextTitle"));
+            GameHarness.Do("click Window_TowerRankToday/Bg/BtnClose");
             GameHarness.Do("drag " + Inven + "1/BtnFrame " + Slot + "1/BtnFrame");
             Assert.Equal("6级", Text(Slot + "1/BtnFrame/TextLevel"));
             GameHarness.Do("doubleclick " + Inven + "2/BtnFrame");
