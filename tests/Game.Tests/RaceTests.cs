@@ -190,6 +190,13 @@ public class RaceTests
         GameHarness.Do("click Window_DoubleGroupRace/BtnChangeGroup");
         Assert.NotNull(GameHarness.Find("Window_DoubleRaceChangeFormat/EquipHeros/RootItem/Part_HeroGroupItem(Clone)"));
         GameHarness.Do("click Window_DoubleRaceChangeFormat/BtnClose");
+        // the group's battle reports of the first round, pulled from the server
+        GameHarness.Do("click Window_DoubleGroupRace/PanelVsInfo/BtnBattleReport");
+        string play = "Window_DoubleGroupBattlePlay/Bg/ScrollView/Content/Round0/RootItem/Part_DoubleRacePlayBack(Clone)";
+        Assert.True(GameHarness.StepUntil(() => GameHarness.Find(play + "#4") != null), GameHarness.Screen());
+        Assert.Equal("胜", GameHarness.Find(play + "/TextResultL").GetComponent<Text>().text);
+        Assert.Null(GameHarness.Find("Window_DoubleGroupBattlePlay/Bg/ScrollView/Content/Round1"));
+        GameHarness.Do("click Window_DoubleGroupBattlePlay/Bg/BtnClose");
         GameHarness.Do("click WindowBig_DoubleRace/BtnKnockoutRace");
         Assert.NotNull(UIRootMgr.Instance.GetOpenWindow<Window_DoubleKnockoutRace>(WinName.Window_DoubleKnockoutRace));
         GameHarness.Do("click WindowBig_DoubleRace/BtnChampionList");
