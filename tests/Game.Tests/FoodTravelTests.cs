@@ -104,7 +104,9 @@ public class FoodTravelTests
             GameHarness.Do("click Window_RecruitHero/Bg/BtnRecruit");
             Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_HeroInfo/TextHeroName") != null), GameHarness.Screen());
         }
-        PlayerPrefsBridge.Instance.DevelopAccessor.PrestigeQuest.CurQuest = 1807000001; // as SnapshotPrestigeQuest sets it on accepting
+        // a prestige quest under way there, as SnapshotPrestigeQuest brings it (the player's own quests come back at the end)
+        PrestigeQuestProgress quests = PlayerPrefsBridge.Instance.DevelopAccessor.PrestigeQuest;
+        PlayerPrefsBridge.Instance.DevelopAccessor.PrestigeQuest = new PrestigeQuestProgress { CurQuest = 1807000001 };
         GameHarness.Do("click Window_HeroDevelop/BtnTravel");
         GameHarness.Do("click " + TravelItem("王都近郊") + "/BtnEnter");
         Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_TravelMap/TravelEventRoot/BtnContinue") != null), GameHarness.Screen());
@@ -171,6 +173,7 @@ public class FoodTravelTests
             GameHarness.Server.SetReply((short)SymmetricEnum.TravelStart, null);
             GameHarness.Server.SetReply((short)SymmetricEnum.TravelSelect, null);
         }
+        PlayerPrefsBridge.Instance.DevelopAccessor.PrestigeQuest = quests;
     }
 
     // The travel list's entry of that name (its order follows the prestige levels that other tests may have raised).
