@@ -28,6 +28,7 @@ public class UIRootMgr : MonoBehaviour
     private Window_UpTips mUpTips;
     private Window_Introduce mIntroduce;
     private Window_GoodsIntroduce mGoodsIntroduce;
+    private Window_ItemInfo mItemInfo;
 
     private void Awake()
     {
@@ -225,6 +226,26 @@ public class UIRootMgr : MonoBehaviour
                 }
             }
             return mGoodsIntroduce;
+        }
+    }
+
+    /// <summary>
+    /// 物品详情：视图自带 Window_ItemInfo，调用方显示后 ShowItemInfo，点遮罩隐藏
+    /// </summary>
+    public Window_ItemInfo ItemInfo
+    {
+        get
+        {
+            if (mItemInfo == null)
+            {
+                GameObject obj = LoadWindowObj("Window_ItemInfo");
+                if (obj != null)
+                {
+                    mItemInfo = obj.GetComponent<Window_ItemInfo>();
+                    mItemInfo.Init();
+                }
+            }
+            return mItemInfo;
         }
     }
 

@@ -173,17 +173,16 @@ public class InventoryTests
         }
     }
 
-    // Window_ItemInfo: its view carries the component; Init then ShowItemInfo shows the spell's name.
+    // Window_ItemInfo through UIRootMgr (its view carries the component): shown, it names the spell; the mask hides it.
     [Fact]
     public void ItemInfoShowsASpell()
     {
         GameHarness.LoginToLobby();
-        GameObject prefab = AssetsLoader.Instance.LoadAssetSync(AssetsLoader.GetBundleName(BundleType.WindowBundle), WinName.Window_ItemInfo.ToString(), typeof(GameObject)).ResultObjTo<GameObject>();
-        GameObject go = Object.Instantiate(prefab);
-        Window_ItemInfo info = go.GetComponent<Window_ItemInfo>();
-        info.Init();
+        Window_ItemInfo info = UIRootMgr.Instance.ItemInfo;
+        info.gameObject.SetActive(true);
         info.ShowItemInfo(Window_ItemInfo.DescType.Spell, 1101000011);
-        Assert.Equal("重击", go.GetComponent<UIViewBase>().GetCommon<Text>("TextName").text);
-        Object.Destroy(go);
+        Assert.Equal("重击", TextOf("Window_ItemInfo/Bg/TextName"));
+        GameHarness.Do("click Window_ItemInfo/BtnMask");
+        Assert.Null(GameHarness.Find("Window_ItemInfo"));
     }
 }
