@@ -13,8 +13,8 @@ public class TAppUtility
     }
 
     /// <summary>
-    /// 保证 list 至少有 count 项（新项复制 prefab 到 parent 下并 Init 其视图），前 count 项显示；
-    /// setActive 时多出的项隐藏，否则保持原样
+    /// 保证 list 至少有 count 项（新项复制 prefab 到 parent 下并 Init 其视图），前 count 项显示，多出的项隐藏
+    /// （setActive 为调用方沿用的参数，不改变结果）
     /// </summary>
     public List<T> AddViewInstantiate<T>(List<T> list, GameObject prefab, Transform parent, int count, bool setActive = false) where T : SmallViewObj, new()
     {
@@ -30,10 +30,7 @@ public class TAppUtility
         }
         for (int i = 0; i < list.Count; i++)
         {
-            if (i < count || setActive)
-            {
-                list[i].View.gameObject.SetActive(i < count);
-            }
+            list[i].View.gameObject.SetActive(i < count);
         }
         return list;
     }
@@ -91,7 +88,7 @@ public class TAppUtility
                 viewOf(list[i]).gameObject.SetActive(true);
                 show(list[i], drops[i]);
             }
-            else if (setActive)
+            else
             {
                 viewOf(list[i]).gameObject.SetActive(false);
             }

@@ -108,6 +108,10 @@ public class FoodTravelTests
         PrestigeQuestProgress quests = PlayerPrefsBridge.Instance.DevelopAccessor.PrestigeQuest;
         PlayerPrefsBridge.Instance.DevelopAccessor.PrestigeQuest = new PrestigeQuestProgress { CurQuest = 1807000001 };
         GameHarness.Do("click Window_HeroDevelop/BtnTravel");
+        // the chosen event's result here brings a potato as well (the reply of sym_26 with an extra drop)
+        string replies = System.IO.Path.Combine(GameHarness.RepoRoot, "stubs", "Server", "replies");
+        GameHarness.Server.SetReply((short)SymmetricEnum.TravelSelect, System.IO.File.ReadAllText(System.IO.Path.Combine(replies, "sym_26.txt"))
+            .Replace("\t1\t0\t0", "\t1\t0\t1\n@ u8:Type\ti32:Idx\ti32:Amount\n3\t1701000001\t1"));
         GameHarness.Do("click " + TravelItem("王都近郊") + "/BtnEnter");
         Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_TravelMap/TravelEventRoot/BtnContinue") != null), GameHarness.Screen());
         Assert.Equal("6级", Text("Window_TravelMap/HeroListRoot/HeroPos0/TextLevel"));
@@ -128,6 +132,7 @@ public class FoodTravelTests
         GameHarness.Do("click Window_RandomEventResult/BtnMask");
         Assert.Null(GameHarness.Find("Window_RandomEvent"));
         Assert.Equal("　　委托人对你们的表现很满意", Text("Window_TravelEventFinish/Bg/TextDesc"));
+        Assert.NotNull(GameHarness.Find("Window_TravelEventFinish/Bg/RootItem/Part_ItemGoodsDrop(Clone)"));
         GameHarness.Do("click Window_TravelEventFinish/Bg/BtnOk");
         Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_QuestDialog/BtnMask") != null), GameHarness.Screen());
         Assert.Equal("奉命前来剿灭你们！", Text("Window_QuestDialog/TextTitle"));
@@ -147,7 +152,6 @@ public class FoodTravelTests
         GameHarness.Do("click Panel_LobbyUI/LobbyScrollView/Content/BtnBookHero");
         Assert.True(GameHarness.StepUntil(() => PlayerPrefsBridge.Instance.PrestigeAccessor.IsInit), GameHarness.Screen());
         GameHarness.Do("click WindowBig_Honor/BtnBack");
-        string replies = System.IO.Path.Combine(GameHarness.RepoRoot, "stubs", "Server", "replies");
         GameHarness.Server.SetReply((short)SymmetricEnum.TravelStart, System.IO.File.ReadAllText(System.IO.Path.Combine(replies, "sym_24.txt")).Replace("1801000001", "1801000002"));
         GameHarness.Server.SetReply((short)SymmetricEnum.TravelSelect, System.IO.File.ReadAllText(System.IO.Path.Combine(replies, "sym_16.txt"))
             + "#frame 0 26\n@ u8:State\tbool:IsBattle\ti32:SmallEventId\tu8:DropsAll\tu8:Type\ti32:Idx\ti32:Amount\tu8:Heroes\ti32:Pos\tu8:DropsAdd\n2\ttrue\t1804000002\t1\t3\t1701000001\t1\t1\t0\t0\n");
@@ -163,6 +167,8 @@ public class FoodTravelTests
             Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_Battle/EndRoot/EndTBtn") != null, 20f), GameHarness.Screen());
             GameHarness.Do("click Window_Battle/EndRoot/EndTBtn");
             Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_TravelEventFinish/Bg/BtnOk") != null), GameHarness.Screen());
+            // this result brings nothing: the last result's potato is not shown again
+            Assert.Null(GameHarness.Find("Window_TravelEventFinish/Bg/RootItem/Part_ItemGoodsDrop(Clone)"));
             GameHarness.Do("click Window_TravelEventFinish/Bg/BtnOk");
             Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_TravelFinish/Bg/TextName") != null), GameHarness.Screen() + FrameLoop.LastException);
             Assert.Equal("迷雾森林", Text("Window_TravelFinish/Bg/TextName"));

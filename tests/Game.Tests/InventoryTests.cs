@@ -55,7 +55,8 @@ public class InventoryTests
     }
 
     // J31: the shop pulls the mystery store (its snapshot comes before the PullInfo reply); buying goods
-    // that cost more diamonds than the player has shows the game's own message and sends nothing.
+    // that cost more diamonds than the player has shows the game's own message and sends nothing; a refresh
+// to fewer goods leaves no old row.
     // J10: the passive box draws a card (sym_77), past the store-buy achievement.
     [Fact]
     public void ShopRefusesABuyWithTooFewDiamondsAndDrawsACard()
@@ -68,6 +69,13 @@ public class InventoryTests
         GameHarness.Do("click Window_MysteryShop/RootGoods/Part_ItemMysteryGoods(Clone)/BtnBuy");
         Assert.Equal("钻石不足", TextOf("Window_MessageBox/Bg/TextContent"));
         GameHarness.Do("click Window_MessageBox/Bg/BtnOk");
+        // a refresh (10 diamonds) brings a store with no goods: the old goods' row goes
+        GameHarness.Server.SetReply(83, "#frame 1 57\n@ i16:FreshNum\ti32:BuyStatus\ti64:NextFreshTime\tu8:Count\n1\t0\t2524608000000\t0\n#frame 0 83\n");
+        GameHarness.Do("click Window_MysteryShop/BtnFresh");
+        GameHarness.Do("click Window_MessageBox/Bg/BtnOk");
+        Assert.True(GameHarness.StepUntil(() => TextOf("Window_MysteryShop/BtnFresh/TextBtn") == "20/刷新"), GameHarness.Screen());
+        Assert.Null(GameHarness.Find("Window_MysteryShop/RootGoods/Part_ItemMysteryGoods(Clone)"));
+        GameHarness.Server.SetReply(83, null);
 
         GameHarness.Do("click Window_MysteryShop/Item1/BtnBuy");
         Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_DrawCard/Root/RootItem/TextName") != null), GameHarness.Screen() + FrameLoop.LastException);
