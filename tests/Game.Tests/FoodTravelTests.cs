@@ -108,6 +108,7 @@ public class FoodTravelTests
         PrestigeQuestProgress quests = PlayerPrefsBridge.Instance.DevelopAccessor.PrestigeQuest;
         PlayerPrefsBridge.Instance.DevelopAccessor.PrestigeQuest = new PrestigeQuestProgress { CurQuest = 1807000001 };
         GameHarness.Do("click Window_HeroDevelop/BtnTravel");
+        Assert.Equal("商会声望达到老主顾解锁", Text(TravelItem("矮人矿山") + "/Lock/TextLock").Trim());
         // the chosen event's result here brings a potato as well (the reply of sym_26 with an extra drop)
         string replies = System.IO.Path.Combine(GameHarness.RepoRoot, "stubs", "Server", "replies");
         GameHarness.Server.SetReply((short)SymmetricEnum.TravelSelect, System.IO.File.ReadAllText(System.IO.Path.Combine(replies, "sym_26.txt"))
