@@ -136,6 +136,7 @@ public class Panel_Work : SubPanel
 			}
 			else
 			{
+				workItemSmall.TBtnWorkFinish.gameObject.SetActive(true);
 				// Copied into a local so each click lambda captures this tour's id rather than the
 				// shared loop variable.
 				int tempWorkId = tempData.Idx;
@@ -172,7 +173,7 @@ public class Panel_Work : SubPanel
 					{
 						// A matching grouping only earns the bonus once it has been unlocked for
 						// this tour's Sort.
-						isActOpenNow = trainAccessor.IsWorkGroupUnLock(tempData.Sort, tempWorkGroup.Sort);
+						isActOpenNow = trainAccessor.IsWorkGroupUnLock(tempData.Sort, tempWorkGroup.BinaryFlag);
 					}
 
 					if (isActOpenNow)

@@ -69,6 +69,8 @@ public class ActivityTests
         Assert.Empty(PlayerPrefsBridge.Instance.TrainAccessor.WorkMap);
         Assert.Contains("×2", TextOf("Window_UnlcokWorkGroup/TextGroup"));
         Assert.Equal("选择学员", TextOf("Window_Work/PanelWork/Content/Part_WorkItem(Clone)/TBtnWorkFinish/TextBtn"));
+        // the finish brings the total work time to 2 h, which unlocks 城门守卫: it can be started at once
+        Assert.Equal("选择学员", TextOf("Window_Work/PanelWork/Content/Part_WorkItem(Clone)#2/TBtnWorkFinish/TextBtn"));
         GameHarness.Do("click Window_UnlcokWorkGroup/BtnOk");
 
         // 选择学员：需求 2 人，一人未选时不能开始
@@ -78,6 +80,20 @@ public class ActivityTests
         Assert.NotNull(GameHarness.Find("Window_MessageBox"));
         GameHarness.Do("click Window_MessageBox/Bg/BtnOk");
         GameHarness.Do("click Window_WorkSelectHero/BtnClose");
+
+        // three knights (pushed with the heartbeat's answer) start 城门守卫; the server's reply has its group
+        // 铁壁防线 (BinaryFlag 1 of Sort 2) unlocked besides 双剑合璧, so the group bonus shows
+        GameHarness.Server.SetReply(0, "#frame 1 11\n@ u8:Count\n3\n@ i32:Pos\ti32:HeroIdx\tu8:CurLevel\tu8:TrainNum\ti16:CurExp\tbutf:Name\ti16[]:Nature\ti32[]:CareerList\ti32[]:AtkSpellList\ti32[]:SpellBooks\ti32[]:TalentBooks\tu8:PromFakeMap\tu8:TalentMap\n"
+            + "10\t1201000001\t6\t0\t0\t甲\t1\t1301000001\t\t\t\t0\t0\n11\t1201000001\t6\t0\t0\t乙\t1\t1301000001\t\t\t\t0\t0\n12\t1201000001\t6\t0\t0\t丙\t1\t1301000001\t\t\t\t0\t0\n#frame 0 0\n");
+        Assert.True(GameHarness.StepUntil(() => PlayerPrefsBridge.Instance.GetHeroByPosInInventory(12) != null), GameHarness.Screen());
+        GameHarness.Server.SetReply(0, null);
+        GameHarness.Server.SetReply(64, "#frame 1 47\n@ i64:TotalWorkTime\tu8:WorkUnlock\tu8:Sort\ti64:Unlock\tu8:Sort\ti64:Unlock\tu8:WorkMap\ti32:WorkIdx\ti64:StartTime\ti32[]:HeroList\n7200000\t2\t1\t2\t2\t2\t1\t1208000002\t{Now}\t10,11,12\n#frame 0 64\n");
+        GameHarness.Do("click Window_Work/PanelWork/Content/Part_WorkItem(Clone)#2/TBtnWorkFinish");
+        for (int i = 1; i <= 3; i++) GameHarness.Do("click Window_WorkSelectHero/RootItem/Part_WorkSelectHeroItem(Clone)#" + i + "/BtnFrame");
+        GameHarness.Do("click Window_WorkSelectHero/TBtnStartWork");
+        Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_Work/PanelWork/Content/Part_WorkItem(Clone)#2/TextGroupAddition") != null), GameHarness.Screen());
+        Assert.Equal("组合加成：2金币/分钟", TextOf("Window_Work/PanelWork/Content/Part_WorkItem(Clone)#2/TextGroupAddition"));
+        GameHarness.Server.SetReply(64, null);
 
         GameHarness.Do("click Window_Work/TBtnWorkGroup");
         Assert.Equal("NO.1 双剑合璧", TextOf("Window_Work/PanelWorkGroup/ScrollView/Content/Part_WorkGroupItem(Clone)/TextSort"));
