@@ -1,9 +1,10 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
-/// Card carousel. Sub-parts: the cards are the UIViewBase of its direct children, in order.
+/// Card carousel. Sub-parts: the cards are the UIViewBase of its direct children, in order, each with a Button.
 /// </summary>
 public class EnhanceScrollView : MonoBehaviour
 {
@@ -14,7 +15,8 @@ public class EnhanceScrollView : MonoBehaviour
 
     /// <summary>
     /// Hands the first cardCount cards to initCards, shows item i on card i (for i below itemCount),
-    /// then reports startCenterIndex as centred. isFirst (starting on the first item) changes nothing here.
+    /// then reports startCenterIndex as centred; a click on card i centres it and reports i.
+    /// isFirst (starting on the first item) changes nothing here.
     /// </summary>
     public void Init(int cardCount, int itemCount, Action<List<UIViewBase>> initCards, Action<int, int> freshItem, Action<int> onCenter, bool isFirst)
     {
@@ -27,6 +29,13 @@ public class EnhanceScrollView : MonoBehaviour
         for (int i = 0; i < cards.Count && i < itemCount; i++)
         {
             freshItem(i, i);
+        }
+        for (int i = 0; i < cards.Count; i++)
+        {
+            int index = i;
+            Button button = cards[i].GetComponent<Button>();
+            button.onClick.RemoveAllListeners();
+            button.onClick.AddListener(() => onCenter(index));
         }
         onCenter(startCenterIndex);
     }

@@ -136,6 +136,10 @@ public class ActivityTests
         GameHarness.Do("click Window_CareerBook/Scroller/Content/Part_ItemCareer(Clone)/BtnFrame");
         Assert.Equal("职业：骑士", TextOf("Window_CareerInfo/Bg/TextCareerName"));
         GameHarness.Do("click Window_CareerInfo/BtnMask");
+        // a click on 龙人's card lists its careers, none unlocked
+        GameHarness.Do("click Window_CareerBook/EnhanceScrollView/Card4");
+        Assert.Equal("龙人族解锁率", TextOf("Window_CareerBook/TextUnlockTitle"));
+        Assert.Equal("0/3", TextOf("Window_CareerBook/TextUnlockNum"));
         GameHarness.Do("click WindowBig_Honor/BtnBack");
         Assert.True(GameHarness.StepUntil(() => UIRootMgr.Instance.GetOpenWindow<WindowBig_Honor>(WinName.WindowBig_Honor) == null));
     }
