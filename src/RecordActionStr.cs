@@ -73,7 +73,7 @@ public class RecordActionStr
                 case BattleDescType.loser:
                 case BattleDescType.winner:
                     Part_BattleRole role = Window_Battle.Instance.GetRoleByUniquePos(GetValueTryInt(ty));
-                    args[i] = role != null ? Window_Battle.Instance.GetRoleName(role) : str;
+                    args[i] = role != null ? Window_Battle.Instance.GetRoleName(role) : GetRecordHeroName(GetValueTryInt(ty), str);
                     break;
                 case BattleDescType.spell:
                     args[i] = CSpell.GetSpellName(GetValueTryInt(ty));
@@ -87,5 +87,21 @@ public class RecordActionStr
             }
         }
         return LangMgr.GetTextFormat(dialogue.Describe, args);
+    }
+
+    /// <summary>
+    /// 还没有角色的英雄(如 HeroUp 时正在上场的)按战斗记录里的英雄取名,挑战方同 Window_Battle.GetRoleName 为"你";
+    /// 记录里也没有时照原值
+    /// </summary>
+    private static string GetRecordHeroName(int uniquePos, string str)
+    {
+        BattleRecordStr record = BattleMgr.Instance.CurRecord;
+        BattleRecordTeam team = uniquePos / BattleMgr.DefierStartUniquePos == BattleMgr.ChallengerTeam ? record.ChallengerTeam : record.DefierTeam;
+        BattleRecordHero hero;
+        if (team == null || !team.HeroMap.TryGetValue(uniquePos % BattleMgr.DefierStartUniquePos, out hero))
+        {
+            return str;
+        }
+        return hero.IsChallenger() ? "你" : hero.Name;
     }
 }

@@ -40,13 +40,21 @@ public class BattleTests
         // the win branch of the fight shows the camp
         Assert.True(DungeonTests.Place(2).activeSelf);
 
-        // replay: the stand-in sends the saved record (sym_38); a replay can be sped up
+        // replay: the stand-in sends the saved record (sym_38, here with the bandits' chief entering when the
+        // bandit falls: the log names him); a replay can be sped up
+        GameHarness.Server.SetReply(38, System.IO.File.ReadAllText(System.IO.Path.Combine(GameHarness.RepoRoot, "stubs", "Server", "replies", "sym_38.txt"))
+            .Replace("1201001001\t山贼\t0\t0\t300\t300\t\n", "1201001002\t山贼头目\t0\t0\t500\t500\t\n")
+            .Replace("山贼\t0\t0\t1\n", "山贼\t0\t0\t2\n@ i32:HeroIdx\tbutf:Name\tu8:HeroType\ti32:BookCareer\ti32:Hp\ti32:MaxHp\n1201001001\t山贼\t0\t0\t300\t300\n")
+            .Replace("9001\t3\n", "9001\t5\n")
+            .Replace("200\t4\t300\n", "200\t4\t300\n@ u8:Type\tu8:DescType\tu8:ValueNum\tu8:Key\tutf:Value\tu8:Key\tutf:Value\n28\t1\t2\t0\t200\t1\t201\n29\t1\t2\t0\t200\t1\t201\n"));
         BattleMgr.Instance.ReplayBattle(9001, PVESaveEnum.Mongo);
         Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_Battle/TBtnUpSpeed") != null), GameHarness.Screen());
         GameHarness.Do("click Window_Battle/TBtnUpSpeed");
         Assert.Equal(GameConstUtils.num_battle_up_speed, Time.timeScale);
         WaitForEnd();
         Assert.Contains("300点伤害", Log());
+        Assert.Contains("山贼头目上场了", Log());
+        GameHarness.Server.SetReply(38, null);
         Assert.Equal(1f, Time.timeScale);
         GameHarness.Do("click Window_Battle/EndRoot/EndTBtn");
         Assert.Null(GameHarness.Find("Window_Battle"));
