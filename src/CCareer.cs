@@ -127,8 +127,7 @@ public class CCareer : DescObject
 
     /// <summary>
     /// This returns the index of the first threshold that is greater than level. If level reaches
-    /// or passes every threshold, it returns 0, which is the same result as being below the first
-    /// one.
+    /// or passes every threshold, it returns the number of thresholds.
     /// </summary>
     public static int GetTransferNumByLevel(int level)
     {
@@ -139,7 +138,7 @@ public class CCareer : DescObject
                 return i;
             }
         }
-        return 0;
+        return GameConstUtils.array_career_transfer_level.Length;
     }
 
     private static ICCareerFetcher mFetcher;
