@@ -24,6 +24,7 @@ public class CFood : DescObject
         Sell = origin.Sell;
         CurNum = origin.CurNum;
         Sort = origin.Sort;
+        AttValue = origin.AttValue;
     }
 
     public static ICFoodFetcher Fetcher
