@@ -81,7 +81,7 @@ public class CLobbyDialogue : DescObject
         }
         else//没找到
         {
-            return string.Format("文本为空:{0}", key);
+            return string.Empty;
         }
     }
 
