@@ -22,14 +22,16 @@ public class DragCursorItemBase : MonoBehaviour
     }
 
     /// <summary>
-    /// The tween is paused, not completed, so its callback does not run and IsMoving stays true,
-    /// which blocks BeginDrag and EndDrag.
+    /// The tween is killed, not completed, so its callback does not run; IsMoving is cleared here
+    /// so BeginDrag and EndDrag work again.
     /// </summary>
     public void Reset()
     {
         mTrans.gameObject.SetActive(false);
         if (mMoveTweener != null)
-            mMoveTweener.Pause();
+            mMoveTweener.Kill();
+        mMoveTweener = null;
+        IsMoving = false;
     }
 
     public void BeginDrag(Transform beginTrans, WinName winName)
@@ -49,8 +51,8 @@ public class DragCursorItemBase : MonoBehaviour
     {
         IsMoving = true;
         mTrans.localPosition = beginTrans.GetRelativeLocalPos(mTrans);
-        var convertV3 = targetTrans.TransformPoint(mTrans.localPosition);
-        var targetPos = (Vector2)mTrans.InverseTransformPoint(convertV3);
+        var convertV3 = targetTrans.position;
+        var targetPos = (Vector2)mTrans.parent.InverseTransformPoint(convertV3);
         mMoveTweener = mTrans.DOLocalMove(targetPos, duration).OnComplete(() =>
           {
               mTrans.gameObject.SetActive(false);
