@@ -72,15 +72,15 @@ public class ExpeditionItem
 
     /// <summary>
     /// Takes the highest current level among equipped heroes with Hp above zero; returns 0 when
-    /// none qualify. Every equipped position must exist in HeroDic, since the indexer throws
-    /// otherwise.
+    /// none qualify. Equipped positions with no entry in HeroDic are skipped.
     /// </summary>
     public int GetEquipHeroMaxLevel()
     {
         int max = 0;
         for (int i = 0; i < EquipHeros.Length; i++)
         {
-            HeroPosItemWithHp heroPosItem = HeroDic[EquipHeros[i]];
+            HeroPosItemWithHp heroPosItem;
+            HeroDic.TryGetValue(EquipHeros[i], out heroPosItem);
             if (heroPosItem != null && heroPosItem.Hp > 0)
             {
                 HeroItem heroItem = PlayerPrefsBridge.Instance.GetHeroByPosInInventoryNoCopy(heroPosItem.Index);
