@@ -65,7 +65,7 @@ public class FoodPlantGrid
     public int CalcUseDiamond(CFoodSeed foodSeed)
     {
         long time = AppTimer.CurTimeStampMsSecond - LastHarvestTime;
-        int total = foodSeed.GrowTime + foodSeed.MatureTime * foodSeed.MatureNumber;
+        int total = 0;
         if (HarvestNum == 0)
         {
             total += foodSeed.GrowTime;
