@@ -130,7 +130,7 @@ public class GameSDKBridge : MonoBehaviour
     public void SetPlayerData(GamePlayer player, SetPlayerDataScene scene)
     {
         TDebug.Log("*****************Step3=> SetPlayerData **********************" + scene);
-        if (PlatformUtils.EnviormentTy != EnviormentType.Android)
+        if (PlatformUtils.EnviormentTy != EnviormentType.Android || IsChannelAdapterNull("SetPlayerData"))
         {
             return;
         }
