@@ -150,7 +150,7 @@ public class GradeRaceAccessor
             {
                 selfInfo.Rank = i;
                 // After the insert, index i+1 holds the entry that was at i, and later iterations
-                // renumber it. If the player ranks last, the player is never added.
+                // renumber it. If the player ranks last, the player is added after the loop.
                 result.Insert(i, selfInfo);
                 isAdded = true;
             }
@@ -158,6 +158,11 @@ public class GradeRaceAccessor
             {
                 result[i].Rank = i;
             }
+        }
+        if (!isAdded)
+        {
+            selfInfo.Rank = result.Count;
+            result.Add(selfInfo);
         }
         return result;
     }
