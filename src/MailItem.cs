@@ -159,7 +159,7 @@ public class MailItem  :DescObject
         {
             if (mMailConfig == null) { mMailConfig = CMail.Fetcher.GetCMailNoCopy(ConfigMailIdx); }
             GoodsList = new List<GoodsDrop>();
-            for (int i = 0; i < mMailConfig.LootType.Length; i++)
+            for (int i = 0; mMailConfig != null && i < mMailConfig.LootType.Length; i++)
             {
                 GoodsDrop goods = new GoodsDrop(mMailConfig.LootMisc[i], mMailConfig.LootNum[i],(CLoot.LootType)mMailConfig.LootType[i]);
                 GoodsList.Add(goods);
