@@ -19,6 +19,7 @@ public class Panel_CupRacePointStage : SubPanel
     long mPointStageEndTime;
     long mFreshChallengeTime;
     bool mCanPullChallengeNum;
+    bool mIsReIniting;
 
 
     public Panel_CupRacePointStage()
@@ -174,7 +175,18 @@ public class Panel_CupRacePointStage : SubPanel
         {
             if(!isCompeteEnd)
             {
-                InitMyRaceInfo(mFatherWindow, mCurCupRaceSort);
+                if (!mIsReIniting)
+                {
+                    mIsReIniting = true;
+                    try
+                    {
+                        InitMyRaceInfo(mFatherWindow, mCurCupRaceSort);
+                    }
+                    finally
+                    {
+                        mIsReIniting = false;
+                    }
+                }
                 leftPointStageMilliTime = mCupRaceItem.PointStageEndTime + 30 * 1000 - AppTimer.CurTimeStampMsSecond;
                 mViewObj.TextEndTime.text = TUtility.GetStringTime(ClassExtensionUtils.ToInt_1000(leftPointStageMilliTime), TimeUnit.Second);
             }

@@ -52,6 +52,23 @@ public class RaceTests
         Assert.Contains("蓝队长", screen);
         GameHarness.Do("click Window_CupRaceChampionList/BtnClose");
         GameHarness.Do("click Window_CupRace/BtnBack");
+        // the point stage's fights ended 5 s ago: the panel shows, waiting for the stage's end
+        long end = AppTimer.CurTimeStampMsSecond - 5000;
+        GameHarness.Server.SetReply(29, "#frame 1 28\n@ i16:Sort\tu8:Stage\ti64:Fresh\ti64:a\ti64:b\ti64:c\ti64:d\tu8:e\tu8:f\tu8:g\tu8:h\n"
+            + $"1\t1\t4102444900000\t{end}\t{end + 60000}\t4102444800000\t4102444800000\t0\t0\t0\t0\n#frame 1 29\n"
+            + "@ i16:Sort\tu8:a\tbool:b\tu8:c\ti64:d\ti16:e\tu8:f\tu8:g\ti32:h\tutf:i\ti32:j\n1\t0\t1\t1\t0\t120\t3\t1\t4\t红队长\t2\n#frame 0 29\n");
+        try
+        {
+            GameHarness.Do("click Window_RaceList/ScrollView/RootItem/Part_ItemRace(Clone)/BtnEnter");
+            Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_CupRace/PanelRaceInfo/PanelMyRaceInfo") != null), GameHarness.Screen());
+            GameHarness.Do("wait 1");
+            Assert.Equal("距离比斗结束时间：", GameHarness.Find("Window_CupRace/PanelRaceInfo/PanelMyRaceInfo/TextTitleEndTime").GetComponent<Text>().text);
+            GameHarness.Do("click Window_CupRace/BtnBack");
+        }
+        finally
+        {
+            GameHarness.Server.SetReply(29, null);
+        }
         GameHarness.Do("click Window_RaceList/BtnBack");
         Assert.Null(UIRootMgr.Instance.GetOpenWindow<Window_CupRace>(WinName.Window_CupRace));
     }
