@@ -207,9 +207,12 @@ public class Panel_HeroGroup : SubPanel
         }
         else
         {
-            int tempPos = HeroPosArray[targetIndex];
-            HeroPosArray[targetIndex] = HeroPosArray[originIndex];
-            HeroPosArray[originIndex] = tempPos;
+            if (targetIndex < HeroPosArray.Length)
+            {
+                int tempPos = HeroPosArray[targetIndex];
+                HeroPosArray[targetIndex] = HeroPosArray[originIndex];
+                HeroPosArray[originIndex] = tempPos;
+            }
             InitGroup(HeroPosArray);
         }
     }
@@ -222,19 +225,22 @@ public class Panel_HeroGroup : SubPanel
             return;
         }
 
-        TDebug.LogFormat("{0} {1} {2} {3}", HeroPosArray[0], HeroPosArray[1], HeroPosArray[2], HeroPosArray[3]);
-        TDebug.LogFormat("{0} {1} {2} {3}", AttachHeroGroup.HeroPosArray[0], AttachHeroGroup.HeroPosArray[1], AttachHeroGroup.HeroPosArray[2], AttachHeroGroup.HeroPosArray[3]);
+        TDebug.LogFormat("{0}", string.Join(" ", Array.ConvertAll(HeroPosArray, p => p.ToString())));
+        TDebug.LogFormat("{0}", string.Join(" ", Array.ConvertAll(AttachHeroGroup.HeroPosArray, p => p.ToString())));
 
         // Swaps this column's target slot with the linked column's origin slot, then redraws both
         // because both arrays changed.
-        int tempPos = HeroPosArray[targetIndex];
-        HeroPosArray[targetIndex] = AttachHeroGroup.HeroPosArray[originIndex];
-        AttachHeroGroup.HeroPosArray[originIndex] = tempPos;
+        if (targetIndex < HeroPosArray.Length)
+        {
+            int tempPos = HeroPosArray[targetIndex];
+            HeroPosArray[targetIndex] = AttachHeroGroup.HeroPosArray[originIndex];
+            AttachHeroGroup.HeroPosArray[originIndex] = tempPos;
+        }
         InitGroup(HeroPosArray);
         AttachHeroGroup.InitGroup(AttachHeroGroup.HeroPosArray);
 
-        TDebug.LogFormat("{0} {1} {2} {3}", HeroPosArray[0], HeroPosArray[1], HeroPosArray[2], HeroPosArray[3]);
-        TDebug.LogFormat("{0} {1} {2} {3}", AttachHeroGroup.HeroPosArray[0], AttachHeroGroup.HeroPosArray[1], AttachHeroGroup.HeroPosArray[2], AttachHeroGroup.HeroPosArray[3]);
+        TDebug.LogFormat("{0}", string.Join(" ", Array.ConvertAll(HeroPosArray, p => p.ToString())));
+        TDebug.LogFormat("{0}", string.Join(" ", Array.ConvertAll(AttachHeroGroup.HeroPosArray, p => p.ToString())));
     }
 
     /// <summary>
@@ -339,6 +345,10 @@ public class Panel_HeroGroup : SubPanel
         else if (mCurDragItemIndex >= 0)
         {
             ChangeHeroPos(mCurDragItemIndex, targetItemIndex);
+            if (CanDrop && mCurDragItemIndex < HeroObjList.Count)
+            {
+                HeroObjList[mCurDragItemIndex].BtnFrame.CanDrop = true;
+            }
             mCurDragItemIndex = -1;
             DragItem.EndDrag();
             mViewObj.HighLight.gameObject.SetActive(false);
