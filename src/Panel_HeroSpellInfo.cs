@@ -323,7 +323,7 @@ public class Panel_HeroSpellInfo : SubPanel
                 {
                     HeroItem recoverHero = PlayerPrefsBridge.Instance.GetHeroByPosInInventoryNoCopy(spellBookRecover.HeroPos);
                     UIRootMgr.Instance.MessageBox.ShowInfo_HaveCancel(LangMgr.GetTextFormat("{0}正在领悟技能，是否前往？", recoverHero != null ? recoverHero.GetHeroName(mCurHeroPos) : string.Empty), ()=>{
-                        OpenPassiveSpellInventory(spellBookRecover.HeroPos, plotPos, bookEnum);
+                        OpenPassiveSpellInventory(spellBookRecover.HeroPos, plotPos, spellBookRecover.GetRecoverBookEnum());
                     });
                 }
                 else
@@ -340,7 +340,7 @@ public class Panel_HeroSpellInfo : SubPanel
             {
                 HeroItem recoverHero = PlayerPrefsBridge.Instance.GetHeroByPosInInventoryNoCopy(spellBookRecover.HeroPos);
                 UIRootMgr.Instance.MessageBox.ShowInfo_HaveCancel(LangMgr.GetTextFormat("{0}正在领悟技能，是否前往？", recoverHero != null ? recoverHero.GetHeroName(mCurHeroPos) : string.Empty), ()=>{
-                    // Unlike the pulled-data branch, this opens the study with the kind of book
+                    // Like the pulled-data branch, this opens the study with the kind of book
                     // being recovered, not the kind of the clicked slot.
                     OpenPassiveSpellInventory(spellBookRecover.HeroPos, plotPos, spellBookRecover.GetRecoverBookEnum());
                 });
