@@ -342,6 +342,8 @@ public class Panel_InventoryItemInfo : SubPanel
             UIRootMgr.Instance.IsLoading = false;
 
             RegisterNetCodeHandlerSym(SymmetricEnum.EquipDecorate, null);
+
+            mFatherWindow.FreshInventory();
         });
 
         GameClient.Instance.SendMessage(MessageBridge.Instance.C2S_EquipDecorate(decorateIdx, isEquip), true);
