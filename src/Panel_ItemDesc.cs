@@ -67,7 +67,7 @@ public class Panel_ItemDesc : SubPanel
                     {
                         mViewObj.TextName.text = LangMgr.GetText(cfg.Name);
                         // Four ideographic spaces indent the first line of the description.
-                        mViewObj.TextDesc.text = LangMgr.GetTextFormat("\u3000\u3000\u3000\u3000{0}", cfg.Desc);
+                        mViewObj.TextDesc.text = LangMgr.GetTextFormat("\u3000\u3000\u3000\u3000{0}", LangMgr.GetText(cfg.Desc));
                     }
                 }
                 break;
