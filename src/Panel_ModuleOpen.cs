@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using System;
 using System.Text;
 using System.Collections.Generic;
+using System.Linq;
 using DG.Tweening;
 
 /// <summary>
@@ -258,7 +259,7 @@ public class Panel_ModuleOpen : SubPanel
         // If the opened screen has not hidden the tip already, this hides it here.
         if (obj.View.gameObject.activeInHierarchy)
         {
-            this.SetObjFalse(obj);
+            this.UpdteModules(functionEnum, obj);
             TDebug.Log("未注册功能按钮，直接隐藏修正");
         }
     }
@@ -285,7 +286,9 @@ public class Panel_ModuleOpen : SubPanel
             return;
         }
         mModuleFuncs.Remove(functionEnum);
-        mCurShowModuleNum--;
+        int queuedCount = mTempModuleOpens.Count;
+        mTempModuleOpens = new Queue<CModuleOpen>(mTempModuleOpens.Where(m => m.Function != functionEnum));
+        if (queuedCount == mTempModuleOpens.Count) mCurShowModuleNum--;
         this.SaveModuleOpenRecord((int)PlayerPrefsBridge.Instance.PlayerData.PlayerIdx, this.ToRecordStr(mModuleFuncs));
         // With no tip given, the first shown tip that has the same FunctionEnum is hidden.
         if (obj == null)
