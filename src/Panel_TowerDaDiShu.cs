@@ -246,6 +246,9 @@ public class Panel_TowerDaDiShu : SubPanel
             return;
         }
         mChooseItemIndexs = new Dictionary<int, int>();
+        mCurScore = 0;
+        mScoreDic = new Dictionary<TowerDiShuEnum, int>();
+        FreshGameScore();
         mCurSeq = 0;
         mTempTime = 0;
         mIsCountDown = true;
