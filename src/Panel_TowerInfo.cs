@@ -138,8 +138,8 @@ public class Panel_TowerInfo : SubPanel
         mViewObj.TextDefendNum.text = LangMgr.GetTextFormat("被抢次数：{0}/{1}", myTowerInfo.RobbedNum, GameConstUtils.num_tower_robbed);
 
         mViewObj.TextTowerIndex.text = LangMgr.GetTextFormat("楼层高度：{0}", myTowerInfo.TowerLevel);
-        // Rank is stored zero-based, so 0 displays as 1; the other tower's rank at line 373 is
-        // shown without this offset.
+        // Rank is stored zero-based, so 0 displays as 1; the other tower's rank is shown with the
+        // same offset.
         mViewObj.TextNum.text = LangMgr.GetTextFormat("楼层排名：{0}", myTowerInfo.Rank + 1);
 
         int todayGameCount = accessor.GetTodayGameCount();
@@ -420,6 +420,8 @@ public class Panel_TowerInfo : SubPanel
         CTower cTower = CTower.Fetcher.GetCTowerNoCopy(otherTowerInfo.TowerLevel);
         InitTowerImg(cTower, false);
 
+        mViewObj.Tower_Bg.texture = GetAsset<Texture>(SharedAsset.Instance.LoadSpritePart<Texture>(cTower.Pic));
+
         mViewObj.TextTitle_XinXi.text = LangMgr.GetTextFormat("{0}的通天塔", otherTowerInfo.Name);
         mViewObj.TextProgress.text = LangMgr.GetTextFormat("建设进度：{0}/{1}", otherTowerInfo.TowerExp, cTower.Exp);
         // No decoration bonus is applied here, unlike the own-tower income.
@@ -428,7 +430,7 @@ public class Panel_TowerInfo : SubPanel
         mViewObj.TextDefendNum.text = LangMgr.GetTextFormat("被抢次数：{0}/{1}", otherTowerInfo.RobbedNum, GameConstUtils.num_tower_robbed);
 
         mViewObj.TextTowerIndex.text = LangMgr.GetTextFormat("楼层高度：{0}", otherTowerInfo.TowerLevel);
-        mViewObj.TextNum.text = LangMgr.GetTextFormat("楼层排名：{0}", otherTowerInfo.Rank);
+        mViewObj.TextNum.text = LangMgr.GetTextFormat("楼层排名：{0}", otherTowerInfo.Rank + 1);
 
         mViewObj.BtnGetReward.TextBtn.text = LangMgr.GetText("返回");
         mViewObj.BtnGetReward.gameObject.SetActive(true);
