@@ -56,7 +56,10 @@ public class Part_BattleRole : MonoBehaviour
         if (career != null)
         {
             mView.RoleIcon.gameObject.CheckAddComponent<Part_NpcTex>().Init(win, career.Pic);
-            roleData.MyBookCareer = career;
+            if (roleData != null)
+            {
+                roleData.MyBookCareer = career;
+            }
             mView.EffectRoot.localPosition = new Vector3(mView.EffectRoot.localPosition.x, career.GetPicTopPos(SpellEffect.ModelPosEnum.Middle), mView.EffectRoot.localPosition.z);
         }
 
@@ -168,8 +171,9 @@ public class Part_BattleRole : MonoBehaviour
     {
         // The pool is resized to match the buff count first, so that index i below is valid for
         // every buff.
-        mBuffItemList = TAppUtility.Instance.AddViewInstantiate(mBuffItemList, mView.Part_BattleRoleBuff, mView.BuffRoot, MyData.BuffList.Count, true);
-        for (int i = 0; i < MyData.BuffList.Count; ++i)
+        int buffCount = MyData == null ? 0 : MyData.BuffList.Count;
+        mBuffItemList = TAppUtility.Instance.AddViewInstantiate(mBuffItemList, mView.Part_BattleRoleBuff, mView.BuffRoot, buffCount, true);
+        for (int i = 0; i < buffCount; ++i)
         {
             EffectMiscTypeEnum effMisc = MyData.BuffList[i].MySubSpell.EffectMisc;
             // The sprite is reloaded only when the buff in this slot changes, to avoid an atlas
@@ -709,11 +713,11 @@ public class Part_BattleRole : MonoBehaviour
         Window_Battle.Instance.AppendRecordStr(record);
         int spellId = record.GetValueTryInt(BattleDescType.spell);
         CSubSpell ss = CSubSpell.Fetcher.GetSubSpellNoCopy(spellId);
-        // A missing sub-spell still runs the spell with spellId below, so the callback may be
-        // invoked twice.
+        // A missing sub-spell ends the tick at once without running the spell.
         if (ss == null)
         {
             overDeleg();
+            return;
         }
 
         int dmg = record.GetValueTryInt(BattleDescType.prom);
