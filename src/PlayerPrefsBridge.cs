@@ -461,7 +461,7 @@ public class PlayerPrefsBridge{
                 break;
 			case PlayerAttribute.FoodPlantExp:                                 //种植经验
 				CFoodSeed.PlantEnum type = (CFoodSeed.PlantEnum)msg.Attributes[0];
-				// An unknown plant type is skipped for level and exp, but Attributes[2] is still
+				// An unknown plant type is skipped for level and exp, but Attributes[3] is still
 				// checked below.
 				if (mFoodProduceAccessor.FoodPlantDic.ContainsKey(type)) {
 					// Attributes[0] is the plant type and becomes the achievement sub-key; the
@@ -471,11 +471,11 @@ public class PlayerPrefsBridge{
 					});
 					mFoodProduceAccessor.FoodPlantDic[type].Exp = msg.Attributes[1];
 				}
-				// Attributes[2] is the same value used as the plant level above, and here it is
-				// also written as the PlantEvent counter.
-				if(msg.Attributes[2] > 0){
+				// Attributes[3] carries the PlantEvent counter, separate from the plant level
+				// above.
+				if(msg.Attributes[3] > 0){
 					mAchieveAccessor.CheckAchieveFinish(CAchievement.ConEnum.PlantEvent,0, delegate() {
-						mAchieveAccessor.PlantEvent = msg.Attributes[2];
+						mAchieveAccessor.PlantEvent = msg.Attributes[3];
 					});
 				}
 				break;
