@@ -87,9 +87,10 @@ public class SdkServerUtils : MonoBehaviour
         }
 
         Debug.LogFormat("{0}=====", url);
-        UnityWebRequest request = UnityWebRequest.Post(url, json);
+        UnityWebRequest request = new UnityWebRequest(url, UnityWebRequest.kHttpVerbPOST);
+        request.uploadHandler = new UploadHandlerRaw(System.Text.Encoding.UTF8.GetBytes(json));
         request.timeout = mTimeOutSecond;
-        // Set after Post, so this header replaces the content type Post chose.
+        // This header declares the raw body as JSON.
         request.SetRequestHeader("content-type", "application/json");
         var data = new WWWForm();
         request.downloadHandler = new DownloadHandlerBuffer();
