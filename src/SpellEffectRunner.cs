@@ -136,9 +136,9 @@ public class SpellEffectRunner
                         }
                         TUtility.SetParent(effectFP.MyTrans, AimRoleList[i].RoleRoot, false, true);
                         Vector3 finalPos = effectOffset;
-                        // DOMove treats effectOffset as a world position, unlike the local moves
+                        // DOLocalMove treats effectOffset as a local position, like the local moves
                         // in the other branches.
-                        Tweener t0 = effectFP.MyTrans.DOMove(finalPos, MySpellEffect.MoveTime);
+                        Tweener t0 = effectFP.MyTrans.DOLocalMove(finalPos, MySpellEffect.MoveTime);
                         mTweenerList.Add(t0);
                         effectFP.MyTrans.localPosition = effectOffset;
                         effectFP.MyTrans.localScale = new Vector3(-1, 1, 1);
