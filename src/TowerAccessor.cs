@@ -370,9 +370,9 @@ public class TowerDaDiShuPosItem
                 {
                     vit = promDic[PromType.Vit];
                 }
-                if (promDic.ContainsKey(PromType.Int))
+                if (promDic.ContainsKey(PromType.Con))
                 {
-                    con = promDic[PromType.Int];
+                    con = promDic[PromType.Con];
                 }
                 baseScore = vit + con / 2;
                 break;
