@@ -41,6 +41,7 @@ public class TypewriterEffect : MonoBehaviour
     public void StartWriter(string startContent, string endContent, Action overCallback)
     {
         mStartContent = startContent;
+        mExtranlList.Clear();
         var endContentList = endContent.Split('\f');
         for (int i = 0; i < endContentList.Length; i++)
         {
@@ -50,8 +51,7 @@ public class TypewriterEffect : MonoBehaviour
             }
             else
             {
-                // The list is never cleared here. Pages left over from a previous unfinished call
-                // play after the new ones.
+                // The list is cleared above, so only pages of this call are queued here.
                 mExtranlList.Add(endContentList[i]);
             }
         }
