@@ -246,13 +246,13 @@ public class UnionSDK : MonoBehaviour
     }
 
     /// <summary>
-    /// Subscribers are notified whatever rewardVerify says. The flag, amount and name only reach
+    /// Subscribers are notified only when rewardVerify is true. The amount and name only reach
     /// the log.
     /// </summary>
     public void OnRewardVerify(bool rewardVerify, int rewardAmount, string rewardName)
     {
         TDebug.LogFormat("UnionSDK:OnRewardVerify rewardName:{0} rewardAmount:{1} rewardVerify:{2}", rewardName, rewardAmount, rewardVerify);
-        if (this.OnRewardedAdVerify != null)
+        if (rewardVerify && this.OnRewardedAdVerify != null)
         {
             this.OnRewardedAdVerify();
         }
