@@ -73,6 +73,7 @@ public class WindowBig_Expedition : WindowBase
                 if (ExpeditionAccessor.IsExpeditionUnlock(mExpeditions[i].Idx))
                 {
                     mViewObj.TextBtnList[i].Enable.color = Color.white;
+                    mViewObj.TextBtnList[i].enabled = true;
                     mUnLockButtons.Add(mViewObj.TextBtnList[i]);
                 }
                 else
@@ -108,14 +109,14 @@ public class WindowBig_Expedition : WindowBase
         var hasOpen = true;
 
         // Opens the first unlocked expedition that has a stored item with fewer runs than the
-        // daily limit. An unlocked expedition with no stored item is skipped here.
+        // daily limit. An unlocked expedition with no stored item is opened as well.
         int maxNum = GameConstUtils.num_expedition_challenge;
         for (int i = 0; i < mExpeditions.Count; i++)
         {
             if (ExpeditionAccessor.IsExpeditionUnlock(mExpeditions[i].Idx))
             {
                 var expeditionItem = ExpeditionAccessor.GetExpeditionItem(mExpeditions[i].Idx);
-                if (expeditionItem != null && expeditionItem.ExpediteNum < maxNum)
+                if (expeditionItem == null || expeditionItem.ExpediteNum < maxNum)
                 {
                     OpenChildWindow(i);
                     hasOpen = false;
