@@ -415,12 +415,12 @@ public class Window_ChooseMapAndRecruitHero : WindowBase
     }
 
     /// <summary>
-    /// Loops over the unlocked count but indexes the item list, which holds every race in map
+    /// Loops over every race, matching the item list, which holds every race in map
     /// order.
     /// </summary>
     void FreshItemPro(bool haveLock, int lockItemIndex)
     {
-        for (int i = 0; i < mUnLockSpeicesList.Count; i++)
+        for (int i = 0; i < mSpeicesList.Count; i++)
         {
             mItemObjList[i].IconLock.SetActive(lockItemIndex == i);
             mItemObjList[i].IconUnLock.SetActive(lockItemIndex != i);
