@@ -503,7 +503,7 @@ public class Window_DevelopRace : WindowBase
         DevelopRaceAccessor developRaceAccessor = PlayerPrefsBridge.Instance.DevelopRaceAccessor;
         CDevelopRace cDevelopRace = CDevelopRace.Fetcher.GetCDevelopRaceNoCopy(developRaceAccessor.RaceIdx);
 
-        mViewObj.BtnStartBattle.Enabled = true;
+        mViewObj.BtnStartBattle.Enabled = developRaceAccessor.RaceFormat.Count > 0;
         mViewObj.RaceInfo.SetActive(true);
 
         // 最大挑战次数
