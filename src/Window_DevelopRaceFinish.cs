@@ -106,16 +106,16 @@ public class Window_DevelopRaceFinish : WindowBase
             mViewObj.PanelSuccess.SetActive(false);
 
             mViewObj.TextTitle.text = LangMgr.GetText("挑战失败");
-            // A failed run has no reward panel, so the background is set to the taller fixed size;
-            // the success branch uses 566 instead.
-            mViewObj.Bg.sizeDelta = new Vector2(879,926);               
+            // A failed run has no reward panel, so the background is set to the shorter fixed size;
+            // the success branch uses 926 instead.
+            mViewObj.Bg.sizeDelta = new Vector2(879,566);               
             mViewObj.TextDesc.text = CLobbyDialogue.GetDescStr("desc_developrace_fail");
           
         }
         else
         {
             mViewObj.PanelSuccess.SetActive(true);
-            mViewObj.Bg.sizeDelta = new Vector2(879, 566);
+            mViewObj.Bg.sizeDelta = new Vector2(879, 926);
 
             mViewObj.TextTitle.text = LangMgr.GetText("挑战成功");
             mViewObj.TextDesc.text = CLobbyDialogue.GetDescStr("desc_developrace_success");
