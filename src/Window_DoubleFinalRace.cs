@@ -144,6 +144,7 @@ public class Window_DoubleFinalRace : WindowBase
         // The final is treated as the last knockout round, so the round index is the length of the
         // schedule minus one.
         int raceRound = GameConstUtils.time_double_race_knockout_battle.Length - 1;
+        mCurRound = raceRound;
 
         UIExtend.SetOnAduioClick(mViewObj.BtnBattleReport, delegate { BtnEvt_OpenBattleReport(raceSort, raceRound); });
 
@@ -173,6 +174,7 @@ public class Window_DoubleFinalRace : WindowBase
             // Copied to a local so the click handler keeps this player's index rather than reading
             // the list later.
             int playerIdx = winerPlayerList[0].Idx;
+            mViewObj.BtnPlayerL.enabled = true;
             UIExtend.SetOnClick(mViewObj.BtnPlayerL, delegate { BtnEvt_OpenPlayerInfo(playerIdx); });
         }
         else
@@ -190,6 +192,7 @@ public class Window_DoubleFinalRace : WindowBase
             mPlayerList.Add(laserPlayerList[0]);
 
             int playerIdx = laserPlayerList[0].Idx;
+            mViewObj.BtnPlayerR.enabled = true;
             UIExtend.SetOnClick(mViewObj.BtnPlayerR, delegate { BtnEvt_OpenPlayerInfo(playerIdx); });
         }
         else
