@@ -44,9 +44,9 @@ public class Window_DoubleKnockoutBattlePlay : WindowBase
             count = playerList.Count / 2;
         }
 
-        for (int i = 0, n = playerList.Count; i < n; i = i + 2)
+        for (int i = 0, n = playerList.Count; i + 1 < n; i = i + 2)
         {
-            // Takes players i and i + 1; with an odd count the last GetRange would throw.
+            // Takes players i and i + 1; with an odd count the last player is skipped.
             var tempPlayerList = playerList.GetRange(i, 2);
             mBattleGroupList[i / 2].InitItem(resultDic, tempPlayerList, round, i / 2 + count);
         }
