@@ -175,7 +175,7 @@ public class Window_DoubleRaceFormat : WindowBase
             if (mHeroInventory.DragHeroItem.IsMoving) { return; }
             if (itemIndex < mHeroInventory.HeroItemList.Count)
             {
-                mHeroInventory.DragHeroItem.BeginDrag(mHeroInventory.HeroItemList[itemIndex].View.transform, WinName.Window_CupRace);
+                mHeroInventory.DragHeroItem.BeginDrag(mHeroInventory.HeroItemList[itemIndex].View.transform, WinName.Window_DoubleRaceFormat);
             }
             // Both groups record the dragged hero so either one can accept the drop; the drag-end
             // handler resets them to -1, meaning no drag.
