@@ -160,9 +160,9 @@ public class Window_ExpeditionFormat : WindowBase
 
     private void BtnEvt_UnloadHero(int itemIndex)
     {
-        // Unloading writes -1 instead of removing the key. The slot still counts toward
-        // mEquipHeroDic.Count and is shown as empty because heroPos is below zero.
-        mEquipHeroDic[itemIndex] = -1;
+        // Unloading removes the key, so the slot no longer counts toward mEquipHeroDic.Count
+        // and is shown as empty.
+        mEquipHeroDic.Remove(itemIndex);
         FreshEquipHeros();
     }
 
@@ -223,7 +223,7 @@ public class Window_ExpeditionFormat : WindowBase
     /// </summary>
     private void SetHeroInventoryDisable()
     {
-        // Every value goes into the disable list, including the -1 markers of unloaded slots.
+        // Every value goes into the disable list.
         List<int> disableList = new List<int>(mEquipHeroDic.Values);
         mHeroInventory.DisableHeroList = disableList;
         mHeroInventory.SetItemDisable(mHeroInventory.DisableHeroList);
@@ -346,9 +346,8 @@ public class Window_ExpeditionFormat : WindowBase
     #endregion
     private void BtnEvt_StartExpedition()
     {
-        // The size check uses mEquipHeroDic.Count, which counts keys. Slots set to -1 by unloading
-        // are included, so the count is the number of slots ever filled, not the number of heroes
-        // seated now.
+        // The size check uses mEquipHeroDic.Count, which counts keys. Unloaded slots have no key,
+        // so the count is the number of heroes seated now.
         if (mEquipHeroDic.Count < GameConstUtils.num_min_expedition_hero || mEquipHeroDic.Count > GameConstUtils.num_max_expedition_hero)
         {
             UIRootMgr.Instance.MessageBox.ShowInfo_OnlyOk(ServerStatusCode.HERO_WARN_ZHEN_RONG_REN_SHU_BU_ZU);

@@ -161,6 +161,22 @@ public class ActivityTests
         GameHarness.Do("click Window_ExpeditionFormat/BtnStartExpedition");
         Assert.NotNull(GameHarness.Find("Window_MessageBox"));
         GameHarness.Do("click Window_MessageBox/Bg/BtnOk");
+        // a hero (pushed with the heartbeat's answer) seated and unloaded again leaves nobody seated: still refused
+        GameHarness.Server.SetReply(0, "#frame 1 11\n@ u8:Count\n1\n@ i32:Pos\ti32:HeroIdx\tu8:CurLevel\tu8:TrainNum\ti16:CurExp\tbutf:Name\ti16[]:Nature\ti32[]:CareerList\ti32[]:AtkSpellList\ti32[]:SpellBooks\ti32[]:TalentBooks\tu8:PromFakeMap\tu8:TalentMap\n"
+            + "20\t1201000001\t6\t0\t0\t丁\t1\t1301000001\t\t\t\t0\t0\n#frame 0 0\n");
+        Assert.True(GameHarness.StepUntil(() => PlayerPrefsBridge.Instance.GetHeroByPosInInventory(20) != null), GameHarness.Screen());
+        GameHarness.Server.SetReply(0, null);
+        GameHarness.Do("click Window_ExpeditionFormat/BtnBack");
+        GameHarness.Find("Window_DailyActivity/Content").transform.GetChild(0).GetComponentInChildren<Button>().onClick.Invoke();
+        Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_ExpeditionFormat/PanelInventory/Panel_HeroInventory(Clone)/RootItem/Part_HeroInvenItem(Clone)/BtnFrame") != null), GameHarness.Screen());
+        const string Slot = "Window_ExpeditionFormat/RootItem/Part_HeroGroupItem(Clone)/BtnFrame";
+        GameHarness.Do("drag Window_ExpeditionFormat/PanelInventory/Panel_HeroInventory(Clone)/RootItem/Part_HeroInvenItem(Clone)/BtnFrame " + Slot);
+        Assert.NotNull(GameHarness.Find(Slot + "/Frame"));
+        GameHarness.Do("click " + Slot);
+        Assert.Null(GameHarness.Find(Slot + "/Frame"));
+        GameHarness.Do("click Window_ExpeditionFormat/BtnStartExpedition");
+        Assert.NotNull(GameHarness.Find("Window_MessageBox"));
+        GameHarness.Do("click Window_MessageBox/Bg/BtnOk");
         GameHarness.Do("click Window_ExpeditionFormat/BtnBack");
         Assert.True(GameHarness.StepUntil(() => UIRootMgr.Instance.GetOpenWindow<Window_DailyActivity>(WinName.Window_DailyActivity) != null));
         GameHarness.Do("click Window_DailyActivity/BtnBack");
