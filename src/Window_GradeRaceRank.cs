@@ -79,9 +79,8 @@ public class Window_GradeRaceRank : WindowBase
 			// Before the next allowed pull time the cached data is used and no request is sent.
 			if (AppTimer.CurTimeStampMsSecond < gradeRaceAccessor.NextPullGradeRaceRank)
 			{
-				// This uses mGroupRankItems as it already stands; it is only replaced from the
-				// accessor in the response handler, so on the first open before a pull it is still
-				// the empty list from construction.
+				// The cached group list is reloaded from the accessor before it is shown.
+				this.mGroupRankItems = gradeRaceAccessor.GradeRacePoinRankList;
 				this.InitGroupRankList();
 				return;
 			}
@@ -101,7 +100,7 @@ public class Window_GradeRaceRank : WindowBase
 		{
 			if (AppTimer.CurTimeStampMsSecond < gradeRaceAccessor.NextPullRaceRank)
 			{
-				// Unlike the group tab, the overall tab reloads the list from the accessor even
+				// Like the group tab, the overall tab reloads the list from the accessor even
 				// when cached.
 				this.mRceRankItems = gradeRaceAccessor.GetRaceRankList();
 				this.InitRaceRankList();
