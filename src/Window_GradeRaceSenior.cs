@@ -137,10 +137,11 @@ public class Window_GradeRaceSenior : WindowBase
                 int changedLevel = GradeRaceAccessor.GetGradeRacePromoted(gradeRace.MyPointRank, upGradeNum, down, memberNum, isMaxLevel);
                 if (changedLevel == -1)
                 {
-                    tip = LangMgr.GetTextFormat("遗憾降级至: {0}", nextName);
-                    // For relegation, next is lowered after nextName was already built, so the
-                    // message and the countdown title use the name fetched before the decrement.
+                    // For relegation, next is lowered and nextName is fetched again, so the
+                    // message and the countdown title name the lower level.
                     next--;
+                    nextName = GradeRaceAccessor.GetGradeRaceName(next);
+                    tip = LangMgr.GetTextFormat("遗憾降级至: {0}", nextName);
                 }
                 else if (changedLevel == 0)
                 {
@@ -148,6 +149,8 @@ public class Window_GradeRaceSenior : WindowBase
                 }
                 else
                 {
+                    next = Mathf.Min(GameConstUtils.max_grade_race_level, next + 1);
+                    nextName = GradeRaceAccessor.GetGradeRaceName(next);
                     tip = LangMgr.GetTextFormat("恭喜您成功晋级至: {0}", nextName);
                 }
             }
