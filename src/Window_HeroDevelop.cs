@@ -270,9 +270,11 @@ public class Window_HeroDevelop : WindowBase
                         canFinishDevelop = false;
                     }
 
-                    // cBookCareer is read here even when the null check above skipped setting the
-                    // icon.
-                    obj.BgColor.color = TUtility.Switch16ToColor(cBookCareer.SpeciesColor);
+                    // The background colour is set only when cBookCareer was found.
+                    if (cBookCareer != null)
+                    {
+                        obj.BgColor.color = TUtility.Switch16ToColor(cBookCareer.SpeciesColor);
+                    }
                     // The slot frame sprite is chosen by transfer count, for example
                     // btn_peiyangcao_kuang_2 for 2 transfers.
                     obj.BtnPanel.image.overrideSprite = shareAtlas.GetSprite(string.Format("btn_peiyangcao_kuang_{0}", hero.GetTransferCount()));
