@@ -317,7 +317,11 @@ public partial class Window_HeroInfo : WindowBase
     public void BtnEvt_TrainHero(int heroPos)
     {
         HeroItem hero = PlayerPrefsBridge.Instance.GetHeroByPosInInventory(heroPos);
-        // Unlike the other handlers, this one does not check for a null hero.
+        if (hero == null)
+        {
+            UIRootMgr.Instance.MessageBox.ShowStatus(ServerStatusCode.HERO_WARN_HUO_QU_SHI_BAI);
+            return;
+        }
         if (hero.GetRemainTrainNum() <= 0)
         {
             UIRootMgr.Instance.MessageBox.ShowInfo_OnlyOk("训练点不足");
