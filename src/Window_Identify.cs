@@ -85,8 +85,18 @@ public class Window_Identify : WindowBase
             return;
         }
         // The characters are not checked for digits, so a non-numeric ID of the right length makes
-        // DateTime.Parse throw here.
-        if(CalculateAge(tPassportId) < 18)
+        // DateTime.Parse throw, which is reported as an invalid ID.
+        int tAge;
+        try
+        {
+            tAge = CalculateAge(tPassportId);
+        }
+        catch (FormatException)
+        {
+            UIRootMgr.Instance.MessageBox.ShowInfo_OnlyOk("请输入有效身份证号码", Color.black);
+            return;
+        }
+        if(tAge < 18)
         {
             UIRootMgr.Instance.MessageBox.ShowInfo_OnlyOk("认证失败，输入身份信息未满18岁", Color.black);
             return;
