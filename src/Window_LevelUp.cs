@@ -81,10 +81,10 @@ public class Window_LevelUp : WindowBase
         mViewObj.TextLevel0.text = LangMgr.GetTextFormat("{0}级", cTrainOld.Level);
         mViewObj.TextLevel1.text = LangMgr.GetTextFormat("{0}级", newTrain.CTrain.Level);
 
-        // Both icons use the old level's sprite, so the two sides show the same picture.
+        // Each side shows the sprite of its own level.
         Sprite icon = UIRootMgr.Instance.CommonAtlas.GetSprite(cTrainOld.Icon);
         mViewObj.IconTrain0.overrideSprite = icon;
-        mViewObj.IconTrain1.overrideSprite = icon;
+        mViewObj.IconTrain1.overrideSprite = UIRootMgr.Instance.CommonAtlas.GetSprite(newTrain.CTrain.Icon);
 
         // Names are shown as stored, without passing through LangMgr.
         mViewObj.TextName0.text = cTrainOld.Name;
