@@ -75,6 +75,8 @@ public class Window_QuestDialog : WindowBase
 	private void Init()
 	{
 		mCurStep = 0;
+		mFirstHero = null;
+		mFirstHeroBookCareer = null;
 
         // The first developing hero is resolved once here, so dialog lines without a named speaker
         // can use that hero's name and career portrait.
@@ -122,9 +124,9 @@ public class Window_QuestDialog : WindowBase
 			else  //使用第一个远征英雄
 			{
 			    // A DialogHero value of zero or less means the line is spoken by the first
-			    // developing hero captured in Init, so mFirstHero must have been found there.
+			    // developing hero captured in Init, which may be absent.
 			    mBookCareer = mFirstHeroBookCareer;
-                mViewObj.TextHeroName.text = mFirstHero.GetHeroName(mFirstHero.HeroPos);
+                mViewObj.TextHeroName.text = mFirstHero != null ? mFirstHero.GetHeroName(mFirstHero.HeroPos) : string.Empty;
 			}
 
             // DialogPos picks which of the two portrait slots is used, so it must be 0 or 1 to
@@ -132,7 +134,8 @@ public class Window_QuestDialog : WindowBase
             int t_heroImagePos = mCurQuest.DialogPos[mCurStep];
 
 			//获取英雄立绘(设置到引用资源堆里面)
-			mViewObj.HeroImageArray[t_heroImagePos].texture = this.GetAsset<Texture>(SharedAsset.Instance.LoadSpritePart<Texture>(mBookCareer.Pic));
+			if (mBookCareer != null)
+				mViewObj.HeroImageArray[t_heroImagePos].texture = this.GetAsset<Texture>(SharedAsset.Instance.LoadSpritePart<Texture>(mBookCareer.Pic));
 
             //点亮另一个
             for (int i = 0; i < mViewObj.HeroImageArray.Length; i++)
