@@ -277,9 +277,8 @@ public class Window_RecruitHero : WindowBase
 
 		//检查钻石是否足间
 		int costDiamond = 0;
-		// Diamonds are only checked when the map does not consume recruit items, even though the
-		// cost list shows a diamond cost whenever a species is locked.
-		if (!mRecruitMap.Consume && mCurLockIndex >= 0)
+		// Diamonds are checked whenever a species is locked, matching the cost list.
+		if (mCurLockIndex >= 0)
 		{
 			costDiamond = GetCostDiamond(mUnLockSpeicesList.Count);
 			if ((int)PlayerPrefsBridge.Instance.PlayerData.Diamond < costDiamond && UIRootMgr.Instance.MessageBox.ShowStatus("钻石不足"))
