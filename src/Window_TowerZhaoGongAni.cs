@@ -70,9 +70,14 @@ public class Window_TowerZhaoGongAni : WindowBase
         // cancellation and moving on to the next opponent.
         mViewObj.BtnSkip.SetOnAduioClick(delegate
         {
+            if (mIsStopAsync)
+            {
+                return;
+            }
             mIsStopAsync = true;
             ShowSeasonPointDrop();
             CancellationToken.Cancel(false);
+            base.CloseWindow(CloseActionType.None);
             // Skip opens the results window with the same arguments as a natural finish, so the
             // season point drop and results appear once either way.
             Window_TowerGameFinish window_TowerGameFinish3 = UIRootMgr.Instance.OpenWindow<Window_TowerGameFinish>(WinName.Window_TowerGameFinish);
@@ -199,6 +204,10 @@ public class Window_TowerZhaoGongAni : WindowBase
                 }
                 catch (System.Exception)
                 {
+                    if (this.mIsStopAsync)
+                    {
+                        return;
+                    }
                 }
             }
             // Only the last hero closes this window and opens the results.

@@ -151,6 +151,11 @@ public class TowerTests
             GameHarness.Do("drag " + Inven + "3/BtnFrame " + Slot + "3/BtnFrame");
             Assert.Equal("小队准备完毕，是否开始招工？", Text("Window_MessageBox/Bg/TextContent"));
             GameHarness.Do("click Window_MessageBox/Bg/BtnOk");
+            // skipping (twice) closes the animation at once and opens the results once
+            Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_TowerZhaoGongAni/BtnSkip") != null), GameHarness.Screen());
+            GameHarness.Do("click Window_TowerZhaoGongAni/BtnSkip");
+            GameHarness.Do("click Window_TowerZhaoGongAni/BtnSkip");
+            Assert.Null(GameHarness.Find("Window_TowerZhaoGongAni"));
             Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_TowerGameFinish/Bg/BgDesc/Grid/Part_TowerStatis(Clone)/TextNum3") != null), GameHarness.Screen() + FrameLoop.LastException);
             Assert.Equal("120", Text("Window_TowerGameFinish/Bg/BgDesc/Grid/Part_TowerStatis(Clone)/TextNum3"));
             Assert.Equal("2", Text("Window_TowerGameFinish/Bg/BgDesc/Grid/Part_TowerStatis(Clone)/TextNum0"));
