@@ -345,7 +345,7 @@ public class Window_TravelMap : WindowBase
                     CBookCareer book = CBookCareer.Fetcher.GetCBookCareerByIdxNoCopy((int)tempItem.MyHero.Species, tempItem.GetCurCareer());
                     obj.InitItem(tempItem, book, travelItem.Hp);
                     int tempIndex = i;
-                    Sprite itemIcon = UIRootMgr.Instance.HeadIconAtlas.GetSprite(book.Head);
+                    Sprite itemIcon = book != null ? UIRootMgr.Instance.HeadIconAtlas.GetSprite(book.Head) : null;
                     obj.BtnFrame.SetOnDragItem(() =>
                     {
                         mCurDragHeroIndex = tempIndex;
