@@ -228,14 +228,14 @@ public class test : MonoBehaviour
                 else
                 {
                     // Takes the highest-numbered participant not yet placed this round and pairs
-                    // it with its last remaining partner not yet used. If none qualifies, that
-                    // slot adds nothing.
+                    // it with the remaining partner whose positions (num-1)+(temp-1) sum to 2*i
+                    // modulo count-1. If none qualifies, that slot adds nothing.
                     int num = GetTheReject(tL, tL2);
                     var tempList = tempDic2[num];
                     for (int k = tempList.Count - 1; k >= 0; k--)
                     {
                         int temp = tempList[k];
-                        if (!tL2.Contains(temp))
+                        if (!tL2.Contains(temp) && (num + temp - 2 - 2 * i) % (count - 1) == 0)
                         {
                             str += " " + num + "|" + temp;
                             tL2.Add(num);
