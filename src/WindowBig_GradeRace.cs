@@ -35,7 +35,7 @@ public class WindowBig_GradeRace : WindowBase
 		{
 			mHeroGroup = AddSubPanel<Panel_HeroGroup>(mViewObj.Heros);
 			// Created once; the slot count is fixed by max_grade_race_format_hero.
-			mHeroGroup.InitPanel(GameConstUtils.max_grade_race_format_hero, WinName.Window_GradeRace);
+			mHeroGroup.InitPanel(GameConstUtils.max_grade_race_format_hero, WinName.WindowBig_GradeRace);
 		}
 
 		mHeroGroup.OpenPanel();
@@ -172,7 +172,7 @@ public class WindowBig_GradeRace : WindowBase
 			if (itemIndex < mHeroInventory.HeroItemList.Count)
 			{
 				mHeroInventory.DragHeroItem.BeginDrag(mHeroInventory.HeroItemList[itemIndex].View.transform,
-					WinName.Window_GradeRace);
+					WinName.WindowBig_GradeRace);
 			}
 
 			mHeroGroup.CurDragHeroPos = heroPos;

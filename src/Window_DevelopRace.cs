@@ -118,8 +118,8 @@ public class Window_DevelopRace : WindowBase
         {
             mHeroGroup = AddSubPanel<Panel_HeroGroup>(mViewObj.Heros);
             // The group has exactly max_develop_hero_num frames. The drag target window name
-            // passed here is the grade race one, matching the drag calls below.
-            mHeroGroup.InitPanel(GameConstUtils.max_develop_hero_num, WinName.Window_GradeRace);
+            // passed here is this window's own, matching the drag calls below.
+            mHeroGroup.InitPanel(GameConstUtils.max_develop_hero_num, WinName.Window_DevelopRace);
         }
         mHeroGroup.OpenPanel();
 
@@ -264,7 +264,7 @@ public class Window_DevelopRace : WindowBase
         {
             if (itemIndex < mHeroInventory.HeroItemList.Count)
             {
-                mHeroInventory.DragHeroItem.BeginDrag(mHeroInventory.HeroItemList[itemIndex].View.transform, WinName.Window_GradeRace);
+                mHeroInventory.DragHeroItem.BeginDrag(mHeroInventory.HeroItemList[itemIndex].View.transform, WinName.Window_DevelopRace);
             }
 
             mHeroGroup.CurDragHeroPos = heroPos;

@@ -60,13 +60,13 @@ public class Window_DoubleRaceChangeFormat :WindowBase
         if (mEquipHeroGroup == null)
         {
             mEquipHeroGroup = this.AddSubPanel<Panel_HeroGroup>(mViewObj.EquipHeros);
-            mEquipHeroGroup.InitPanel(GameConstUtils.max_grade_race_format_hero, WinName.Window_DoubleRaceFormat);
+            mEquipHeroGroup.InitPanel(GameConstUtils.max_grade_race_format_hero, WinName.Window_DoubleRaceChangeFormat);
         }
         mEquipHeroGroup.OpenPanel();
         if (mReserveHeroGroup == null)
         {
             mReserveHeroGroup = this.AddSubPanel<Panel_HeroGroup>(mViewObj.ReserveHeros);
-            mReserveHeroGroup.InitPanel(GameConstUtils.max_grade_race_format_hero, WinName.Window_DoubleRaceFormat);
+            mReserveHeroGroup.InitPanel(GameConstUtils.max_grade_race_format_hero, WinName.Window_DoubleRaceChangeFormat);
         }
         mReserveHeroGroup.OpenPanel();
         // The two groups are linked after both exist, so heroes can move between the starting and

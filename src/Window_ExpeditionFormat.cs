@@ -322,7 +322,7 @@ public class Window_ExpeditionFormat : WindowBase
             // is recorded in every case.
             if (itemIndex < mHeroInventory.HeroItemList.Count)
             {
-                mHeroInventory.DragHeroItem.BeginDrag(mHeroInventory.HeroItemList[itemIndex].View.transform, WinName.Window_GradeRace);
+                mHeroInventory.DragHeroItem.BeginDrag(mHeroInventory.HeroItemList[itemIndex].View.transform, WinName.Window_ExpeditionFormat);
             }
             mCurDragHeroPos = heroPos;
 

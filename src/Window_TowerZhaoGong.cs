@@ -463,7 +463,7 @@ public class Window_TowerZhaoGong : WindowBase
         {
             if (itemIndex < mHeroInventory.HeroItemList.Count)
             {
-                mHeroInventory.DragHeroItem.BeginDrag(mHeroInventory.HeroItemList[itemIndex].View.transform, WinName.Window_GradeRace);
+                mHeroInventory.DragHeroItem.BeginDrag(mHeroInventory.HeroItemList[itemIndex].View.transform, WinName.Window_TowerZhaoGong);
             }
             // The drag position is recorded even when itemIndex is past the list and no drag
             // visual was started.

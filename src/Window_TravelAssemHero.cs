@@ -76,7 +76,7 @@ public class Window_TravelAssemHero : WindowBase
         {
             mHeroGroup = AddSubPanel<Panel_HeroGroup>(mViewObj.Heros);
             // The slot count is the same constant that BtnEvt_SaveHeroGroup requires to be filled.
-            mHeroGroup.InitPanel(GameConstUtils.max_develop_hero_num, WinName.Window_GradeRace);
+            mHeroGroup.InitPanel(GameConstUtils.max_develop_hero_num, WinName.Window_TravelAssemHero);
         }
         mHeroGroup.OpenPanel();
 
@@ -193,7 +193,7 @@ public class Window_TravelAssemHero : WindowBase
             // are still set for any index.
             if (itemIndex < mHeroInventory.HeroItemList.Count)
             {
-                mHeroInventory.DragHeroItem.BeginDrag(mHeroInventory.HeroItemList[itemIndex].View.transform, WinName.Window_GradeRace);
+                mHeroInventory.DragHeroItem.BeginDrag(mHeroInventory.HeroItemList[itemIndex].View.transform, WinName.Window_TravelAssemHero);
             }
             mHeroGroup.CurDragHeroPos = heroPos;
             // This replaces any earlier OnEquipHero, so only the newest drag's handler runs on a
