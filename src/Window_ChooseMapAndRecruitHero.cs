@@ -481,8 +481,8 @@ public class Window_ChooseMapAndRecruitHero : WindowBase
             }
         }
         int diamond = 0;
-        // Diamonds are charged only for a lock on maps that do not consume a token.
-        if (!mRecruitMap.Consume && mCurLockIndex >= 0)
+        // Diamonds are checked whenever a race is locked, matching the cost list.
+        if (mCurLockIndex >= 0)
         {
             diamond = GetCostDiamond(mUnLockSpeicesList.Count);
             if (PlayerPrefsBridge.Instance.PlayerData.Diamond < diamond)
