@@ -1,4 +1,4 @@
-namespace UnityEditor.ObroLix
+namespace UnityEditor.XCodeEditor
 {
 	/// <summary>
 	/// Adds nothing to PBXObject; the guid and dictionary go to the base constructor unchanged.
