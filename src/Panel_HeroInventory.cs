@@ -336,9 +336,9 @@ public class Panel_HeroInventory : SubPanel
     /// <summary>
     /// Comparers are created once and shared by every panel.
     /// </summary>
-    private static Comparison<HeroItem> _c1;
-    private static Comparison<HeroItem> _c2;
-    private static Comparison<HeroItem> _c3;
+    private static Comparison<HeroItem> mLevelComparison;
+    private static Comparison<HeroItem> mCareerComparison;
+    private static Comparison<HeroItem> mSpeciesComparison;
 
     /// <summary>
     /// Sorts in place, highest value first, and returns the label for the sort button. List.Sort is
@@ -348,29 +348,29 @@ public class Panel_HeroInventory : SubPanel
     {
         if (sortType == SortEnum.Level)
         {
-            if (_c1 == null)
+            if (mLevelComparison == null)
             {
-                _c1 = (x, y) => { return y.CurLevel.CompareTo(x.CurLevel); };
+                mLevelComparison = (x, y) => { return y.CurLevel.CompareTo(x.CurLevel); };
             }
-            heroList.Sort(_c1);
+            heroList.Sort(mLevelComparison);
             return LangMgr.GetText("等级");
         }
         else if (sortType == SortEnum.Career)
         {
-            if (_c2 == null)
+            if (mCareerComparison == null)
             {
-                _c2 = (x, y) => { return y.GetCurCareer().CompareTo(x.GetCurCareer()); };
+                mCareerComparison = (x, y) => { return y.GetCurCareer().CompareTo(x.GetCurCareer()); };
             }
-            heroList.Sort(_c2);
+            heroList.Sort(mCareerComparison);
             return LangMgr.GetText("职业");
         }
         else if(sortType == SortEnum.Species)
         {
-            if (_c3 == null)
+            if (mSpeciesComparison == null)
             {
-                _c3 = (x, y) => { return y.MyHero.Species.CompareTo(x.MyHero.Species); };
+                mSpeciesComparison = (x, y) => { return y.MyHero.Species.CompareTo(x.MyHero.Species); };
             }
-            heroList.Sort(_c3);
+            heroList.Sort(mSpeciesComparison);
             return LangMgr.GetText("种族");
         }
         return "Unknown";

@@ -467,7 +467,7 @@ public class Window_GradeRace : WindowBase
 		GradeRaceAccessor gradeRaceAccessor = PlayerPrefsBridge.Instance.GradeRaceAccessor;
 		// Both leagues share GradeRaceBase, so every field below reads from whichever league is
 		// active.
-		GradeRaceBase gradeRaceBase = (gradeRaceAccessor.IsGradeRace ? ((GradeRaceBase)gradeRaceAccessor.GradeRaceInfo) : ((GradeRaceBase)gradeRaceAccessor.JuniorRaceInfo));
+		GradeRaceBase gradeRaceBase = (gradeRaceAccessor.IsGradeRace ? gradeRaceAccessor.GradeRaceInfo : gradeRaceAccessor.JuniorRaceInfo);
 		// A junior player who reached the player stage without a rank cannot battle; the info
 		// block is replaced with the "not entered" text.
 		if (!gradeRaceAccessor.IsGradeRace && gradeRaceAccessor.JuniorRaceStage == JuniorRaceStage.PkPlayer && gradeRaceBase.MyPointRank < 0)
@@ -484,24 +484,24 @@ public class Window_GradeRace : WindowBase
 			mViewObj.Text_NoBattle.gameObject.SetActive(false);
 		}
 		mRaceInfoObj.TextTitle_BiSaiXinXi.text = LangMgr.GetText("比赛信息");
-		int num = 0;
-		string text = string.Empty;
+		int maxChallengeNum = 0;
+		string stageText = string.Empty;
 		mViewObj.BtnRestart.gameObject.SetActive(false);
 		mViewObj.BtnStartBattle.gameObject.SetActive(true);
 		mRaceInfoObj.ResultTips.gameObject.SetActive(false);
 		mRaceInfoObj.VsInfo.SetActive(true);
 		if (gradeRaceAccessor.IsGradeRace)
 		{
-			text = LangMgr.GetTextFormat("所在小组：第{0}组", gradeRaceBase.MyTeamIndex + 1);
-			num = GameConstUtils.max_grade_race_challenge_num;
+			stageText = LangMgr.GetTextFormat("所在小组：第{0}组", gradeRaceBase.MyTeamIndex + 1);
+			maxChallengeNum = GameConstUtils.max_grade_race_challenge_num;
 		}
 		else if (gradeRaceAccessor.JuniorRaceStage == JuniorRaceStage.PkNpc)
 		{
-			text = LangMgr.GetText("所在阶段：入围赛");
-			num = GameConstUtils.max_junior_race_pk_npc_challenge_num;
+			stageText = LangMgr.GetText("所在阶段：入围赛");
+			maxChallengeNum = GameConstUtils.max_junior_race_pk_npc_challenge_num;
 			// All NPC-stage battles are used up without a win, so the only choice offered is to
 			// restart the junior league instead of starting a battle.
-			if (gradeRaceBase.BattleNum >= num && !gradeRaceBase.PkNpcSuccess)
+			if (gradeRaceBase.BattleNum >= maxChallengeNum && !gradeRaceBase.PkNpcSuccess)
 			{
 				mRaceInfoObj.TextTip_Result.text = LangMgr.GetText("未获得小组冠军，请重新完成入围赛");
 				mRaceInfoObj.ResultTips.gameObject.SetActive(true);
@@ -522,29 +522,29 @@ public class Window_GradeRace : WindowBase
 		}
 		else if (gradeRaceAccessor.JuniorRaceStage == JuniorRaceStage.PkPlayer)
 		{
-			text = LangMgr.GetText("所在阶段：排位赛");
-			num = GameConstUtils.max_junior_race_pk_player_challenge_num;
+			stageText = LangMgr.GetText("所在阶段：排位赛");
+			maxChallengeNum = GameConstUtils.max_junior_race_pk_player_challenge_num;
 		}
-		mRaceInfoObj.TextRemainNum.text = LangMgr.GetTextFormat("本轮场次：{0}/{1}", gradeRaceBase.BattleNum, num);
+		mRaceInfoObj.TextRemainNum.text = LangMgr.GetTextFormat("本轮场次：{0}/{1}", gradeRaceBase.BattleNum, maxChallengeNum);
 		// MyPointRank is zero-based, and a negative value means unranked. Values above 1000 are
 		// capped in the text, so rank index 1001 shows "1000+".
-		string text2 = (gradeRaceBase.MyPointRank + 1).ToString();
+		string rankText = (gradeRaceBase.MyPointRank + 1).ToString();
 		if (gradeRaceBase.MyPointRank < 0)
 		{
-			text2 = "无";
+			rankText = "无";
 		}
 		else if (gradeRaceBase.MyPointRank > 1000)
 		{
-			text2 = "1000+";
+			rankText = "1000+";
 		}
-		mRaceInfoObj.TextMyRank.text = LangMgr.GetTextFormat("当前排名：{0}", text2);
+		mRaceInfoObj.TextMyRank.text = LangMgr.GetTextFormat("当前排名：{0}", rankText);
 		mRaceInfoObj.TextMyPoint.text = LangMgr.GetTextFormat("我的积分：{0}", gradeRaceBase.MyPoint);
-		mRaceInfoObj.TextTeam.text = text;
+		mRaceInfoObj.TextTeam.text = stageText;
 		mRaceInfoObj.TextWinLose.text = LangMgr.GetTextFormat("胜/负场次：{0}/{1}", gradeRaceBase.ChallengeWinNum, gradeRaceBase.ChallengeFailNum);
 		// Total rounds: the graded league runs 6 rounds and the junior league 1; FreshDay is
 		// zero-based, so the first day shows "1/6".
-		int num2 = (gradeRaceAccessor.IsGradeRace ? 6 : 1);
-		mRaceInfoObj.TextGradeNum.text = LangMgr.GetTextFormat("当前轮次：{0}/{1}", gradeRaceBase.FreshDay + 1, num2);
+		int maxBattleDay = GradeRaceAccessor.GetMaxBattleDayNum(gradeRaceAccessor.IsGradeRace);
+		mRaceInfoObj.TextGradeNum.text = LangMgr.GetTextFormat("当前轮次：{0}/{1}", gradeRaceBase.FreshDay + 1, maxBattleDay);
 		mRaceInfoObj.TextName0.text = PlayerPrefsBridge.Instance.PlayerData.Name;
 		mRaceInfoObj.TextName1.text = gradeRaceBase.NextBattleEnemy;
 		mRaceInfoObj.Text_Zhan.text = LangMgr.GetText("战");

@@ -54,11 +54,11 @@ public class Window_HeroDevelopFinish : WindowBase
 
     private void Init(List<GoodsDrop> drops)
     {
-        UnityAction c;
+        UnityAction onClose;
         // Close and OK share this action, and CloseAll also closes this window.
-        c = new UnityAction(() => UIRootMgr.Instance.OpenWindow<Window_ChooseRecruitMap>(WinName.Window_ChooseRecruitMap, CloseUIEvent.CloseAll).OpenWindow());
-        UIExtend.SetOnAduioClick(this.mViewObj.BtnClose, c);
-        UIExtend.SetOnAduioClick(this.mViewObj.BtnOk, c);
+        onClose = new UnityAction(() => UIRootMgr.Instance.OpenWindow<Window_ChooseRecruitMap>(WinName.Window_ChooseRecruitMap, CloseUIEvent.CloseAll).OpenWindow());
+        UIExtend.SetOnAduioClick(this.mViewObj.BtnClose, onClose);
+        UIExtend.SetOnAduioClick(this.mViewObj.BtnOk, onClose);
         UIExtend.SetOnAduioClick(this.mViewObj.BtnOpenHeroInventory, new UnityAction(this.BtnEvt_OpenHeroInventory));
         // The returned list replaces the field, so the next open hands the same item list back in.
         this.mItemGoodsList = TAppUtility.Instance.AddDropInstantiate(this.mItemGoodsList, this.mViewObj.Part_ItemGoodsDrop, this.mViewObj.RootItem, drops, true);

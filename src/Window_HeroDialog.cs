@@ -60,29 +60,29 @@ public class Window_HeroDialog : WindowBase
 		{
 			this.mViewObj.TextTitle.text = this.mDialogs[this.mCurStep];
 			CBookCareer cbookCareer;
-			string content = string.Empty;
+			string heroName = string.Empty;
 			// Values below 10 are indexes into the player's developed heroes; larger values are
 			// hero table ids.
 			if (this.mHeros[this.mCurStep] < 10)
 			{
-				int id = PlayerPrefsBridge.Instance.DevelopAccessor.DevelopHeroList[this.mHeros[this.mCurStep]];
-				HeroItem heroByPosInInventory = PlayerPrefsBridge.Instance.GetHeroByPosInInventory(id);
+				int inventoryPos = PlayerPrefsBridge.Instance.DevelopAccessor.DevelopHeroList[this.mHeros[this.mCurStep]];
+				HeroItem heroByPosInInventory = PlayerPrefsBridge.Instance.GetHeroByPosInInventory(inventoryPos);
 				cbookCareer = CBookCareer.Fetcher.GetCBookCareerByIdxNoCopy((int)heroByPosInInventory.MyHero.Species, heroByPosInInventory.GetCurCareer());
-				content = heroByPosInInventory.GetHeroName(id);
+				heroName = heroByPosInInventory.GetHeroName(inventoryPos);
 			}
 			else
 			{
 				CHero cheroNoCopy = CHero.Fetcher.GetCHeroNoCopy(this.mHeros[this.mCurStep]);
 				cbookCareer = CBookCareer.Fetcher.GetCBookCareerNoCopy((int)cheroNoCopy.Species, cheroNoCopy.CareerSort);
-				content = cheroNoCopy.Name;
+				heroName = cheroNoCopy.Name;
 			}
-			this.mViewObj.TextHeroName.text = LangMgr.GetText(content);
+			this.mViewObj.TextHeroName.text = LangMgr.GetText(heroName);
 			// Slot index must be 0 or 1, the only portrait slots.
-			int num = this.mHeroPosArray[this.mCurStep];
-			this.mViewObj.HeroImageArray[num].texture = base.GetAsset<Texture>(SharedAsset.Instance.LoadSpritePart<Texture>(cbookCareer.Pic));
+			int imagePos = this.mHeroPosArray[this.mCurStep];
+			this.mViewObj.HeroImageArray[imagePos].texture = base.GetAsset<Texture>(SharedAsset.Instance.LoadSpritePart<Texture>(cbookCareer.Pic));
 			for (int i = 0; i < this.mViewObj.HeroImageArray.Length; i++)
 			{
-				if (i == num)
+				if (i == imagePos)
 				{
 					this.mViewObj.HeroImageArray[i].gameObject.SetActive(true);
 					this.mViewObj.HeroImageArray[i].color = Color.white;
