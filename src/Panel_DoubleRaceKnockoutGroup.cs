@@ -52,7 +52,7 @@ public class Panel_DoubleRaceKnockoutGroup : SubPanel {
         // Any winner list for the round means results are in; without it no win or loss text and
         // no replay button are shown.
         bool isHaveBaseResult = winIdxList.Count > 0;
-        bool isNoNoInfo = false;
+        bool isNoInfo = false;
 
         if (mVsInfoObjList == null)
         {
@@ -64,7 +64,7 @@ public class Panel_DoubleRaceKnockoutGroup : SubPanel {
             // odd leftover is ignored.
             string[] listInfo = DoubleRaceItem.GetDoubleRaceKnockoutVsInfo(isWinGroup, roundIndex);
             int maxCount = listInfo.Length / 2;
-            isNoNoInfo = maxCount <= 0;
+            isNoInfo = maxCount <= 0;
             mVsInfoObjList = TAppUtility.Instance.AddViewInstantiate(mVsInfoObjList, mViewObj.Part_ChampionKnockoutVsInfo, mViewObj.ScrollView.content, maxCount, true);
             for (int i = 0; i < maxCount; ++i)
             {
@@ -82,7 +82,7 @@ public class Panel_DoubleRaceKnockoutGroup : SubPanel {
         {
             // Always false here since this branch runs only with players; the flag is set only by
             // the placeholder branch.
-            isNoNoInfo = mPlayerList.Count <= 0;
+            isNoInfo = mPlayerList.Count <= 0;
             // Players come in consecutive pairs (0 vs 1, 2 vs 3), so a list of 8 fills 4 rows.
             mVsInfoObjList = TAppUtility.Instance.AddViewInstantiate(mVsInfoObjList, mViewObj.Part_ChampionKnockoutVsInfo, mViewObj.ScrollView.content, mPlayerList.Count / 2, true);
             for (int i = 0; i < mPlayerList.Count; i += 2)
@@ -143,7 +143,7 @@ public class Panel_DoubleRaceKnockoutGroup : SubPanel {
             }
         }
 
-		if (isNoNoInfo) {
+		if (isNoInfo) {
 			mViewObj.TextNoBattleInfo.text = LangMgr.GetTextFormat("本轮{0}者组无比赛", isWinGroup ? "胜" : "负");
 			mViewObj.TextNoBattleInfo.gameObject.SetActive (true);
 			mViewObj.BtnBattleReport.gameObject.SetActive (false);

@@ -106,7 +106,7 @@ public class WindowBig_Expedition : WindowBase
             });
         }
 
-        var hasOpen = true;
+        var noneOpened = true;
 
         // Opens the first unlocked expedition that has a stored item with fewer runs than the
         // daily limit. An unlocked expedition with no stored item is opened as well.
@@ -119,14 +119,14 @@ public class WindowBig_Expedition : WindowBase
                 if (expeditionItem == null || expeditionItem.ExpediteNum < maxNum)
                 {
                     OpenChildWindow(i);
-                    hasOpen = false;
+                    noneOpened = false;
                     break;
                 }
             }
         }
-        // hasOpen stays true when nothing could be opened, and the player is sent back to the
+        // noneOpened stays true when nothing could be opened, and the player is sent back to the
         // daily activity window after confirming.
-        if (hasOpen)
+        if (noneOpened)
         {
             UIRootMgr.Instance.MessageBox.ShowInfo_OnlyOk(()=> {
                 UIRootMgr.Instance.OpenWindow<Window_DailyActivity>(WinName.Window_DailyActivity, CloseUIEvent.CloseAll).OpenWindow();

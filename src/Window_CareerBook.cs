@@ -110,14 +110,14 @@ public class Window_CareerBook : WindowBase {
     }
 
     private void Init(int index) {
-        int totalLock = 0;
+        int totalUnlocked = 0;
         Dictionary<int, TBigInteger> bookDic = PlayerPrefsBridge.Instance.PlayerData.BookCareerBinaryDic;
         // The total unlocked count adds up the set bits of every species' value, then is shown
         // against the configured total book size.
         foreach (TBigInteger book in bookDic.Values) {
-            totalLock = totalLock + TUtility.GetBinaryOwnNum(book);
+            totalUnlocked = totalUnlocked + TUtility.GetBinaryOwnNum(book);
         }
-        mViewObj.TextUnlockNumAll.text = string.Format("{0}/{1}", totalLock, GameConstUtils.num_career_book);
+        mViewObj.TextUnlockNumAll.text = string.Format("{0}/{1}", totalUnlocked, GameConstUtils.num_career_book);
 
         InitEnhanceScrollView(index);
     }
@@ -248,11 +248,11 @@ public class Window_CareerBook : WindowBase {
         else {
             mCurSpeciesUnlcokBinary = new TBigInteger();
         }
-        int lockNum = TUtility.GetBinaryOwnNum(mCurSpeciesUnlcokBinary);
+        int unlockNum = TUtility.GetBinaryOwnNum(mCurSpeciesUnlcokBinary);
         // Looks up the name by mCurIndex, which is an item index. This works only after
         // FreshCardItem has cached that index's name.
         mViewObj.TextUnlockTitle.text = LangMgr.GetTextFormat("{0}族解锁率", mSpeciesNameDic[mCurIndex]);
-        mViewObj.TextUnlockNum.text = LangMgr.GetTextFormat("{0}/{1}", lockNum, mBookCareerList.Count);
+        mViewObj.TextUnlockNum.text = LangMgr.GetTextFormat("{0}/{1}", unlockNum, mBookCareerList.Count);
 
         Reset();
 

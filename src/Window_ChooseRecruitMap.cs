@@ -146,17 +146,17 @@ public class Window_ChooseRecruitMap : WindowBase
 		{
 			if (i < list.Count)
 			{
-				CRecruitMap defaultData = list[i];
-				mViewObj.MapObjList[i].TextName.text = defaultData.Name;
+				CRecruitMap map = list[i];
+				mViewObj.MapObjList[i].TextName.text = map.Name;
 
 				// Copying Idx into a local gives each click closure its own map id.
-				int tempIdx = defaultData.Idx;
+				int tempIdx = map.Idx;
 				UIExtend.SetOnAduioClick(mViewObj.MapObjList[i].BtnPanel, () => { BtnEvt_OpenRecruitWindow(tempIdx); });
-				mViewObj.MapObjList[i].Pic.overrideSprite = UIRootMgr.Instance.RecruitMapAtlas.GetSprite(defaultData.Pic);
+				mViewObj.MapObjList[i].Pic.overrideSprite = UIRootMgr.Instance.RecruitMapAtlas.GetSprite(map.Pic);
 
 				// A map is locked only when it consumes and the history team level is below 1.
-				bool isGroup1 = defaultData.Consume && PlayerPrefsBridge.Instance.DevelopAccessor.HistoryTeamLv < 1;
-				mViewObj.MapObjList[i].LockRoot.SetActive(isGroup1);
+				bool isLocked = map.Consume && PlayerPrefsBridge.Instance.DevelopAccessor.HistoryTeamLv < 1;
+				mViewObj.MapObjList[i].LockRoot.SetActive(isLocked);
 			}
 			else
 			{

@@ -446,16 +446,16 @@ public class Window_DevelopRace : WindowBase
         // request is skipped and the screen returns to race-info mode.
         if (mHeroPosArray != null && mHeroPosArray.Length == mHeroGroup.HeroPosArray.Length)
         {
-            bool hasDiff = true;
+            bool isUnchanged = true;
             for (int i = 0; i < mHeroPosArray.Length; i++)
             {
                 if (mHeroPosArray[i] != mHeroGroup.HeroPosArray[i])
                 {
-                    hasDiff = false;
+                    isUnchanged = false;
                     break;
                 }
             }
-            if (hasDiff)
+            if (isUnchanged)
             {
                 OpenHeroInventory(false);
                 return;

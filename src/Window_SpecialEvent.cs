@@ -14,9 +14,9 @@ public class Window_SpecialEvent : WindowBase
     private Dictionary<int, TravelObj> mTraveItemDic = new Dictionary<int, TravelObj>();
     private List<CTravel> mTravelList = new List<CTravel>();
     /// <summary>
-    /// Keyed by travel Idx; the value is true when the region is still locked, despite the name.
+    /// Keyed by travel Idx; the value is true when the region is still locked.
     /// </summary>
-    private Dictionary<int, bool> mTravelUnlockDic = new Dictionary<int, bool>();
+    private Dictionary<int, bool> mTravelLockDic = new Dictionary<int, bool>();
 
     /// <summary>
     /// The view lookup is built once and reused; Init rebuilds the list from current player data on
@@ -127,26 +127,22 @@ public class Window_SpecialEvent : WindowBase
             Finish.SetActive(isFinishAll);
         }
 
-        /// <summary>
-        /// Note that the finished state takes the colors named "Nonfinished" and the other state
-        /// takes the "Finished" ones; the variable names do not match their use.
-        /// </summary>
         private void InitObjColor(ProgressObj progressObj, bool isFinish)
         {
-            var bgNonfinishedColor = TUtility.ConvertColorRGB(127, 255, 142);
-            var bgFinishedColor = TUtility.ConvertColorRGB(250, 225, 178);
-            var textNonFinishedColor = TUtility.ConvertColorRGB(10, 84, 33);
-            var textFinishedColor = TUtility.ConvertColorRGB(74, 44, 16);
+            var bgFinishedColor = TUtility.ConvertColorRGB(127, 255, 142);
+            var bgNonfinishedColor = TUtility.ConvertColorRGB(250, 225, 178);
+            var textFinishedColor = TUtility.ConvertColorRGB(10, 84, 33);
+            var textNonFinishedColor = TUtility.ConvertColorRGB(74, 44, 16);
             if (isFinish)
             {
-                progressObj.Bg.color = bgNonfinishedColor;
-                progressObj.TextProgress.color = textNonFinishedColor;
+                progressObj.Bg.color = bgFinishedColor;
+                progressObj.TextProgress.color = textFinishedColor;
                 progressObj.TextBg.sprite = UIRootMgr.Instance.CommonAtlas.GetSprite("bg_ditu_32");
             }
             else
             {
-                progressObj.Bg.color = bgFinishedColor;
-                progressObj.TextProgress.color = textFinishedColor;
+                progressObj.Bg.color = bgNonfinishedColor;
+                progressObj.TextProgress.color = textNonFinishedColor;
                 progressObj.TextBg.sprite = UIRootMgr.Instance.CommonAtlas.GetSprite("bg_ditu_33");
             }
         }
@@ -210,7 +206,7 @@ public class Window_SpecialEvent : WindowBase
     {
         var cTravels = CTravel.Fetcher.GetCTravelAllNoCopy();
         var prestige = PlayerPrefsBridge.Instance.PrestigeAccessor;
-        mTravelUnlockDic = new Dictionary<int, bool>();
+        mTravelLockDic = new Dictionary<int, bool>();
         foreach (var travelData in cTravels)
         {
             var isLock = false;
@@ -226,7 +222,7 @@ public class Window_SpecialEvent : WindowBase
             }
 
             // Add throws on a duplicate Idx, so config Idx values must be unique.
-            mTravelUnlockDic.Add(travelData.Idx, isLock);
+            mTravelLockDic.Add(travelData.Idx, isLock);
         }
 
         // Unlocked regions get +1000, then the sort is descending by weight, so unlocked ones come
@@ -235,8 +231,8 @@ public class Window_SpecialEvent : WindowBase
         // below 1000. SortStable keeps config order when weights tie.
         cTravels.SortStable((x, y) =>
         {
-            int weightX = (!mTravelUnlockDic[x.Idx] ? 1000 : 0) + x.Sort;
-            int weightY = (!mTravelUnlockDic[y.Idx] ? 1000 : 0) + y.Sort;
+            int weightX = (!mTravelLockDic[x.Idx] ? 1000 : 0) + x.Sort;
+            int weightY = (!mTravelLockDic[y.Idx] ? 1000 : 0) + y.Sort;
             return weightY.CompareTo(weightX);
         });
         return cTravels;
@@ -264,7 +260,7 @@ public class Window_SpecialEvent : WindowBase
                 TravelQuestFinishNum = GetTravelQuestFinishNum(travelEvent)
             };
 
-            travelObj.InitItem(progress, mTravelUnlockDic[travelEvent.Idx]);
+            travelObj.InitItem(progress, mTravelLockDic[travelEvent.Idx]);
             // The Idx is copied to a local so each click handler captures its own region.
             var travelIdx = travelEvent.Idx;
             travelObj.Bg.SetOnClick(() => { BtnEvt_OpenEventDetial(travelIdx); });

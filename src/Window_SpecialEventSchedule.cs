@@ -57,7 +57,7 @@ public class Window_SpecialEventSchedule : WindowBase
         private void InitSmallEvent(CTravelSpecEvent travelSpecEvent, bool isFinishSp)
         {
             var finishColor = TUtility.ConvertColorRGB(126, 255, 143);
-            var finishNameColor = TUtility.ConvertColorRGB(252, 226, 178);
+            var noFinishColor = TUtility.ConvertColorRGB(252, 226, 178);
             var finishArrowColor = TUtility.ConvertColorRGB(32, 112, 56);
             var noFinishArrowColor = TUtility.ConvertColorRGB(157, 99, 52);
             for (var i = 0; i < travelSpecEvent.SmallEventIds.Length; i++)
@@ -73,7 +73,7 @@ public class Window_SpecialEventSchedule : WindowBase
                     SmallSpecialEvents[i].None.SetActive(false);
                 }
 
-                SmallSpecialEvents[i].Bg.color = FinishSmallEvent(eventIdx) ? finishColor : finishNameColor;
+                SmallSpecialEvents[i].Bg.color = FinishSmallEvent(eventIdx) ? finishColor : noFinishColor;
                 SmallSpecialEvents[i].Icon.sprite =
                     UIRootMgr.Instance.CommonAtlas.GetSprite(travelSpecEvent.SmallEventIcons[i]);
                 SmallSpecialEvents[i].Arrow.color = FinishSmallEvent(eventIdx)

@@ -67,7 +67,7 @@ public class Window_TravelList : WindowBase
     ViewObj mViewObj;
     private Dictionary<int,TravelObj> mTraveItemDic = new Dictionary<int, Window_TravelList.TravelObj>();
     List<CTravel> mTravelList = new List<CTravel>();
-    private Dictionary<int, bool> mTravelUnlockDic = new Dictionary<int, bool>();
+    private Dictionary<int, bool> mTravelLockDic = new Dictionary<int, bool>();
  
     #endregion
    
@@ -89,7 +89,7 @@ public class Window_TravelList : WindowBase
         PrestigeAccessor pa = PlayerPrefsBridge.Instance.PrestigeAccessor;
         // Rebuilt on every sort so entries from a previous opening never linger; Add throws if two
         // destinations share an Idx.
-        mTravelUnlockDic = new Dictionary<int, bool>();
+        mTravelLockDic = new Dictionary<int, bool>();
         foreach (CTravel t in travelList)
         {
             bool bLocked = false;
@@ -103,16 +103,15 @@ public class Window_TravelList : WindowBase
                     bLocked = true;
                 }
             }
-            // The stored value is true when the destination is locked, despite the dictionary's
-            // name; every reader treats true as locked.
-            mTravelUnlockDic.Add(t.Idx, bLocked);
+            // The stored value is true when the destination is locked.
+            mTravelLockDic.Add(t.Idx, bLocked);
         }
         travelList.SortStable((x, y) =>
         {
             // Unlocked entries get +1000 so they sort before all locked ones, assuming Sort stays
             // below 1000; e.g. unlocked Sort 5 weighs 1005, locked Sort 900 weighs 900.
-            int weightX = (!mTravelUnlockDic[x.Idx]? 1000:0)+x.Sort;
-            int weightY = (!mTravelUnlockDic[y.Idx] ? 1000 : 0) + y.Sort;
+            int weightX = (!mTravelLockDic[x.Idx]? 1000:0)+x.Sort;
+            int weightY = (!mTravelLockDic[y.Idx] ? 1000 : 0) + y.Sort;
             // Comparing Y to X gives descending weight, so higher Sort values come first within
             // each group; the stable sort keeps table order among equal weights.
             return weightY.CompareTo(weightX);
@@ -226,7 +225,7 @@ public class Window_TravelList : WindowBase
         obj.InitItem(data);
         // Locked rows hide the enter button and list one line per prestige requirement that has a
         // matching prestige entry.
-        if (mTravelUnlockDic[data.Idx])
+        if (mTravelLockDic[data.Idx])
         {
             obj.BtnEnter.gameObject.SetActive(false);
             obj.Lock.gameObject.SetActive(true);
