@@ -430,10 +430,10 @@ public class AchieveAccessor
             case CAchievement.ConEnum.WorkGroupUnlock:
                 {
                     checkValue = 0;
-                    long dic = 0;
-                    if (PlayerPrefsBridge.Instance.TrainAccessor.WorkUnlock.TryGetValue(achievement.ConParam, out dic))
+                    long unlockLayer = 0;
+                    if (PlayerPrefsBridge.Instance.TrainAccessor.WorkUnlock.TryGetValue(achievement.ConParam, out unlockLayer))
                     {
-                        checkValue = TUtility.GetBinaryOwnNum(dic);
+                        checkValue = TUtility.GetBinaryOwnNum(unlockLayer);
                     }
                     break;
                 }

@@ -39,8 +39,8 @@ public class BroadCastMsgItem {
             } else if (this.CBroadcast.Idx == GameConstUtils.broadcast_work_group) {
                 // [XXX]突破[XXX]到达[XXX]阶
                 // 传的参数是work_group.idx, 所以要通过idx取出子group名字
-                string cupRaceName = CWorkGroup.GetName(int.Parse(Arguments[1]));
-                msg = string.Format(this.CBroadcast.Describe, Arguments[0], cupRaceName);
+                string workGroupName = CWorkGroup.GetName(int.Parse(Arguments[1]));
+                msg = string.Format(this.CBroadcast.Describe, Arguments[0], workGroupName);
             } else if (this.CBroadcast.Idx == GameConstUtils.broadcast_prestige_up) {
                 // 传的参数是prestige.id, 所以要通过id取威望的信息
                 CPrestige prestige = CPrestige.Fetcher.GetCPrestigeNoCopy(int.Parse(Arguments[1]));

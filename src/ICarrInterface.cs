@@ -136,7 +136,7 @@ public interface ICDialogFetcher
 
 public interface ICDoubleRaceFetcher
 {
-    CDoubleRace GetCDoubleRaceByIdNoCopy(int sort);
+    CDoubleRace GetCDoubleRaceByIdNoCopy(int idx);
 
     CDoubleRace GetCDoubleRaceBySortNoCopy(int sort);
 

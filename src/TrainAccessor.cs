@@ -25,10 +25,10 @@ public class PlayerTrainElem
 	public void ReadFrom(BinaryReader ios)
 	{
 		CTrain.TrainEnum type = (CTrain.TrainEnum)ios.ReadByte();
-		int count = ios.ReadByte();
+		int level = ios.ReadByte();
         // The level byte picks the config row, so CTrain can be null if there is no row for that
         // pair.
-        CTrain = CTrain.Fetcher.GetCTrainNoCopy(type, count);
+        CTrain = CTrain.Fetcher.GetCTrainNoCopy(type, level);
         this.CurExp = ios.ReadInt16();
 	}
 }

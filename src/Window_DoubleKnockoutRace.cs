@@ -181,7 +181,7 @@ public class Window_DoubleKnockoutRace : WindowBase
         // more exceeds int range.
         long key = playerIdx * 1000000000 + mCurRaceSort;
 
-        CDoubleRace cmonster = CDoubleRace.Fetcher.GetCDoubleRaceBySortNoCopy(mCurRaceSort);
+        CDoubleRace cDoubleRace = CDoubleRace.Fetcher.GetCDoubleRaceBySortNoCopy(mCurRaceSort);
         // Pulls again when the player is not cached or the cached entry's NextPullTime has passed.
         if (!mRacePlayerDic.ContainsKey(key) || mRacePlayerDic[key].NextPullTime < AppTimer.CurTimeStampMsSecond)
         {
@@ -191,7 +191,7 @@ public class Window_DoubleKnockoutRace : WindowBase
                 var packet = MessageBridge.Instance.GetPacket_S2C<SymmetricPacket.S2C_PullDoubleRaceOtherPlayer>(SymmetricEnum.PullDoubleRaceOtherPlayer, ios);
                 Window_RaceOtherPlayer racePlayerWindow = UIRootMgr.Instance.OpenWindow<Window_RaceOtherPlayer>(WinName.Window_RaceOtherPlayer, CloseUIEvent.None);
                 // Team size shown is main members plus backups, from the race's configuration.
-                racePlayerWindow.OpenWindow(packet.RaceOtherPlayer, cmonster.MaxBattleMember + cmonster.MaxBackup);
+                racePlayerWindow.OpenWindow(packet.RaceOtherPlayer, cDoubleRace.MaxBattleMember + cDoubleRace.MaxBackup);
                 mRacePlayerDic[key] = packet.RaceOtherPlayer;
             });
             GameClient.Instance.SendMessage(MessageBridge.Instance.C2S_PullDoubleRaceOtherPlayer(mCurRaceSort, playerIdx), true);
@@ -199,7 +199,7 @@ public class Window_DoubleKnockoutRace : WindowBase
         else
         {
             Window_RaceOtherPlayer racePlayerWindow = UIRootMgr.Instance.OpenWindow<Window_RaceOtherPlayer>(WinName.Window_RaceOtherPlayer, CloseUIEvent.None);
-            racePlayerWindow.OpenWindow(mRacePlayerDic[key], cmonster.MaxBattleMember + cmonster.MaxBackup);
+            racePlayerWindow.OpenWindow(mRacePlayerDic[key], cDoubleRace.MaxBattleMember + cDoubleRace.MaxBackup);
         }
     }
 

@@ -262,9 +262,9 @@ public class Window_DoubleRaceChampionList : WindowBase
             RaceChampionItem rankItem = rankList[index];
             // Sessions count down from the newest: with count 20, page 2 starts at 20 - 8 - 0 =
             // 12.
-            int index2 =
+            int sessionNum =
             mDoubleRaceItem.RaceChampionCount - (page - 1) * mMaxNumOnePage - index;
-            mItemObjList[index].InitItem(rankItem, index2);
+            mItemObjList[index].InitItem(rankItem, sessionNum);
         }
     }
 

@@ -46,10 +46,10 @@ public class Window_DungeonDialog : WindowBase
         // above is read as a CHero row id.
         if (heroIdx < 10)
         {
-            int heroUINum = PlayerPrefsBridge.Instance.DevelopAccessor.DevelopHeroList[heroIdx];
-            HeroItem hero = PlayerPrefsBridge.Instance.GetHeroByPosInInventory(heroUINum);
+            int inventoryPos = PlayerPrefsBridge.Instance.DevelopAccessor.DevelopHeroList[heroIdx];
+            HeroItem hero = PlayerPrefsBridge.Instance.GetHeroByPosInInventory(inventoryPos);
             cBookCareer = CBookCareer.Fetcher.GetCBookCareerByIdxNoCopy((int)hero.MyHero.Species, hero.GetCurCareer());
-            heroName = hero.GetHeroName(heroUINum);
+            heroName = hero.GetHeroName(inventoryPos);
         }
         else
         {

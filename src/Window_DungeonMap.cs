@@ -320,10 +320,10 @@ public class Window_DungeonMap : WindowBase
         }
         // Throws if pos has no view; positions come from the dictionary built in InitMap.
         mTerrainObjDic[pos].TextNew.gameObject.SetActive(false);
-        MindTreeNode screenationNode = MindTreeMapCtrl.Instance.GetNodeByPos(pos);
-        if (screenationNode != null)
+        MindTreeNode terrainNode = MindTreeMapCtrl.Instance.GetNodeByPos(pos);
+        if (terrainNode != null)
         {
-            MindTreeMapCtrl.Instance.StartDoList(screenationNode.ChildNode);
+            MindTreeMapCtrl.Instance.StartDoList(terrainNode.ChildNode);
         }
         else
         {

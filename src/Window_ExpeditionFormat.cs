@@ -251,8 +251,8 @@ public class Window_ExpeditionFormat : WindowBase
             return;
         }
 
-        Panel_HeroInventory.HeroItemObj targetHeroObj = mHeroInventory.HeroItemList[itemIndex];
-        Transform trans = targetHeroObj.View.transform;
+        Panel_HeroInventory.HeroItemObj originHeroObj = mHeroInventory.HeroItemList[itemIndex];
+        Transform trans = originHeroObj.View.transform;
         // The hero is seated only when the 0.4 second move animation finishes. targetIndex is
         // captured now, so the slot is chosen when the tap happens.
         mHeroInventory.DragHeroItem.SetMoveAni(trans, nextFrameTrans, 0.4f, () =>

@@ -144,20 +144,20 @@ public class Window_Identify : WindowBase
     /// <returns>年龄</returns>  
     public static int CalculateAge(string identityCard)
     {
-        string birthYear = string.Empty;
+        string birthDate = string.Empty;
         if (identityCard.Length == 18)
         {
             // An 18 character ID holds the birth date at offset 6 as yyyyMMdd, e.g. "19900315"
             // becomes "1990-03-15".
-            birthYear = identityCard.Substring(6, 4) + "-" + identityCard.Substring(10, 2) + "-" + identityCard.Substring(12, 2);
+            birthDate = identityCard.Substring(6, 4) + "-" + identityCard.Substring(10, 2) + "-" + identityCard.Substring(12, 2);
         }
         if (identityCard.Length == 15)
         {
             // A 15 character ID holds only a two digit year at offset 6, so "19" is prefixed:
             // "900315" becomes "1990-03-15".
-            birthYear = "19" + identityCard.Substring(6, 2) + "-" + identityCard.Substring(8, 2) + "-" + identityCard.Substring(10, 2);
+            birthDate = "19" + identityCard.Substring(6, 2) + "-" + identityCard.Substring(8, 2) + "-" + identityCard.Substring(10, 2);
         }
-        DateTime birthDay = DateTime.Parse(birthYear);
+        DateTime birthDay = DateTime.Parse(birthDate);
         DateTime nowDateTime = DateTime.Now;
         int age = nowDateTime.Year - birthDay.Year;
         //再考虑月、天的因素

@@ -280,8 +280,8 @@ public class Window_TowerZhaoGong : WindowBase
     {
         // The rank is pulled from the server only once the stored pull time has passed. Otherwise
         // the window opens with the rank data already held.
-        long curTime = PlayerPrefsBridge.Instance.TowerAccessor.GetPullRankTime(TowerRankEnum.ZhaoGongToday);
-        if (AppTimer.CurTimeStampMsSecond > curTime)
+        long pullTime = PlayerPrefsBridge.Instance.TowerAccessor.GetPullRankTime(TowerRankEnum.ZhaoGongToday);
+        if (AppTimer.CurTimeStampMsSecond > pullTime)
         {
             RegisterNetCodeHandlerSym(SymmetricEnum.PullTowerRank, (ios) =>
             {

@@ -109,14 +109,14 @@ public class Window_TowerZhaoGongAni : WindowBase
     /// </summary>
     private void RootNpcAni(bool firstMove)
     {
-        Vector3 oldPos = new Vector3(this.mViewObj.RootNpc.localPosition.x - 142, this.mViewObj.RootNpc.localPosition.y, 0f);
+        Vector3 targetPos = new Vector3(this.mViewObj.RootNpc.localPosition.x - 142, this.mViewObj.RootNpc.localPosition.y, 0f);
         if (firstMove)
         {
-            this.mRootNpcTweener = this.mViewObj.RootNpc.DOLocalMove(oldPos, 0.2f, false).SetAutoKill(false);
+            this.mRootNpcTweener = this.mViewObj.RootNpc.DOLocalMove(targetPos, 0.2f, false).SetAutoKill(false);
         }
         else
         {
-            this.mRootNpcTweener.ChangeEndValue(oldPos, true).Restart(true, -1f);
+            this.mRootNpcTweener.ChangeEndValue(targetPos, true).Restart(true, -1f);
         }
     }
 

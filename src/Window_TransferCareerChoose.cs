@@ -78,14 +78,14 @@ public class Window_TransferCareerChoose : WindowBase
 
     private List<Window_TransferCareerChoose.CareerObj> mCareerObjs = new List<Window_TransferCareerChoose.CareerObj>();
 
-    public void OpenWindow(List<CCareer> careerIds, Action<bool> closeDel)
+    public void OpenWindow(List<CCareer> careers, Action<bool> closeDel)
     {
         if (this.mViewObj == null)
         {
             this.mViewObj = new Window_TransferCareerChoose.ViewObj(base.mViewBase);
         }
         OpenWin();
-        Init(careerIds, closeDel);
+        Init(careers, closeDel);
     }
 
     public override void FreshConstText()
@@ -99,7 +99,7 @@ public class Window_TransferCareerChoose : WindowBase
     /// The close handler reads mCloseDel when clicked, so assigning it after the handler is
     /// attached still takes effect.
     /// </summary>
-    private void Init(List<CCareer> careerIds, Action<bool> closeWindowDel)
+    private void Init(List<CCareer> careers, Action<bool> closeWindowDel)
     {
         this.mViewObj.BtnClose.SetOnAduioClick(delegate
         {
@@ -115,12 +115,12 @@ public class Window_TransferCareerChoose : WindowBase
             this.mCareerObjs = new List<Window_TransferCareerChoose.CareerObj>();
         }
         // Reuses pooled item views and sizes them to the number of careers offered.
-        this.mCareerObjs = TAppUtility.Instance.AddViewInstantiate<Window_TransferCareerChoose.CareerObj>(this.mCareerObjs, this.mViewObj.Part_ItemCareerChoose, this.mViewObj.Content, careerIds.Count, true);
-        for (int i = 0; i < careerIds.Count; i++)
+        this.mCareerObjs = TAppUtility.Instance.AddViewInstantiate<Window_TransferCareerChoose.CareerObj>(this.mCareerObjs, this.mViewObj.Part_ItemCareerChoose, this.mViewObj.Content, careers.Count, true);
+        for (int i = 0; i < careers.Count; i++)
         {
-            this.mCareerObjs[i].InitItem(careerIds[i]);
+            this.mCareerObjs[i].InitItem(careers[i]);
             // Copied into a local so each button's closure captures its own career index.
-            int tempIdx = careerIds[i].Idx;
+            int tempIdx = careers[i].Idx;
             this.mCareerObjs[i].TBtnChoose.SetOnAduioClick(delegate
             {
                 BtnEvt_ChooseCareer(tempIdx);

@@ -113,7 +113,7 @@ public class Window_TrialBattleChoose : WindowBase
                 // SetOnClick is called on every open; the slot index sent is the position in the
                 // array, which C2S_TrialBattlePVE receives with the hero position stored in Init.
                 mChooseItemList[i].BtnChoose.SetOnClick(()=> {
-                    BtnEvt_EnterDevelopRace(tempIndex);
+                    BtnEvt_EnterTrialBattle(tempIndex);
                 });
             }
             else
@@ -123,7 +123,7 @@ public class Window_TrialBattleChoose : WindowBase
         }
     }
 
-    private void BtnEvt_EnterDevelopRace(int tempIndex)
+    private void BtnEvt_EnterTrialBattle(int tempIndex)
     {
         GameClient.Instance.SendMessage(MessageBridge.Instance.C2S_TrialBattlePVE(mCurHeroPos, tempIndex), true);
     }
