@@ -216,14 +216,13 @@ public class Part_BattleRole : MonoBehaviour
         }
 
         int disp = dmg.Num;
-        DmgResultType dader=dmg.ResultType;
-        DmgResultType trueDader = dader;
+        DmgResultType resultType=dmg.ResultType;
         var txt = TAppUtility.Instance.GetEnableObj(mDmgTextList, mView.Part_DmgText, mView.SkillTextRoot, true);
         txt.gameObject.SetActive(true);
         // This branch relies on the enum order: every DmgResultType whose value is below 5 is
         // treated as a hit that lowers health. Reordering the enum moves results in or out of this
         // branch.
-        if ((int)trueDader < 5)
+        if ((int)resultType < 5)
         {
             txt.transform.localPosition = new Vector3(0, 150, 0);
             txt.GetComponent<UIAnimationBaseCtrl>().DoSelfAnimation();
@@ -246,7 +245,7 @@ public class Part_BattleRole : MonoBehaviour
                 }
 
                 string numStr = "-" + disp;
-                if (trueDader == DmgResultType.HpDmgCrit)
+                if (resultType == DmgResultType.HpDmgCrit)
                 {
                     txt.color = new Color(1.0f, 0.5f, 0.0f);
                     numStr = string.Format("<size=70>{0}</size>", numStr);
@@ -259,11 +258,11 @@ public class Part_BattleRole : MonoBehaviour
                 txt.text = numStr;
             }
         }
-        else if (trueDader == DmgResultType.HpCureNormal || trueDader == DmgResultType.HpVampire)
+        else if (resultType == DmgResultType.HpCureNormal || resultType == DmgResultType.HpVampire)
         {
             txt.transform.localPosition = new Vector3(0, 180, 0);
             txt.color = Color.blue;
-            if (trueDader == DmgResultType.HpVampire)
+            if (resultType == DmgResultType.HpVampire)
             {
                 txt.text = LangMgr.GetByCnText("吸血") + "+" + disp;
             }
@@ -627,10 +626,10 @@ public class Part_BattleRole : MonoBehaviour
     public void HeroDown(RecordActionStr record, int upHero, Action del)
     {
         Window_Battle.Instance.AppendRecordStr(record);
-        // Despite the name, isChange is true for challenger fighters. It picks the team record and
-        // the exit direction: challengers slide 550 units left, defiers slide right.
-        bool isChange = MyRecordHero.IsChallenger();
-        BattleRecordTeam team = (isChange ? BattleMgr.Instance.CurRecord.ChallengerTeam : BattleMgr.Instance.CurRecord.DefierTeam);
+        // isChallenger picks the team record and the exit direction: challengers slide 550 units
+        // left, defiers slide right.
+        bool isChallenger = MyRecordHero.IsChallenger();
+        BattleRecordTeam team = (isChallenger ? BattleMgr.Instance.CurRecord.ChallengerTeam : BattleMgr.Instance.CurRecord.DefierTeam);
         team.HeroDown(MyRecordHero.UniquePos, upHero);
         TweenCallback callBack = delegate
         {
@@ -649,7 +648,7 @@ public class Part_BattleRole : MonoBehaviour
         };
 
         IsDead = true;
-        mView.Root.DOLocalMoveX(isChange ? -550 : 550, 0.25f).OnComplete(callBack);
+        mView.Root.DOLocalMoveX(isChallenger ? -550 : 550, 0.25f).OnComplete(callBack);
     }
 
     public void HeroUp(RecordActionStr record, int upHero, Action del)
@@ -659,15 +658,15 @@ public class Part_BattleRole : MonoBehaviour
         // the attack flag. It is cleared before the tweens end.
         IsPlayHeroUpAni = true;
         Window_Battle.Instance.AppendRecordStr(record);
-        bool isChange = MyRecordHero.IsChallenger();
+        bool isChallenger = MyRecordHero.IsChallenger();
         TweenCallback callBack = delegate { del(); };
-        BattleRecordTeam team = isChange ? BattleMgr.Instance.CurRecord.ChallengerTeam : BattleMgr.Instance.CurRecord.DefierTeam;
+        BattleRecordTeam team = isChallenger ? BattleMgr.Instance.CurRecord.ChallengerTeam : BattleMgr.Instance.CurRecord.DefierTeam;
         if (upHero >= 0)
         {
-            int heroList = team.HeroUp(MyRecordHero.UniquePos, upHero);
+            int joinIndex = team.HeroUp(MyRecordHero.UniquePos, upHero);
             // HeroMap is indexed by upHero modulo 50. For example, 53 gives slot 3.
-            int index = upHero % 50;
-            Window_Battle.Instance.InitRole(this, team.HeroMap[index], heroList, false);
+            int index = upHero % BattleRecordTeam.max_team_member;
+            Window_Battle.Instance.InitRole(this, team.HeroMap[index], joinIndex, false);
         }
         else
         {
