@@ -2277,7 +2277,7 @@ public class ConfigHelper:
         return r;
     }
 
-    public CAchievement GetAchievementByCopy(int idx)
+    public CAchievement GetAchievementByNoCopy(int idx)
     {
         CAchievement r = null;
 
@@ -3469,15 +3469,15 @@ public class ConfigHelper:
             {
                 continue;
             }
-            List<CPrestige> testRoot;
-            // TryGetValue leaves testRoot null on a miss, which starts a new list for that Belong.
-            res.TryGetValue(i.Belong, out testRoot);
-            if (testRoot == null)
+            List<CPrestige> belongList;
+            // TryGetValue leaves belongList null on a miss, which starts a new list for that Belong.
+            res.TryGetValue(i.Belong, out belongList);
+            if (belongList == null)
             {
-                testRoot = new List<CPrestige>();
-                res[i.Belong] = testRoot;
+                belongList = new List<CPrestige>();
+                res[i.Belong] = belongList;
             }
-            testRoot.Add(i);
+            belongList.Add(i);
         }
 
         return res;

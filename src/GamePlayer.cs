@@ -95,8 +95,8 @@ public sealed class GamePlayer
     /// </summary>
     public int GetAge()
     {
-        int login_month = (int)((AppTimer.CurTimeStampMsSecond - BirthTime) / 86400000L);
-        int age = 16 + login_month;
+        int elapsedDays = (int)((AppTimer.CurTimeStampMsSecond - BirthTime) / 86400000L);
+        int age = 16 + elapsedDays;
         return age;
     }
 }

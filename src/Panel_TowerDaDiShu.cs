@@ -204,12 +204,12 @@ public class Panel_TowerDaDiShu : SubPanel
         for (int i = 0; i < mViewObj.TextScores.Count; i++)
         {
             TowerDiShuEnum diShuEnum = (TowerDiShuEnum)i;
-            int type = 0;
+            int count = 0;
             if (mScoreDic.ContainsKey(diShuEnum))
             {
-                type = mScoreDic[diShuEnum];
+                count = mScoreDic[diShuEnum];
             }
-            mViewObj.TextScores[i].text = type.ToString();
+            mViewObj.TextScores[i].text = count.ToString();
         }
     }
 
@@ -302,10 +302,10 @@ public class Panel_TowerDaDiShu : SubPanel
             mChooseItemIndexs[mCurSeq] = index;
             int addScore = posItem.GetScore(temp.PromDic);
             mCurScore += addScore;
-            int type = 0;
-            mScoreDic.TryGetValue((TowerDiShuEnum)posItem.Type, out type);
-            type += 1;
-            mScoreDic[(TowerDiShuEnum)posItem.Type] = type;
+            int count = 0;
+            mScoreDic.TryGetValue((TowerDiShuEnum)posItem.Type, out count);
+            count += 1;
+            mScoreDic[(TowerDiShuEnum)posItem.Type] = count;
             FreshGameScore();
         }
 
@@ -341,14 +341,14 @@ public class Panel_TowerDaDiShu : SubPanel
             }
             this.mIsSendMsg = false;
             SymmetricPacket.S2C_TowerDaDiShuFinish packet = MessageBridge.Instance.GetPacket_S2C<SymmetricPacket.S2C_TowerDaDiShuFinish>(SymmetricEnum.TowerDaDiShuFinish, ios);
-            int domianCount = 0;
+            int blueCount = 0;
             // These names are passed to TowerGameStatis in this order: Lan, Zi, YouNianShu.
-            mScoreDic.TryGetValue(TowerDiShuEnum.Lan, out domianCount);
+            mScoreDic.TryGetValue(TowerDiShuEnum.Lan, out blueCount);
             int purpleCount = 0;
             mScoreDic.TryGetValue(TowerDiShuEnum.Zi, out purpleCount);
             int goldCount = 0;
             mScoreDic.TryGetValue(TowerDiShuEnum.YouNianShu, out goldCount);
-            TowerGameStatis statis = new TowerGameStatis(domianCount, purpleCount, goldCount, mCurScore);
+            TowerGameStatis statis = new TowerGameStatis(blueCount, purpleCount, goldCount, mCurScore);
             Window_TowerGameFinish finishWindow = UIRootMgr.Instance.OpenWindow<Window_TowerGameFinish>(WinName.Window_TowerGameFinish, CloseUIEvent.None);
             List<TowerGameStatis> gameStatis = new List<TowerGameStatis>();
             gameStatis.Add(statis);

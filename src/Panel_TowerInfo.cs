@@ -442,8 +442,8 @@ public class Panel_TowerInfo : SubPanel
         int robMax = GameConstUtils.num_tower_rob;
         // Raid is offered only while the target can still be robbed and the player has raids left;
         // otherwise the same button starts a spar.
-        bool isPvE = otherTowerInfo.RobbedNum < GameConstUtils.num_tower_robbed && accessor.RobNum < robMax;
-        mViewObj.BtnDevelopTower.TextBtn.text = isPvE ? LangMgr.GetTextFormat("掠夺({0}/{1})", Mathf.Min(accessor.RobNum, robMax), robMax) : LangMgr.GetText("切磋");
+        bool canRob = otherTowerInfo.RobbedNum < GameConstUtils.num_tower_robbed && accessor.RobNum < robMax;
+        mViewObj.BtnDevelopTower.TextBtn.text = canRob ? LangMgr.GetTextFormat("掠夺({0}/{1})", Mathf.Min(accessor.RobNum, robMax), robMax) : LangMgr.GetText("切磋");
         UIExtend.SetOnAduioClick(mViewObj.BtnDevelopTower, () => { BtnEvt_EnterPvP(otherTowerInfo.PlayerIdx); });
         mViewObj.BtnDevelopTower.image.sprite = UIRootMgr.Instance.CommonAtlas.GetSprite("btn_anniu_7");
 

@@ -101,15 +101,15 @@ public class Part_BannerTips : MonoBehaviour
         if (mShowing)
         {
             Vector3 pos = mViewObj.TextContent.transform.localPosition;
-            float deltaTime = 0f;
+            float timeScaleFactor = 0f;
             if (Time.timeScale>0)
             {
                 // Multiplying by 1/timeScale cancels the time scale, so the banner scrolls at
                 // mSpeed pixels per real second. At timeScale 0.5 the factor is 2. At timeScale 0
                 // the factor stays 0 and the banner stops.
-                deltaTime = 1f / Time.timeScale;
+                timeScaleFactor = 1f / Time.timeScale;
             }
-            mViewObj.TextContent.transform.localPosition = new Vector3(pos.x - mSpeed * Time.deltaTime * deltaTime, pos.y, pos.z);
+            mViewObj.TextContent.transform.localPosition = new Vector3(pos.x - mSpeed * Time.deltaTime * timeScaleFactor, pos.y, pos.z);
             // Done once the text has moved past a full screen width, plus its own width, plus
             // WAIT_WIDTH. With a 1080 screen and 400-wide text, that is below -1680.
             if (mViewObj.TextTipsTrans.anchoredPosition.x < -(Screen.width + WAIT_WIDTH + mViewObj.TextTipsTrans.sizeDelta.x))

@@ -86,10 +86,10 @@ public class RaceGuessAccessor {
         // missing, the lookup falls through to the name map.
         if (playerId <= 0)
         {
-            CBattleSetting repetoire = CBattleSetting.Fetcher.GetCBattleSettingNoCopy(GameConstUtils.id_grade_race_battle_setting);
-            if (repetoire != null)
+            CBattleSetting battleSetting = CBattleSetting.Fetcher.GetCBattleSettingNoCopy(GameConstUtils.id_grade_race_battle_setting);
+            if (battleSetting != null)
             {
-                return repetoire.Name;
+                return battleSetting.Name;
             }
         }
         string playerName = string.Empty;

@@ -112,12 +112,12 @@ public class RaceGuessItem {
         int matchIndex = GetDoubleRaceMatchIndex();
 
         int[] minMatchIDList = GameConstUtils.array_double_race_lose_min_match_index;
-        bool lose = true;
-        // Round 0, and any round past the table, keeps lose true; otherwise a match index below
+        bool isWinnerGroup = true;
+        // Round 0, and any round past the table, keeps isWinnerGroup true; otherwise a match index below
         // the table value sets it.
         if (round > 0 && round < minMatchIDList.Length)//第一轮没有败者组
         {
-            lose = matchIndex < minMatchIDList[round];
+            isWinnerGroup = matchIndex < minMatchIDList[round];
         }
 
 
@@ -126,7 +126,7 @@ public class RaceGuessItem {
         int finalRound = GameConstUtils.time_double_race_knockout_battle.Length - 1;//决赛默认最后一个位置
         if (round < finalRound)
         {
-            return string.Format("第{0}轮{1}{2}", TUtility.GetRankNumStrLower(round + 1), (lose ? "胜者组" : "败者组"), team);
+            return string.Format("第{0}轮{1}{2}", TUtility.GetRankNumStrLower(round + 1), (isWinnerGroup ? "胜者组" : "败者组"), team);
         }
 
         return "决赛";

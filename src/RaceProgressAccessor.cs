@@ -26,10 +26,10 @@ public class RaceProgressAccessor {
     public bool IsRefresh()
     {
         // True as soon as any group's end time has passed; an empty list never asks for a refresh.
-        long switchTime = AppTimer.CurTimeStampMsSecond;
+        long now = AppTimer.CurTimeStampMsSecond;
         for (int i = 0; i < ProgressList.Count; i++)
         {
-            if (switchTime > ProgressList[i].EndTime)
+            if (now > ProgressList[i].EndTime)
             {
                 return true;
             }
