@@ -79,7 +79,7 @@ public class InventoryMap
     /// </summary>
     /// <param name="type"></param>
     /// <returns></returns>
-    public int GetInventoryCount(ItemInventoryType type = 0)
+    public int GetInventoryCount(ItemInventoryType type = ItemInventoryType.None)
     {
         // Only item maps count by stacks; the other maps return their entry count and ignore type.
         if (mType == InventoryType.Items)

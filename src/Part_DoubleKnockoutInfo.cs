@@ -34,8 +34,8 @@ public class Part_DoubleKnockoutInfo : SmallViewObj
         TextStartTime = view.GetCommon<Text>("TextStartTime");
         Bg = view.GetCommon<RectTransform>("Bg");
         Grid = view.GetCommon<RectTransform>("Grid");
-        VsGroup0 = new Panel_DoubleRaceKnockoutGroup((UIViewBase)view.GetCommon<UIViewBase>("VsGroup0"));
-        VsGroup1 = new Panel_DoubleRaceKnockoutGroup((UIViewBase)view.GetCommon<UIViewBase>("VsGroup1"));
+        VsGroup0 = new Panel_DoubleRaceKnockoutGroup(view.GetCommon<UIViewBase>("VsGroup0"));
+        VsGroup1 = new Panel_DoubleRaceKnockoutGroup(view.GetCommon<UIViewBase>("VsGroup1"));
         PanelRectTrans = view.GetComponent<RectTransform>();
     }
 

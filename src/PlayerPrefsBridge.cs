@@ -272,7 +272,7 @@ public class PlayerPrefsBridge{
         // The medal, decorate and book bitsets are taken as objects here, while their own
         // snapshots rebuild them from base-10 strings.
         mPlayerData.Name = msg.Name;
-        mPlayerData.PlayerIdx = (int)msg.Idx;
+        mPlayerData.PlayerIdx = msg.Idx;
         mPlayerData.Diamond = msg.Diamond;
         mPlayerData.Gold = msg.Gold;
         mPlayerData.Potential = msg.Potential;
@@ -2327,7 +2327,7 @@ public class PlayerPrefsBridge{
             {
                 // One tip per repeat, spaced MinOffsetTime seconds apart; e.g. RepeatNum 3 with
                 // offset 60 schedules now, +60 s and +120 s.
-                UIRootMgr.Instance.Window_UpTips.InitBannerTips(msg.Context, AppTimer.CurTimeStampMsSecond + (msg.MinOffsetTime * 1000) * i, true);
+                UIRootMgr.Instance.Window_UpTips.InitBannerTips(msg.Context, AppTimer.CurTimeStampMsSecond + msg.MinOffsetTime * AppTimer.SecondMsSecond * i, true);
             }
         }
 	}

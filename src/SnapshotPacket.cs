@@ -120,7 +120,7 @@ public class SnapshotPacket
 		IsHaveNewMail = ios.ReadBoolean();
 		// The hour offset is signed, so zones west of UTC arrive as negative values, for example
 		// 0xFB reads as -5.
-		OffsetHourToUtc = (sbyte) ios.ReadSByte();
+		OffsetHourToUtc = ios.ReadSByte();
 		CurServerId = ios.ReadInt32();
 		ServerTime = ios.ReadInt64();
 		DevelopAccessor = new DevelopAccessor();
@@ -818,7 +818,7 @@ public class SnapshotPacket
 		Record = new BattleRecordStr();
 		// The packet's own code is passed through so the record reader knows which packet it came
 		// from. This one holds actions only, with no end block.
-		Record.ReadFrom(ios, BattleRecordStr.RecordType.OnlyAction, (short) NetCode);
+		Record.ReadFrom(ios, BattleRecordStr.RecordType.OnlyAction, NetCode);
 		}
 
 		public override void WriteTo(BinaryWriter ios)
@@ -843,7 +843,7 @@ public class SnapshotPacket
 		{
 		Record = new BattleRecordStr();
 		// This variant is read as ContainEnd, so the record includes its end block.
-		Record.ReadFrom(ios, BattleRecordStr.RecordType.ContainEnd, (short) NetCode);
+		Record.ReadFrom(ios, BattleRecordStr.RecordType.ContainEnd, NetCode);
 		}
 
 		public override void WriteTo(BinaryWriter ios)

@@ -1196,9 +1196,8 @@ public class SymmetricPacket
         public override void ReadFrom(BinaryReader ios)
         {
             BattleStr = new BattleRecordStr();
-            // The record is read with the start-containing type and the value 16, which matches
-            // this packet's code.
-            BattleStr.ReadFrom(ios, BattleRecordStr.RecordType.ConstainStart,16);
+            // The record is read with the start-containing type and this packet's code.
+            BattleStr.ReadFrom(ios, BattleRecordStr.RecordType.ConstainStart, NetCode);
         }
 
         public override void WriteTo(BinaryWriter ios)

@@ -359,7 +359,7 @@ public class Window_Battle : WindowBase
 
     public void AppendDecs(string str, bool needClear = false)
     {
-        mViewObj.BattleDescScroll.AddTextCheckCanNewText(str.ToString(), needClear);
+        mViewObj.BattleDescScroll.AddTextCheckCanNewText(str, needClear);
         mViewObj.BattleDescScroll.MoveBottom();
     }
 
@@ -367,7 +367,7 @@ public class Window_Battle : WindowBase
     {
         // Adds a CRLF only when the text does not already end with one, so lines are never
         // doubled.
-        if (!str.ToString().EndsWith("\r\n"))
+        if (!str.EndsWith("\r\n"))
         {
             str = string.Format("{0}\r\n", str);
         }

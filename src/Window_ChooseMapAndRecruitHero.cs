@@ -385,7 +385,7 @@ public class Window_ChooseMapAndRecruitHero : WindowBase
         if (isLock)
         {
             // Lock cost grows with the number of unlocked races; see GetCostDiamond.
-            GoodsDrop item = new GoodsDrop() { GoodsIdx = 2, Amount = GetCostDiamond(mUnLockSpeicesList.Count), MyType = CLoot.LootType.Money};
+            GoodsDrop item = new GoodsDrop() { GoodsIdx = (int)GamePlayer.WealthType.Diamond, Amount = GetCostDiamond(mUnLockSpeicesList.Count), MyType = CLoot.LootType.Money};
             allCost.Add(item);
         }
         mCostItemList = TAppUtility.Instance.AddItemInstantiate(mCostItemList,

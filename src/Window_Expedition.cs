@@ -438,7 +438,7 @@ public class Window_Expedition : WindowBase
         }
         mRewardDecorateList = TAppUtility.Instance.AddItemInstantiate(mRewardDecorateList, mViewObj.Part_ItemIconWithNum, mViewObj.RootRewardDecorate, decorateReward, true);
 
-        List<CBookCareer> npcBookCareers = CBattleSetting.GetNpcBookCareers((int)accessor.MaxHeroLevel, accessor.NpcList);
+        List<CBookCareer> npcBookCareers = CBattleSetting.GetNpcBookCareers(accessor.MaxHeroLevel, accessor.NpcList);
 
         if (mEnemyHeroObjList == null)
         {
@@ -452,7 +452,7 @@ public class Window_Expedition : WindowBase
         {
             if (i < npcBookCareers.Count)
             {
-                mEnemyHeroObjList[i].InitNpcItem((int)accessor.MaxHeroLevel, npcBookCareers[i], accessor.GetNpcHp(i));
+                mEnemyHeroObjList[i].InitNpcItem(accessor.MaxHeroLevel, npcBookCareers[i], accessor.GetNpcHp(i));
             }
             else
             {
@@ -490,7 +490,7 @@ public class Window_Expedition : WindowBase
             if (i < listHeros.Count && listHeros[i].Index >= 0)
             {
                 HeroPosItemWithHp item = listHeros[i];
-                HeroItem hero = PlayerPrefsBridge.Instance.GetHeroByPosInInventory((int)item.Index);
+                HeroItem hero = PlayerPrefsBridge.Instance.GetHeroByPosInInventory(item.Index);
                 if (hero == null)
                 {
                     cur.InitNull(false);

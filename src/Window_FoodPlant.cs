@@ -496,9 +496,9 @@ public class Window_FoodPlant : WindowBase
     private void WhenPlantSeedAdd()
     {
         // Guide step 22 is finished as soon as a sowing prompt opens, before the player confirms.
-        if (!Window_Guide.IsStepFinished(22))//播种
+        if (!Window_Guide.IsStepFinished((int)GuideStepNum._22))//播种
         {
-            Window_Guide.FinishGuideByOut(22, FreshGuide);
+            Window_Guide.FinishGuideByOut((int)GuideStepNum._22, FreshGuide);
         }
     }
     /// <summary>

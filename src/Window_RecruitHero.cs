@@ -201,7 +201,7 @@ public class Window_RecruitHero : WindowBase
 		{
 			GoodsDrop goodsDrop = new GoodsDrop
 			{
-				GoodsIdx = 2,
+				GoodsIdx = (int)GamePlayer.WealthType.Diamond,
 				Amount = GetCostDiamond(mUnLockSpeicesList.Count),
 				MyType = CLoot.LootType.Money
 			};
