@@ -83,17 +83,17 @@ public class ActivityTests
 
         // three knights (pushed with the heartbeat's answer) start 城门守卫; the server's reply has its group
         // 铁壁防线 (BinaryFlag 1 of Sort 2) unlocked besides 双剑合璧, so the group bonus shows
-        GameHarness.Server.SetReply(0, "#frame 1 11\n@ u8:Count\n3\n@ i32:Pos\ti32:HeroIdx\tu8:CurLevel\tu8:TrainNum\ti16:CurExp\tbutf:Name\ti16[]:Nature\ti32[]:CareerList\ti32[]:AtkSpellList\ti32[]:SpellBooks\ti32[]:TalentBooks\tu8:PromFakeMap\tu8:TalentMap\n"
+        GameHarness.Server.SetReply((short)SymmetricEnum.Ping, "#frame 1 11\n@ u8:Count\n3\n@ i32:Pos\ti32:HeroIdx\tu8:CurLevel\tu8:TrainNum\ti16:CurExp\tbutf:Name\ti16[]:Nature\ti32[]:CareerList\ti32[]:AtkSpellList\ti32[]:SpellBooks\ti32[]:TalentBooks\tu8:PromFakeMap\tu8:TalentMap\n"
             + "10\t1201000001\t6\t0\t0\t甲\t1\t1301000001\t\t\t\t0\t0\n11\t1201000001\t6\t0\t0\t乙\t1\t1301000001\t\t\t\t0\t0\n12\t1201000001\t6\t0\t0\t丙\t1\t1301000001\t\t\t\t0\t0\n#frame 0 0\n");
         Assert.True(GameHarness.StepUntil(() => PlayerPrefsBridge.Instance.GetHeroByPosInInventory(12) != null), GameHarness.Screen());
-        GameHarness.Server.SetReply(0, null);
-        GameHarness.Server.SetReply(64, "#frame 1 47\n@ i64:TotalWorkTime\tu8:WorkUnlock\tu8:Sort\ti64:Unlock\tu8:Sort\ti64:Unlock\tu8:WorkMap\ti32:WorkIdx\ti64:StartTime\ti32[]:HeroList\n7200000\t2\t1\t2\t2\t2\t1\t1208000002\t{Now}\t10,11,12\n#frame 0 64\n");
+        GameHarness.Server.SetReply((short)SymmetricEnum.Ping, null);
+        GameHarness.Server.SetReply((short)SymmetricEnum.WorkStart, "#frame 1 47\n@ i64:TotalWorkTime\tu8:WorkUnlock\tu8:Sort\ti64:Unlock\tu8:Sort\ti64:Unlock\tu8:WorkMap\ti32:WorkIdx\ti64:StartTime\ti32[]:HeroList\n7200000\t2\t1\t2\t2\t2\t1\t1208000002\t{Now}\t10,11,12\n#frame 0 64\n");
         GameHarness.Do("click Window_Work/PanelWork/Content/Part_WorkItem(Clone)#2/TBtnWorkFinish");
         for (int i = 1; i <= 3; i++) GameHarness.Do("click Window_WorkSelectHero/RootItem/Part_WorkSelectHeroItem(Clone)#" + i + "/BtnFrame");
         GameHarness.Do("click Window_WorkSelectHero/TBtnStartWork");
         Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_Work/PanelWork/Content/Part_WorkItem(Clone)#2/TextGroupAddition") != null), GameHarness.Screen());
         Assert.Equal("组合加成：2金币/分钟", TextOf("Window_Work/PanelWork/Content/Part_WorkItem(Clone)#2/TextGroupAddition"));
-        GameHarness.Server.SetReply(64, null);
+        GameHarness.Server.SetReply((short)SymmetricEnum.WorkStart, null);
 
         GameHarness.Do("click Window_Work/TBtnWorkGroup");
         Assert.Equal("NO.1 双剑合璧", TextOf("Window_Work/PanelWorkGroup/ScrollView/Content/Part_WorkGroupItem(Clone)/TextSort"));
@@ -162,10 +162,10 @@ public class ActivityTests
         Assert.NotNull(GameHarness.Find("Window_MessageBox"));
         GameHarness.Do("click Window_MessageBox/Bg/BtnOk");
         // a hero (pushed with the heartbeat's answer) seated and unloaded again leaves nobody seated: still refused
-        GameHarness.Server.SetReply(0, "#frame 1 11\n@ u8:Count\n1\n@ i32:Pos\ti32:HeroIdx\tu8:CurLevel\tu8:TrainNum\ti16:CurExp\tbutf:Name\ti16[]:Nature\ti32[]:CareerList\ti32[]:AtkSpellList\ti32[]:SpellBooks\ti32[]:TalentBooks\tu8:PromFakeMap\tu8:TalentMap\n"
+        GameHarness.Server.SetReply((short)SymmetricEnum.Ping, "#frame 1 11\n@ u8:Count\n1\n@ i32:Pos\ti32:HeroIdx\tu8:CurLevel\tu8:TrainNum\ti16:CurExp\tbutf:Name\ti16[]:Nature\ti32[]:CareerList\ti32[]:AtkSpellList\ti32[]:SpellBooks\ti32[]:TalentBooks\tu8:PromFakeMap\tu8:TalentMap\n"
             + "20\t1201000001\t6\t0\t0\t丁\t1\t1301000001\t\t\t\t0\t0\n#frame 0 0\n");
         Assert.True(GameHarness.StepUntil(() => PlayerPrefsBridge.Instance.GetHeroByPosInInventory(20) != null), GameHarness.Screen());
-        GameHarness.Server.SetReply(0, null);
+        GameHarness.Server.SetReply((short)SymmetricEnum.Ping, null);
         GameHarness.Do("click Window_ExpeditionFormat/BtnBack");
         GameHarness.Find("Window_DailyActivity/Content").transform.GetChild(0).GetComponentInChildren<Button>().onClick.Invoke();
         Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_ExpeditionFormat/PanelInventory/Panel_HeroInventory(Clone)/RootItem/Part_HeroInvenItem(Clone)/BtnFrame") != null), GameHarness.Screen());

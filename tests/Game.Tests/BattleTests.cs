@@ -42,7 +42,7 @@ public class BattleTests
 
         // replay: the stand-in sends the saved record (sym_38, here with the bandits' chief entering when the
         // bandit falls: the log names him); a replay can be sped up
-        GameHarness.Server.SetReply(38, System.IO.File.ReadAllText(System.IO.Path.Combine(GameHarness.RepoRoot, "stubs", "Server", "replies", "sym_38.txt"))
+        GameHarness.Server.SetReply((short)SymmetricEnum.ReplayBattle, System.IO.File.ReadAllText(System.IO.Path.Combine(GameHarness.RepoRoot, "stubs", "Server", "replies", "sym_38.txt"))
             .Replace("1201001001\t山贼\t0\t0\t300\t300\t\n", "1201001002\t山贼头目\t0\t0\t500\t500\t\n")
             .Replace("山贼\t0\t0\t1\n", "山贼\t0\t0\t2\n@ i32:HeroIdx\tbutf:Name\tu8:HeroType\ti32:BookCareer\ti32:Hp\ti32:MaxHp\n1201001001\t山贼\t0\t0\t300\t300\n")
             .Replace("9001\t3\n", "9001\t5\n")
@@ -54,7 +54,7 @@ public class BattleTests
         WaitForEnd();
         Assert.Contains("300点伤害", Log());
         Assert.Contains("山贼头目上场了", Log());
-        GameHarness.Server.SetReply(38, null);
+        GameHarness.Server.SetReply((short)SymmetricEnum.ReplayBattle, null);
         Assert.Equal(1f, Time.timeScale);
         GameHarness.Do("click Window_Battle/EndRoot/EndTBtn");
         Assert.Null(GameHarness.Find("Window_Battle"));
@@ -73,7 +73,7 @@ public class BattleTests
     public void J16_ASimpleBattlePlaysAndItsRecordReplays()
     {
         GameHarness.LoginToLobby();
-        GameHarness.Server.SetReply(61, SimpleBattle);
+        GameHarness.Server.SetReply((short)SymmetricEnum.DevelopRaceChallenge, SimpleBattle);
         bool ended = false;
         BattleMgr.Instance.SetSimpleBattleEndCallback(() => ended = true);
         GameClient.Instance.SendMessage(MessageBridge.Instance.C2S_DevelopRaceChallenge());
@@ -90,7 +90,7 @@ public class BattleTests
         GameHarness.Do("click Window_SimpleBattle/BtnBack");
         Assert.True(ended);
         Assert.Null(GameHarness.Find("Window_SimpleBattle"));
-        GameHarness.Server.SetReply(61, null);
+        GameHarness.Server.SetReply((short)SymmetricEnum.DevelopRaceChallenge, null);
     }
 
     // The trial choice has no opener in this fragment: it is opened through UIRootMgr as its caller

@@ -24,8 +24,8 @@ public class InventoryTests
     public void WarehouseSellsSpellBooksThroughTheNumberChooser()
     {
         GameHarness.LoginToLobby();
-        GameHarness.Server.SetReply(7, "#frame 1 8\n@ bool:IsAll\tu8:LootType\ti16:Count\n1\t6\t1\n@ i32:Idx\ti32:Num\n1104000001\t3\n#frame 0 7\n");
-        GameHarness.Server.SetReply(62, "#frame 1 8\n@ bool:IsAll\tu8:LootType\ti16:Count\n0\t6\t1\n@ i32:Idx\ti32:Num\n1104000001\t1\n"
+        GameHarness.Server.SetReply((short)SymmetricEnum.PullInfo, "#frame 1 8\n@ bool:IsAll\tu8:LootType\ti16:Count\n1\t6\t1\n@ i32:Idx\ti32:Num\n1104000001\t3\n#frame 0 7\n");
+        GameHarness.Server.SetReply((short)SymmetricEnum.SellItem, "#frame 1 8\n@ bool:IsAll\tu8:LootType\ti16:Count\n0\t6\t1\n@ i32:Idx\ti32:Num\n1104000001\t1\n"
             + "#frame 0 62\n@ u8:Drops\n1\n@ u8:LootType\ti32:GoodsIdx\ti32:Amount\n1\t1\t200\n");
         try
         {
@@ -47,8 +47,8 @@ public class InventoryTests
         }
         finally
         {
-            GameHarness.Server.SetReply(7, null);
-            GameHarness.Server.SetReply(62, null);
+            GameHarness.Server.SetReply((short)SymmetricEnum.PullInfo, null);
+            GameHarness.Server.SetReply((short)SymmetricEnum.SellItem, null);
             GameHarness.Do("click Window_Inventorys/BtnBack");
         }
         Assert.False(IsOpen<Window_Inventorys>(WinName.Window_Inventorys));
@@ -70,12 +70,12 @@ public class InventoryTests
         Assert.Equal("钻石不足", TextOf("Window_MessageBox/Bg/TextContent"));
         GameHarness.Do("click Window_MessageBox/Bg/BtnOk");
         // a refresh (10 diamonds) brings a store with no goods: the old goods' row goes
-        GameHarness.Server.SetReply(83, "#frame 1 57\n@ i16:FreshNum\ti32:BuyStatus\ti64:NextFreshTime\tu8:Count\n1\t0\t2524608000000\t0\n#frame 0 83\n");
+        GameHarness.Server.SetReply((short)SymmetricEnum.FreshMysteryProduct, "#frame 1 57\n@ i16:FreshNum\ti32:BuyStatus\ti64:NextFreshTime\tu8:Count\n1\t0\t2524608000000\t0\n#frame 0 83\n");
         GameHarness.Do("click Window_MysteryShop/BtnFresh");
         GameHarness.Do("click Window_MessageBox/Bg/BtnOk");
         Assert.True(GameHarness.StepUntil(() => TextOf("Window_MysteryShop/BtnFresh/TextBtn") == "20/刷新"), GameHarness.Screen());
         Assert.Null(GameHarness.Find("Window_MysteryShop/RootGoods/Part_ItemMysteryGoods(Clone)"));
-        GameHarness.Server.SetReply(83, null);
+        GameHarness.Server.SetReply((short)SymmetricEnum.FreshMysteryProduct, null);
 
         GameHarness.Do("click Window_MysteryShop/Item1/BtnBuy");
         Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_DrawCard/Root/RootItem/TextName") != null), GameHarness.Screen() + FrameLoop.LastException);

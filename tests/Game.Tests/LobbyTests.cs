@@ -35,10 +35,10 @@ public class LobbyTests
         Assert.Null(GameHarness.Find("Window_DailyActivity"));
 
         // a marquee from the server (SnapshotBanner, here with the heartbeat's answer) runs in the lobby's banner
-        GameHarness.Server.SetReply(0, "#frame 1 70\n@ i32:RepeatNum\tutf:Context\ti32:MinOffsetTime\n1\t今晚八点维护\t60\n#frame 0 0\n");
+        GameHarness.Server.SetReply((short)SymmetricEnum.Ping, "#frame 1 70\n@ i32:RepeatNum\tutf:Context\ti32:MinOffsetTime\n1\t今晚八点维护\t60\n#frame 0 0\n");
         Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_UpTips/Part_BannerTips/Root/TextContent") != null
             && Text("Window_UpTips/Part_BannerTips/Root/TextContent") == "今晚八点维护"), GameHarness.Screen());
-        GameHarness.Server.SetReply(0, null);
+        GameHarness.Server.SetReply((short)SymmetricEnum.Ping, null);
     }
 
     [Fact]

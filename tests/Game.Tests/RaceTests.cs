@@ -54,7 +54,7 @@ public class RaceTests
         GameHarness.Do("click Window_CupRace/BtnBack");
         // the point stage's fights ended 5 s ago: the panel shows, waiting for the stage's end
         long end = AppTimer.CurTimeStampMsSecond - 5000;
-        GameHarness.Server.SetReply(29, "#frame 1 28\n@ i16:Sort\tu8:Stage\ti64:Fresh\ti64:a\ti64:b\ti64:c\ti64:d\tu8:e\tu8:f\tu8:g\tu8:h\n"
+        GameHarness.Server.SetReply((short)SymmetricEnum.PullCupRace, "#frame 1 28\n@ i16:Sort\tu8:Stage\ti64:Fresh\ti64:a\ti64:b\ti64:c\ti64:d\tu8:e\tu8:f\tu8:g\tu8:h\n"
             + $"1\t1\t4102444900000\t{end}\t{end + 60000}\t4102444800000\t4102444800000\t0\t0\t0\t0\n#frame 1 29\n"
             + "@ i16:Sort\tu8:a\tbool:b\tu8:c\ti64:d\ti16:e\tu8:f\tu8:g\ti32:h\tutf:i\ti32:j\n1\t0\t1\t1\t0\t120\t3\t1\t4\t红队长\t2\n#frame 0 29\n");
         try
@@ -67,7 +67,7 @@ public class RaceTests
         }
         finally
         {
-            GameHarness.Server.SetReply(29, null);
+            GameHarness.Server.SetReply((short)SymmetricEnum.PullCupRace, null);
         }
         GameHarness.Do("click Window_RaceList/BtnBack");
         Assert.Null(UIRootMgr.Instance.GetOpenWindow<Window_CupRace>(WinName.Window_CupRace));
@@ -86,7 +86,7 @@ public class RaceTests
     public void J19_CupRaceKnockoutShowsTheGroupAndReplaysItsBattle()
     {
         GameHarness.LoginToLobby();
-        GameHarness.Server.SetReply(29, KnockoutCupRace);
+        GameHarness.Server.SetReply((short)SymmetricEnum.PullCupRace, KnockoutCupRace);
         try
         {
             UIRootMgr.Instance.OpenWindow<Window_RaceList>(WinName.Window_RaceList, CloseUIEvent.CloseAll).OpenWindow();
@@ -119,7 +119,7 @@ public class RaceTests
         }
         finally
         {
-            GameHarness.Server.SetReply(29, null);
+            GameHarness.Server.SetReply((short)SymmetricEnum.PullCupRace, null);
         }
         Assert.Null(UIRootMgr.Instance.GetOpenWindow<Window_CupRace>(WinName.Window_CupRace));
     }

@@ -102,9 +102,9 @@ public class TowerTests
     static void OpenTodaysTowerGame(TowerGameEnum game, string pullTowerGame)
     {
         GameHarness.LoginToLobby();
-        GameHarness.Server.SetReply(8, ThreeHeroes);
-        GameHarness.Server.SetReply(114, System.IO.File.ReadAllText(System.IO.Path.Combine(GameHarness.RepoRoot, "stubs", "Server", "replies", "sym_114.txt")).Replace("\n0\t0\t0\t2\t1\t0\t0\n", "\n" + (int)game + "\t0\t0\t2\t1\t0\t0\n"));
-        GameHarness.Server.SetReply(115, pullTowerGame);
+        GameHarness.Server.SetReply((short)SymmetricEnum.RecruitHero, ThreeHeroes);
+        GameHarness.Server.SetReply((short)SymmetricEnum.PullTowerInfo, System.IO.File.ReadAllText(System.IO.Path.Combine(GameHarness.RepoRoot, "stubs", "Server", "replies", "sym_114.txt")).Replace("\n0\t0\t0\t2\t1\t0\t0\n", "\n" + (int)game + "\t0\t0\t2\t1\t0\t0\n"));
+        GameHarness.Server.SetReply((short)SymmetricEnum.PullTowerGame, pullTowerGame);
         GameClient.Instance.SendMessage(MessageBridge.Instance.C2S_RecruitHero(0, 0), true);
         Assert.True(GameHarness.StepUntil(() => PlayerPrefsBridge.Instance.GetHeroByPosInInventory(3) != null), GameHarness.Screen());
         PlayerPrefsBridge.Instance.TowerAccessor.NextFreshTime = 0;
@@ -114,9 +114,9 @@ public class TowerTests
 
     static void ClearTowerGameReplies()
     {
-        GameHarness.Server.SetReply(8, null);
-        GameHarness.Server.SetReply(114, null);
-        GameHarness.Server.SetReply(115, null);
+        GameHarness.Server.SetReply((short)SymmetricEnum.RecruitHero, null);
+        GameHarness.Server.SetReply((short)SymmetricEnum.PullTowerInfo, null);
+        GameHarness.Server.SetReply((short)SymmetricEnum.PullTowerGame, null);
         PlayerPrefsBridge.Instance.TowerAccessor.NextFreshTime = 0;
     }
 
@@ -238,7 +238,7 @@ public class TowerTests
         Assert.True(GameHarness.StepUntil(() => GameHarness.Find("Window_SpTrainStart/TextRemainNum") != null), GameHarness.Screen());
         Assert.Equal("今日剩余特训次数：" + GameConstUtils.train_sp_daily_max, Text("Window_SpTrainStart/TextRemainNum"));
 
-        GameHarness.Server.SetReply(8, ThreeHeroes);
+        GameHarness.Server.SetReply((short)SymmetricEnum.RecruitHero, ThreeHeroes);
         GameHarness.Server.SetReply((short)SymmetricEnum.TrainSpEnterPVE, File.ReadAllText(Path.Combine(GameHarness.RepoRoot, "stubs", "Server", "replies", "sym_128.txt"))
             + "#frame 0 " + (int)SymmetricEnum.TrainSpEnterPVE + "\n@ i32:TrainSpWinNum\n1\n");
         GameHarness.Server.SetReply((short)SymmetricEnum.TrainSpEnd, "@ i32:TrainSpPoint\ti32:HeroPos\ti32:MapIdx\tu8:DropNum\n10\t1\t1327000001\t0\n");
@@ -281,7 +281,7 @@ public class TowerTests
         }
         finally
         {
-            GameHarness.Server.SetReply(8, null);
+            GameHarness.Server.SetReply((short)SymmetricEnum.RecruitHero, null);
             GameHarness.Server.SetReply((short)SymmetricEnum.TrainSpEnterPVE, null);
             GameHarness.Server.SetReply((short)SymmetricEnum.TrainSpEnd, null);
             PlayerPrefsBridge.Instance.SpTrainAccessor.SpTrainMap = 0;
