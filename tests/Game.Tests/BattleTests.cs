@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 8: battle playback (J15). The fight is reached from the dungeon's script (setBattle sends
+// Battle playback (J15). The fight is reached from the dungeon's script (setBattle sends
 // EnterPVE); the stand-in answers with the record (sym_16: the start, then SnapshotBattleResult).
 [Collection("Game")]
 public class BattleTests
@@ -64,7 +64,7 @@ public class BattleTests
 
     // J16: a race fight's summary (SnapshotBattleSimpleProcess) plays in Window_SimpleBattle; its
     // play-back button replays the record (sym_38). The develop race's challenge (DevelopRaceChallenge
-    // 61) is sent directly: its window belongs to issue J21.
+    // 61) is sent directly: its window belongs to J21.
     const string SimpleBattle = "#frame 1 25\n@ u8:Count\n1\n"
         + "@ bool:Result\ti32:BattleIdx\ti32:BattleSetting\tu8:AtkHeroEnum\tu8:DefierHeroEnum\ti32:AtkerIdx\ti32:DefierIdx\tutf:Atker\tutf:Defier\ti32[]:AtkerHeros\ti32[]:DefierHeros\ti32[]:ProcessKeys\n"
         + "1\t9001\t1601000002\t0\t0\t1\t2\t团长\t对手\t1307000002\t1307000001\t99800600,50700000\n";

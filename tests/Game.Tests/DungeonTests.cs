@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 13: the dungeon (J17). Nothing in the code opens Window_DungeonMap or sends its saved
+// The dungeon (J17). Nothing in the code opens Window_DungeonMap or sends its saved
 // progress (no packet carries DungeonMapAccessor), so the test joins it where its host would:
 // the map's progress read through DungeonMapAccessor.ReadFrom, the window opened through UIRootMgr.
 // The map's hero slot 0 holds the hero that RecruitHero (sym_8) brings at inventory position 0.

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 6: heroes, from the lobby's training (新生院) button: recruit (J10), hero info and rename (J11),
+// Heroes, from the lobby's training (新生院) button: recruit (J10), hero info and rename (J11),
 // train and passive study (J12), career transfer (J13). Each test recruits the hero it uses (stand-in reply sym_8).
 [Collection("Game")]
 public class HeroTests

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 5: the lobby (J9) and the guide (J35).
+// The lobby (J9) and the guide (J35).
 [Collection("Game")]
 public class LobbyTests
 {

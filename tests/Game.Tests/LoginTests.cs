@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 5: from the login window through region choice, registration, login and role creation.
+// From the login window through region choice, registration, login and role creation.
 [Collection("Game")]
 public class LoginTests
 {
