@@ -24,8 +24,7 @@ public class CGuess : DescObject
     }
 
     /// <summary>
-    /// Unlike the other tables, this setter always replaces the fetcher, so the last assignment
-    /// wins.
+    /// This setter always replaces the fetcher, so the last assignment wins.
     /// </summary>
     private static ICGuessFetcher mFetcher = null;
 

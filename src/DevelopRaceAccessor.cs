@@ -79,7 +79,7 @@ public class DevelopRaceAccessor
                 return i;
             }
         }
-        // The player is below every NPC, or the list is empty, which gives a rank of 0.
+        // The player is below every NPC, so the rank is the NPC count (0 for an empty list).
         return npcList2.Count;
     }
 

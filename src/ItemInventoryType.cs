@@ -1,5 +1,5 @@
 /// <summary>
-/// None counts the whole inventory; it is the default of InventoryMap.GetInventoryCount.
+/// For an item map, None counts Stuff items; it is the default of InventoryMap.GetInventoryCount.
 /// </summary>
 public enum ItemInventoryType
 {

@@ -32,7 +32,7 @@ public class LocalNotificationManger
             return;
         }
 
-        // playerId stays 0, so the message ID is just the type value × 10,000,000.
+        // The message ID is the type value × 10,000,000 plus the player's PlayerIdx.
         int playerId = (int)PlayerPrefsBridge.Instance.PlayerData.PlayerIdx;
 
         if (PlatformUtils.EnviormentTy == EnviormentType.iOS)

@@ -12,7 +12,7 @@ public class MindTreeNode
     public List<MindTreeNode> ChildNode = new List<MindTreeNode>();
 
     /// <summary>
-    /// The node as written in the script, e.g. "setPlace(3001,3002)", for error messages.
+    /// The node as written in the script, e.g. "2,setPlace,1,3001,3002", for error messages.
     /// </summary>
     public string CacheString;
 

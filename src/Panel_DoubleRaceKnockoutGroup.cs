@@ -34,7 +34,7 @@ public class Panel_DoubleRaceKnockoutGroup : SubPanel {
 		mCurSort = raceSort;
 		mIsWinGroup = isWinGroup;
 
-		// Scrolls back to the top-left each time a new round or bracket is shown.
+		// Scrolls back to the top each time a new round or bracket is shown.
 		mViewObj.ScrollView.normalizedPosition = Vector2.one;
 
         mViewObj.TextTitle.text = isWinGroup? LangMgr.GetText("胜者组") : LangMgr.GetText("败者组");

@@ -1742,7 +1742,7 @@ public class SymmetricPacket
 
         public override void ReadFrom(BinaryReader ios)
         {
-            // Item index is four bytes and the count two bytes, the reverse of the widths used in
+            // Item index is four bytes and the count two bytes, the reverse of the order used in
             // the request.
             ItemIdx = ios.ReadInt32();
             Num = ios.ReadInt16();

@@ -679,7 +679,7 @@ public class Window_Battle : WindowBase
         while (curTime < maxSkipTime)
         {
             // The label shows whole seconds left. With maxSkipTime 5 and curTime 1.8, it shows
-            // "3".
+            // "4".
             mViewObj.TBtnSkip.TextBtn.text = string.Format(LangMgr.GetText("{0}秒"), (maxSkipTime - (int)curTime).ToString());
 
             // Clamped to 0.1 so the division below can never be by zero or by a negative scale.

@@ -21,7 +21,7 @@ public class Window_BindPhone : WindowBase {
         public Button BtnClose;
 
         public ViewObj(UIViewBase view) {
-            // This is always true in a new object, because the fields start as null.
+            // This never returns early in a new object, because the fields start as null.
             if (BtnMask != null) return;
             BtnMask = view.GetCommon<Button>("BtnMask");
             PhoneInput = view.GetCommon<InputField>("PhoneInput");

@@ -114,7 +114,8 @@ public class Window_CareerPassSpell : WindowBase
         else
         {
             // LevelExp holds cumulative thresholds, so progress is measured from the previous
-            // threshold. E.g. thresholds [100, 250] and exp 160 give index 1, 60 of 150, bar 0.4.
+            // threshold. E.g. thresholds [100, 250, -1] and exp 160 give index 1, 60 of 150, bar
+            // 0.4.
             int curLvlExp = (index > 0) ? exp - careerLevelCfg.LevelExp[index - 1] : exp;
             // At index 0 the span runs from zero, so the first threshold itself is the length.
             int expLen = index > 0

@@ -171,7 +171,7 @@ public class Window_RaceRank : WindowBase
 
 	public void Init(List<RankPlayerItemWinFailNum> rankList, int selfRank, bool isScrollWindow = false)
 	{
-		// Scrolls back to the top-left on every refresh; when isScrollWindow is false, dragging is
+		// Scrolls back to the top on every refresh; when isScrollWindow is false, dragging is
 		// disabled.
 		mViewObj.ScrollView.normalizedPosition = Vector2.one;
 		mViewObj.ScrollView.enabled = isScrollWindow;

@@ -363,7 +363,7 @@ public class Window_TowerRank : WindowBase
     public void Init(List<RankPlayerItem> rankList, RankPlayerItem selfRankItem, TowerRankEnum rankEnum)
     {
         this.mViewObj.TextTitle_Num.text = rankEnum == TowerRankEnum.Tower ? LangMgr.GetText("楼层") : LangMgr.GetText("分数");
-        // Scrolls back to the top-left whenever the tab changes.
+        // Scrolls back to the top whenever the tab changes.
         this.mViewObj.ScrollView.normalizedPosition = Vector2.one;
         this.mViewObj.ScrollView.enabled = true;
         if (mRankItemList == null) { this.mRankItemList = new List<RankItemObj>(); }

@@ -26,8 +26,7 @@ namespace ILRuntime.Runtime.Generated
             args = new Type[] { typeof(Vector2) };
             method = type.GetMethod("Add", flag, null, args, null);
             app.RegisterCLRMethodRedirection(method, Add_1);
-            // The indexer's get_Item and set_Item are registered here but their redirect methods
-            // are defined in another part of this partial class.
+            // The indexer's get_Item and set_Item are registered like the other methods.
             args = new Type[] { typeof(Int32) };
             method = type.GetMethod("get_Item", flag, null, args, null);
             app.RegisterCLRMethodRedirection(method, get_Item_2);

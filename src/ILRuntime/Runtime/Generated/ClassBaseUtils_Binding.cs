@@ -9,8 +9,7 @@ namespace ILRuntime.Runtime.Generated
         {
         }
         /// <summary>
-        /// Exposes the HasValue check and the NullVector3 field to interpreted scripts; the
-        /// HasValue redirect method lives in another part of this partial class.
+        /// Exposes the HasValue check and the NullVector3 field to interpreted scripts.
         /// </summary>
         public static void Register(ILRuntime.Runtime.Enviorment.AppDomain app)
         {

@@ -27,8 +27,6 @@ namespace ILRuntime.Runtime.Generated
             app.RegisterCLRMethodRedirection(method, get_fillRect_1);
             args = new Type[]{typeof(System.Single)};
             method = type.GetMethod("set_value", flag, null, args, null);
-            // set_value_2 is registered here but its body lives in another part of this partial
-            // class.
             app.RegisterCLRMethodRedirection(method, set_value_2);
 
         }

@@ -10,8 +10,7 @@ namespace ILRuntime.Runtime.Generated
     unsafe partial class UnityEngine_UI_Text_Binding
     {
         /// <summary>
-        /// Redirects Text's text accessors and preferred-size getters; the preferred-size stubs sit
-        /// in another part of this partial class.
+        /// Redirects Text's text accessors and preferred-size getters.
         /// </summary>
         public static void Register(ILRuntime.Runtime.Enviorment.AppDomain app)
         {
