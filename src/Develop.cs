@@ -85,8 +85,8 @@ public class DevelopAccessor
         return DevelopHeroList.Contains(heroPos);
     }
     /// <summary>
-    /// Returns -1 when the condition is absent, since TryGetValue leaves the default value
-    /// otherwise.
+    /// Returns 0 when the condition is absent, since TryGetValue sets the default value over the
+    /// preset -1; the callers show it as progress, e.g. 0/3.
     /// </summary>
     public int GetTeamLevelUpCondition(CTeamLevelUp.TeamLevelConditionEnum type)
     {
