@@ -318,6 +318,8 @@ public class CHero : DescObject
                 baseHp = (int)Hp + heroLevelUp.Hp;
                 Attack = (Eint)((int)Attack + heroLevelUp.Attack);
             }
+            // Hp takes its level-up value before the bonuses below, so they add to it.
+            Hp = (Eint)baseHp;
 
             // Species must have a row in the species table because its growth values are read
             // directly.
@@ -418,8 +420,6 @@ public class CHero : DescObject
 
         // Applied last so each percentage multiplies the full flat total.
         PerscentProperties(percentAddProDic);
-
-        Hp = (Eint)baseHp;
     }
 
     /// <summary>

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -62,6 +63,12 @@ public class HeroTests
         GameHarness.Do("click Window_SpellInfo/Bg/BtnClose");
         GameHarness.Do("click Window_HeroInfo/BtnProm");
         Assert.NotEqual("", TextOf("Window_HeroInfo/RootPanel/Panel_HeroPromInfo(Clone)/TextStr"));
+        // an Hp bonus (PromFakeMap, in hundredths) adds to the Hp that the level gives
+        HeroItem hero = PlayerPrefsBridge.Instance.GetHeroByPosInInventory(0);
+        hero.PromFakeMap = new Dictionary<SpellAttributeEnum, int>();
+        int hp = (int)hero.GetHeroWithPropertie().Hp;
+        hero.PromFakeMap = new Dictionary<SpellAttributeEnum, int> { { SpellAttributeEnum.Hp, 500 } };
+        Assert.Equal(hp + 5, (int)hero.GetHeroWithPropertie().Hp);
         GameHarness.Do("click Window_HeroInfo/BtnChangeName");
         GameHarness.Do("type Window_ChangeName/Bg/NameInput 兰斯洛特");
         GameHarness.Do("click Window_ChangeName/Bg/BtnOk");
