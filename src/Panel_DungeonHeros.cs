@@ -292,11 +292,11 @@ public class Panel_DungeonHeros : SubPanel {
         bool foodInvenCount = !PlayerPrefsBridge.Instance.IsFoodInventoryEmpty();
 
         for (int i=0;i< HeroObjList.Count; i++) {
-            // heroItems holds only filled slots in order, so with an empty slot in between, badge
-            // index i no longer matches slot i.
-            if (i < heroItems.Count) {
-                // The badge is cleared first so a hero that no longer qualifies loses its red dot.
-                BadgeTips.SetBadgeViewFalse(HeroObjList[i].BtnDevelop.transform);
+            // The badge is cleared first so a hero that no longer qualifies, or an emptied slot,
+            // loses its red dot.
+            BadgeTips.SetBadgeViewFalse(HeroObjList[i].BtnDevelop.transform);
+            // heroItems holds one entry per slot, null for an empty one.
+            if (i < heroItems.Count && heroItems[i] != null) {
                 // 英雄可喂养状态且手动喂养有食物的前提下和转职的状态下有违背章节等级
                 if ((heroItems[i].CurLevel < levelLimit && foodInvenCount) || heroItems[i].IsNeedTransfer()) {
                     BadgeTips.SetBadgeView(HeroObjList[i].BtnDevelop.transform, 57, 3);
@@ -321,6 +321,7 @@ public class Panel_DungeonHeros : SubPanel {
                 heroObj.Empty.SetActive(true);
                 heroObj.BtnDevelop.gameObject.SetActive(false);
                 heroObj.BtnFrame.gameObject.SetActive(false);
+                heroItems.Add(null);
                 continue;
             } else {
                 heroObj.Empty.SetActive(false);
@@ -348,7 +349,7 @@ public class Panel_DungeonHeros : SubPanel {
             }
 
             int tempIndex = i;
-            Sprite headSprite = UIRootMgr.Instance.HeadIconAtlas.GetSprite(book.Head);
+            Sprite headSprite = book != null ? UIRootMgr.Instance.HeadIconAtlas.GetSprite(book.Head) : null;
             heroObj.BtnFrame.SetOnClick(() => {
                 BtnEvt_SelectHero(tempIndex);
             });
@@ -383,13 +384,17 @@ public class Panel_DungeonHeros : SubPanel {
 
     private void BtnEvt_SelectHero(int itemIndex) {
         var dict = PlayerPrefsBridge.Instance.DungeonMapAccessor.GetDungeonMapItem(mCurMapIdx).HeroPosInventoryMap;
+        int heroPos;
+        // An empty slot (no entry or a negative one) has no hero to show, so the selection stays.
+        if (!dict.TryGetValue(itemIndex, out heroPos) || heroPos < 0) {
+            return;
+        }
 
         for (int i=0;i< HeroObjList.Count; i++) {
             HeroObjList[i].MarkSelect.SetActive(i == itemIndex);
         }
         mCurSelectItemIndex = itemIndex;
-        // Reading dict by index throws if the selected slot has no entry in the map.
-        mCurHeroPos = dict[itemIndex];
+        mCurHeroPos = heroPos;
         SwitchToChildTab(mCurTab);
     }
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -12,7 +13,7 @@ public class DungeonTests
 {
     public const int MapIdx = 1901000001;
 
-    internal static void OpenDungeon()
+    internal static void OpenDungeon(int heroSlot = 0)
     {
         GameHarness.LoginToLobby();
         if (PlayerPrefsBridge.Instance.GetHeroByPosInInventory(0) == null)
@@ -27,8 +28,8 @@ public class DungeonTests
         w.Write(MapIdx);        // key
         w.Write(MapIdx);        // DungeonMapItem.MapIdx, then empty terrain, event and end maps
         w.Write(new byte[3]);
-        w.Write((byte)1);       // hero slot 0: inventory position 0
-        w.Write((byte)0);
+        w.Write((byte)1);       // the hero slot: inventory position 0
+        w.Write((byte)heroSlot);
         w.Write(0);
         m.Position = 0;
         PlayerPrefsBridge.Instance.DungeonMapAccessor.ReadFrom(new BinaryReader(m));
@@ -82,5 +83,40 @@ public class DungeonTests
         // its OK button leads on to the recruit windows (J10); back to the lobby here: the map closes with it
         UIRootMgr.Instance.GetOpenWindow<Window_HeroDevelopFinish>(WinName.Window_HeroDevelopFinish).CloseWindow();
         Assert.Null(GameHarness.Find("Window_DungeonMap"));
+    }
+
+    // The map's hero in slot 1 behind an empty slot 0: the list opens with it and puts its red dot
+    // (a transfer is due at level 6 with no career) on its own slot; a career with no book row for
+    // its species (a human 大法师) still lists it.
+    [Fact]
+    public void J17_AHeroBehindAnEmptySlotHasItsOwnRedDot()
+    {
+        const string slot = "Window_DungeonMap/PanelHeros/HeroPos1/BtnDevelop";
+        OpenDungeon(1);
+        UIRootMgr.Instance.GetOpenWindow<Window_DungeonMap>(WinName.Window_DungeonMap).CloseWindow();
+        HeroItem hero = PlayerPrefsBridge.Instance.GetHeroByPosInInventoryNoCopy(0);
+        int level = hero.CurLevel;
+        List<int> careers = hero.CareerList;
+        try
+        {
+            hero.CurLevel = 6;
+            hero.CareerList = new List<int>();
+            OpenDungeon(1);
+            Assert.Equal("转职", GameHarness.Find(slot + "/TextBtn").GetComponent<Text>().text);
+            Assert.NotNull(GameHarness.Find(slot + "/BadgeTips"));
+            Assert.Null(GameHarness.Find("Window_DungeonMap/PanelHeros/HeroPos0/BtnDevelop"));
+            UIRootMgr.Instance.GetOpenWindow<Window_DungeonMap>(WinName.Window_DungeonMap).CloseWindow();
+
+            hero.CareerList = new List<int> { 1301000005 };
+            OpenDungeon(1);
+            Assert.Equal("6级", GameHarness.Find("Window_DungeonMap/PanelHeros/HeroPos1/BtnFrame/TextLevel").GetComponent<Text>().text);
+        }
+        finally
+        {
+            hero.CurLevel = level;
+            hero.CareerList = careers;
+            Window_DungeonMap map = UIRootMgr.Instance.GetOpenWindow<Window_DungeonMap>(WinName.Window_DungeonMap);
+            if (map != null) map.CloseWindow();
+        }
     }
 }
