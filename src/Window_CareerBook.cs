@@ -171,15 +171,13 @@ public class Window_CareerBook : WindowBase {
         if (cardItem.ItemIndex != itemIndex) {
             cardItem.ItemIndex = itemIndex;
 
+            CBookCareer info = CBookCareer.Fetcher.GetCBookCareerBySpeciesNoCopy(mSpeciesArray[itemIndex]);
             if (!mTotalCardDic.ContainsKey(itemIndex)) {
-                CBookCareer info = CBookCareer.Fetcher.GetCBookCareerBySpeciesNoCopy(mSpeciesArray[itemIndex]);
                 mTotalCardDic[itemIndex] = GetAsset<Texture>(SharedAsset.Instance.LoadSpritePart<Texture>(info.Pic));
                 mSpeciesNameDic[itemIndex] = CSpecies.GetSpeciesName(mSpeciesArray[itemIndex]);
-                // The background colour is set only on the first load for an item index. A
-                // recycled card showing an item that is already cached keeps its previous colour.
-                cardItem.BgColor.color = TUtility.Switch16ToColor(info.SpeciesColor);
             }
 
+            cardItem.BgColor.color = TUtility.Switch16ToColor(info.SpeciesColor);
             cardItem.HeroTex.texture = mTotalCardDic[itemIndex];
             cardItem.TextSpecies.text = mSpeciesNameDic[itemIndex];
         }
