@@ -106,6 +106,7 @@ public class Window_CreatName : WindowBase
                 return;
             }
         }
+        GameClient.Instance.SendMessage(MessageBridge.Instance.C2S_SetPlayerName(createText), true);
     }
 
     public void S2C_SetPlayerName(BinaryReader ios)

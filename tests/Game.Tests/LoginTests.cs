@@ -173,5 +173,11 @@ public class LoginTests
             Assert.NotNull(GameHarness.Find("Window_CreateRole/NameRoot"));
         }
         UIRootMgr.Instance.GetOpenWindow<Window_CreateRole>(WinName.Window_CreateRole).CloseWindow();
+        // the name window (nothing here opens it) sends a good name and closes on the server's answer
+        UIRootMgr.Instance.OpenWindow<Window_CreatName>(WinName.Window_CreatName).OpenWindow();
+        GameHarness.Do("type Window_CreatName/Bg/NameInput 骑士团");
+        GameHarness.Do("click Window_CreatName/Bg/BtnOk");
+        AssertMessage("名称创建成功");
+        Assert.Null(GameHarness.Find("Window_CreatName"));
     }
 }
