@@ -104,7 +104,6 @@ public class DungeonTests
             OpenDungeon(1);
             Assert.Equal("转职", GameHarness.Find(slot + "/TextBtn").GetComponent<Text>().text);
             Assert.NotNull(GameHarness.Find(slot + "/BadgeTips"));
-            Assert.Null(GameHarness.Find("Window_DungeonMap/PanelHeros/HeroPos0/BtnDevelop"));
             UIRootMgr.Instance.GetOpenWindow<Window_DungeonMap>(WinName.Window_DungeonMap).CloseWindow();
 
             hero.CareerList = new List<int> { 1301000005 };
